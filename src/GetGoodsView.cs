@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty view class. It only inherits BaseMonoBehaviour.
+/// </summary>
+public class GetGoodsView:BaseMonoBehaviour {
+
+}
