@@ -1,18 +1,13 @@
 using UnityEngine;
 using System.Collections;
-using welnora;
 using System;
 using System.Collections.Generic;
 using com.welnora.module.army;
-using com.welnora.module.soldier;
 using com.welnora.module.pve;
 using com.welnora.module.prop;
 using com.welnora.module.officer;
-using net;
 using com.welnora.module.mail;
 using core.utils;
-using com.welnora.module.buyinfo;
-using com.welnora.net.pb;
 using com.welnora.module.vip;
 using com.welnora.module.task;
 using com.welnora.module.commander;
@@ -25,27 +20,13 @@ using com.welnora.module.trade;
 using com.welnora.module.activity;
 using Assets.scripts.guide;
 using com.welnora.module.guide;
-using com.welnora.module.shop;
-using com.welnora.module.dailyBox;
-using com.welnora.module.alliance;
 using com.welnora.module.blackMarket;
 using UnityEngine.SceneManagement;
 using com.welnora.module.assemble;
 using com.welnora.module.pk.ai;
-using Assets.scripts.view;
 using com.welnora.module.player;
-using com.welnora.module.training;
 using com.welnora.module.user;
-using com.welnora.module.achievement;
-using com.welnora.module.vipCards;
-using com.welnora.module.vipGift;
-using com.welnora.module.pay.channel;
-using com.welnora.module.dailyLogin;
-using com.welnora.module.arena;
 using com.welnora.module.atlas;
-using com.welnora.module.freshSever;
-using com.welnora.module.fund;
-using com.welnora.module.onlineActivity;
 
 public class GameDataController {
 

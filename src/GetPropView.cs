@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using welnora;
 using com.welnora.module.prop;
 using com.welnora.module.army;
 using com.welnora.module.battle;

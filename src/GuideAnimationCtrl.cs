@@ -5,7 +5,6 @@ using com.welnora.view.pk.animation;
 using com.welnora.view.setting;
 using System.Collections.Generic;
 using com.welnora.module.guide;
-using com.welnora.pk.data;
 
 /// <summary>
 /// Drives the scripted tutorial battle: the Animator clip fires the public methods here by name,

@@ -6,12 +6,7 @@ using com.welnora.module.army;
 using com.welnora.module.prop;
 using com.welnora.module.commander;
 using Assets.scripts.guide;
-using com.welnora.framework.http;
-using com.welnora.module.login;
 using Assets.scripts;
-using Assets.scripts.pay;
-using Boomlagoon.JSON;
-using games.main.ui.main;
 using BelneTor;
 
 /// <summary>

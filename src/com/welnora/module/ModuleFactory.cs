@@ -39,7 +39,6 @@ namespace com.welnora.module
     using com.welnora.module.common;
 
 
-    using army;
 
     public class ModuleFactory
     {

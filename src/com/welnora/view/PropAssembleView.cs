@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using welnora;
 using com.welnora.module.prop;
 using com.welnora.module.assemble;
 using UnityEngine;

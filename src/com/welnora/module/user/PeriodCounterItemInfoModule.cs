@@ -1,5 +1,4 @@
 using System;
-using com.welnora.module.buildRule;
 
 namespace com.welnora.module.user {
     /// <summary>

@@ -7,7 +7,6 @@ namespace com.welnora.service.battle
 	using core.utils;
 	using com.welnora.module.battle;
 	using com.welnora.module.pk.finish;
-	using com.welnora.module.pk.goback;
 	using com.welnora.service;
 	using com.welnora.service.pk;
 	

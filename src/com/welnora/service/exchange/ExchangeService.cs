@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.welnora.service;
 using LitJson;
-using com.welnora.module.copy;
 using com.welnora.module.exchange;
 using com.welnora.module.prop;
 

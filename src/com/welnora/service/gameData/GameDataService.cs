@@ -1,6 +1,5 @@
 using com.welnora.service;
 using LitJson;
-using com.welnora.module.copy;
 using com.welnora.module.friend;
 using com.welnora.module.exchange;
 

@@ -1,14 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
-using core.events;
 using com.welnora.module.player;
 using com.welnora.module.trade;
 using com.welnora.module.item;
-using com.welnora.module.pet;
 using com.welnora.module.army;
 
-using core.events.impl;
-using com.welnora.module.bag;
 
 
 namespace com.welnora.service.trade{

@@ -2,7 +2,6 @@ using com.welnora.module.activity;
 using com.welnora.module.user;
 using com.welnora.module.vip;
 using core.utils;
-using welnora;
 using LitJson;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
 using com.welnora.module.activity;
-using core.events;
-using welnora;
 using LitJson;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using WelnoraFramework.scripts.framework.utils;
 using com.welnora.module.army;
 using SingleInstance;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.welnora.module.blackMarket;
 using System.Collections.Generic;
-using welnora;
 
 namespace com.welnora.view.blackMarket
 {

@@ -3,8 +3,6 @@ using com.welnora.module.blackMarket;
 using com.welnora.module.vip;
 using com.welnora.module.user;
 using com.welnora.module.prop;
-using com.welnora.fc.vo;
-using welnora;
 
 namespace com.welnora.view.blackMarket
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.welnora.module.blackMarket;
 using com.welnora.module.prop;
 using System.Collections.Generic;
-using welnora;
 
 namespace com.welnora.view.blackMarket
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.welnora.module.user;
 using com.welnora.module.vip;
-using welnora;
 using System.Collections.Generic;
 
 namespace com.welnora.view.blackMarket

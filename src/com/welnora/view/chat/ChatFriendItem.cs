@@ -1,6 +1,4 @@
 using UnityEngine;
-using welnora;
-using com.welnora.module.lord;
 using System.Collections.Generic;
 using com.welnora.module.message;
 

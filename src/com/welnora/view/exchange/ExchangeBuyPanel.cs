@@ -1,5 +1,4 @@
 using UnityEngine;
-using welnora;
 using com.welnora.module.prop;
 using com.welnora.module.exchange;
 using com.welnora.view.exchange;

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.welnora.module;
 using com.welnora.module.friend;
 using System.Collections.Generic;
-using com.welnora.service.impl;
 
 namespace com.welnora.view.friend
 {

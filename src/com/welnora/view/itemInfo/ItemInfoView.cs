@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.welnora.module.army;
 using com.welnora.module.prop;
-using com.welnora.executer;
 using com.welnora.module.blackMarket;
 using com.welnora.view.army.armyDetail;
 using com.welnora.module;

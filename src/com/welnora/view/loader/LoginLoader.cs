@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using com.welnora.module.army;
-using com.welnora.module.power;
 
 namespace com.welnora.view.loader
 {

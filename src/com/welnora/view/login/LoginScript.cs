@@ -1,18 +1,11 @@
-using welnora.BundlePackage;
 using System;
 using System.Collections.Generic;
-using libx;
 using UnityEngine;
 
 using com.welnora.module.game;
 using LitJson;
 using core.utils;
-using welnora.GameUtils;
-using welnora.configData;
-using com.welnora.mainPlayer.mainPlayerData;
 using UnityEngine.SceneManagement;
-using core.mvcs;
-using proto;
 
 namespace com.welnora.view.login
 {

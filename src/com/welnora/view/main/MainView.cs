@@ -7,12 +7,7 @@ namespace com.welnora.view.main
     using System.Collections.Generic;
     using com.welnora.module.commander;
     using SingleInstance;
-    using com.welnora.module.blackmarket;
-    using com.welnora.module.prize;
-    using com.welnora.view.tips;
-    using com.welnora.component;
     using com.welnora.view.social;
-    using com.welnora.module.social;
     using com.welnora.module.activity;
     using com.welnora.module.battle;
     using com.welnora.module.atlas;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.welnora.module.pk;
-using com.welnora.util;
 using UnityEngine;
 
 namespace com.welnora.view.pk

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using welnora.socket;
 using com.welnora.module;
 using com.welnora.module.pk;
 using com.welnora.module.mail;
@@ -9,7 +8,6 @@ using com.welnora.module.buff;
 using com.welnora.module.army;
 using com.welnora.module.commander;
 using LitJson;
-using welnora;
 
 namespace com.welnora.view.pk
 {

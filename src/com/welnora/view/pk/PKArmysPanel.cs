@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.welnora.module;
-using welnora;
 using DG.Tweening;
 using com.welnora.module.pk;
 using com.welnora.module.item;
 using com.welnora.module.buff;
 using LitJson;
-using welnora.Util;
-using GameUtil;
 
 namespace com.welnora.view.pk{
     //=========================================================

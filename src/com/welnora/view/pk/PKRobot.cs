@@ -5,18 +5,9 @@ using DG.Tweening;
 using UnityEngine;
 using com.welnora.module.pk;
 using com.welnora.module.pk.ai;
-using com.welnora.module.pk.hero;
-using com.welnora.module.pk.commander;
 using com.welnora.module.army;
 using com.welnora.module;
-using com.welnora.module.army.commander;
-using com.welnora.module.bonus;
-using com.welnora.module.hero;
 using com.welnora.module.item;
-using com.welnora.module.member;
-using com.welnora.module.memberInfo;
-using com.welnora.module.socket.hero;
-using com.welnora.module.socket.translator;
 
 namespace com.welnora.view.pk
 {

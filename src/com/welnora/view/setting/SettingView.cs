@@ -2,17 +2,8 @@ using UnityEngine;
 using com.welnora;
 using com.welnora.module;
 using com.welnora.module.user;
-using com.welnora.module.challenge;
-using com.welnora.module.tbattle;
-using com.welnora.module.elitechallenge;
 using com.welnora.module.army;
-using com.welnora.module.artifie;
 using com.welnora.module.activity;
-using com.welnora.module.bag;
-using com.welnora.module.weapon;
-using com.welnora.module.cron;
-using com.net;
-using com.welnora.transfer;
 
 
 namespace com.welnora.view.setting{

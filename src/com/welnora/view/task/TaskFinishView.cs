@@ -1,14 +1,10 @@
 using UnityEngine;
 using com.welnora;
-using com.welnora.module.weapon;
 using com.welnora.module.user;
 using com.welnora.module.task;
-using com.welnora.module.condition;
 using com.welnora.module.army;
 using com.welnora.module.prop;
-using com.welnora.module.artifie;
 using com.welnora.module.activity;
-using com.welnora.module.bless;
 
 namespace com.welnora.view.task {
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.welnora;
 using com.welnora.module.user;
 using com.welnora.view.task;
-using com.welnora.transfer;
 using com.welnora.module.task;
 
 

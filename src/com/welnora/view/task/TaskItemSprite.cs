@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.welnora;
 using com.welnora.module.user;
 using com.welnora.module.task;
-using com.welnora.module.fight;
 
 namespace com.welnora.view.task{
 /// <summary>

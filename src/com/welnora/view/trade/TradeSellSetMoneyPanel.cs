@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using LitJson;
-using GameData;
+using static GameData;
 using com.welnora.module.trade;
 using com.welnora.module.prop;
 using com.welnora.module.army;

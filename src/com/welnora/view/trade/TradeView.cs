@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameData;
+using static GameData;
 using com.welnora.module.trade;
 using LitJson;
 using com.welnora.module.army;

@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 using com.welnora.module.vip;
-using GameData;
+using static GameData;
 using com.welnora.module.user;
-using com.welnora.http;
 
 namespace com.welnora.view.vip
 {

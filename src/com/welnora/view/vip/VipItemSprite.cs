@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using com.welnora.module.vip;
-using GameData;
+using static GameData;
 using LitJson;
 using com.welnora.module.army;
 

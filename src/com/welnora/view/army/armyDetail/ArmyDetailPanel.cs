@@ -1,5 +1,4 @@
 using com.welnora.module;
-using com.welnora.module.account;
 using com.welnora.module.army;
 using com.welnora.module.atlas;
 using System;

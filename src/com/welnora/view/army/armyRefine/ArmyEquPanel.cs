@@ -5,7 +5,6 @@ using com.welnora.module.army;
 using com.welnora.module.atlas;
 using com.welnora.view.army.animation;
 using com.welnora.view.army.armyDetail;
-using welnora;
 using UnityEngine;
 
 namespace com.welnora.view.army.armyRefine

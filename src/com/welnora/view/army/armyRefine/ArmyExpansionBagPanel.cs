@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.welnora.module.army;
 using com.welnora.module.user;
-using welnora;
 using UnityEngine;
 
 namespace com.welnora.view.army.armyRefine

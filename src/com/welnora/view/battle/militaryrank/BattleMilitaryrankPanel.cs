@@ -4,7 +4,6 @@ using UnityEngine;
 using com.welnora.module.commander;
 using com.welnora.module.atlas;
 using com.welnora.module.vip;
-using com.welnora.module.military;
 
 namespace com.welnora.view.battle.militaryrank
 {

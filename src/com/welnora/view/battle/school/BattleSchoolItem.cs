@@ -6,7 +6,6 @@ using com.welnora.module.atlas;
 
 using com.welnora.module.user;
 using com.welnora.module.army;
-using com.welnora.module.country;
 using System.Collections.Generic;
 using com.welnora.module.commander;
 

@@ -1,6 +1,5 @@
 using com.welnora.module.battle;
 using com.welnora.module.activity;
-using com.welnora.module.copy;
 using com.welnora.module.item;
 using com.welnora.module.pk.finish;
 using System.Collections.Generic;

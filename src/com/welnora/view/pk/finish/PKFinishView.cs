@@ -1,5 +1,4 @@
 using com.welnora.module.battle;
-using com.welnora.module.copy;
 using com.welnora.module.pk.finish;
 using UnityEngine;
 

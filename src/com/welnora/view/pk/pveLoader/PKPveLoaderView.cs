@@ -1,4 +1,3 @@
-using com.welnora.module.robot;
 using UnityEngine;
 
 namespace com.welnora.view.pk.pveLoader

@@ -1,0 +1,337 @@
+// Stand-in for the Unity engine's art, sound and device components: textures, clips, materials,
+// asset bundles, the camera, audio, animation, particles and colliders. Nothing is drawn or
+// heard; each keeps the state that the game's code sets and reads.
+using System;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public FilterMode filterMode { get; set; }
+		public TextureWrapMode wrapMode { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D()
+		{
+		}
+
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
+		{
+		}
+
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+		}
+
+		public void Apply()
+		{
+		}
+
+		public byte[] EncodeToPNG()
+		{
+			return new byte[0];
+		}
+	}
+
+	public enum TextureFormat
+	{
+		Alpha8 = 1,
+		RGB24 = 3,
+		RGBA32 = 4,
+		ARGB32 = 5
+	}
+
+	public enum FilterMode
+	{
+		Point,
+		Bilinear,
+		Trilinear
+	}
+
+	public enum TextureWrapMode
+	{
+		Repeat,
+		Clamp
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name)
+		{
+			return new Shader { name = name };
+		}
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public int renderQueue = 3000;
+
+		public Material()
+		{
+		}
+
+		public Material(Shader shader)
+		{
+			this.shader = shader;
+		}
+
+		public Material(Material source)
+		{
+			shader = source.shader;
+			mainTexture = source.mainTexture;
+			color = source.color;
+			renderQueue = source.renderQueue;
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get { return 0f; } }
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length { get; set; }
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+	}
+
+	public class AssetBundle : Object
+	{
+		public Object Load(string name, Type type)
+		{
+			return Resources.Load(name, type);
+		}
+
+		public Object LoadAsset(string name, Type type)
+		{
+			return Resources.Load(name, type);
+		}
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+		}
+	}
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float orthographicSize = 1f;
+		public bool orthographic;
+		public float depth;
+		public int cullingMask = -1;
+		public Color backgroundColor = Color.black;
+
+		/// <summary>The first enabled camera tagged MainCamera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (Object o in Scene.AllObjects(typeof(Camera)))
+				{
+					Camera c = (Camera)o;
+					if (c.enabled && c.gameObject.tag == "MainCamera") return c;
+				}
+				return null;
+			}
+		}
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+		public static bool pause { get; set; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		public bool playOnAwake = true;
+		public bool mute;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public int priority = 128;
+		private bool playing;
+
+		public bool isPlaying
+		{
+			get { return playing; }
+		}
+
+		public void Play()
+		{
+			playing = clip != null;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+
+		public void Pause()
+		{
+			playing = false;
+		}
+
+		public void PlayOneShot(AudioClip c)
+		{
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		public float normalizedTime;
+		public float length;
+
+		public bool IsName(string name)
+		{
+			return false;
+		}
+	}
+
+	public class Animator : Behaviour
+	{
+		public RuntimeAnimatorController runtimeAnimatorController;
+		public float speed = 1f;
+
+		public int layerCount
+		{
+			get { return 1; }
+		}
+
+		public void Play(string stateName)
+		{
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+		}
+
+		public void SetTrigger(string name)
+		{
+		}
+
+		public void SetBool(string name, bool value)
+		{
+		}
+
+		public void SetInteger(string name, int value)
+		{
+		}
+
+		public void SetFloat(string name, float value)
+		{
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo { normalizedTime = 1f };
+		}
+	}
+
+	public enum WrapMode
+	{
+		Default = 0,
+		Once = 1,
+		Loop = 2,
+		PingPong = 4,
+		ClampForever = 8
+	}
+
+	public class Animation : Behaviour
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+
+		public bool isPlaying
+		{
+			get { return false; }
+		}
+
+		public bool Play()
+		{
+			return true;
+		}
+
+		public bool Play(string animation)
+		{
+			return true;
+		}
+
+		public void Stop()
+		{
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+		public Material sharedMaterial;
+		public Material[] materials = new Material[0];
+		public Material[] sharedMaterials = new Material[0];
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float duration = 1f;
+		public bool loop;
+		public float startDelay;
+		public bool playOnAwake = true;
+		private bool playing;
+
+		public bool isPlaying
+		{
+			get { return playing; }
+		}
+
+		public void Play()
+		{
+			playing = true;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+
+		public void Clear()
+		{
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size;
+	}
+}
