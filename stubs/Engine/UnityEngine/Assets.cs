@@ -78,6 +78,8 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Color color = Color.white;
 		public int renderQueue = 3000;
+		public Vector2 mainTextureOffset;
+		public Vector2 mainTextureScale = Vector2.one;
 
 		public Material()
 		{
@@ -94,6 +96,16 @@ namespace UnityEngine
 			mainTexture = source.mainTexture;
 			color = source.color;
 			renderQueue = source.renderQueue;
+		}
+
+		public void SetTextureOffset(string propertyName, Vector2 offset)
+		{
+			if (propertyName == "_MainTex") mainTextureOffset = offset;
+		}
+
+		public void SetTextureScale(string propertyName, Vector2 scale)
+		{
+			if (propertyName == "_MainTex") mainTextureScale = scale;
 		}
 	}
 

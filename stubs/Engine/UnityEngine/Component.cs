@@ -30,6 +30,12 @@ namespace UnityEngine
 			set { if (owner != null) owner.name = value; else base.name = value; }
 		}
 
+		/// <summary>The object's Renderer (Unity 4's shortcut).</summary>
+		public Renderer renderer
+		{
+			get { return owner.GetComponent<Renderer>(); }
+		}
+
 		public string tag
 		{
 			get { return owner.tag; }

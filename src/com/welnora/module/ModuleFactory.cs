@@ -39,6 +39,7 @@ namespace com.welnora.module
     using com.welnora.module.common;
 
 
+    using army;
 
     public class ModuleFactory
     {

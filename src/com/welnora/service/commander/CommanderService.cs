@@ -15,19 +15,19 @@ namespace com.welnora.service.commander
         public CommanderService()
         {
             //玩家主将信息变更通知
-            codes[1310] = 0;
+            codes[0] = 1310;
             //解锁主将响应
-            codes[1300] = 1;
+            codes[1] = 1300;
             //使用主将响应
-            codes[1302] = 2;
+            codes[2] = 1302;
             //主将强化响应
-            codes[1304] = 3;
+            codes[3] = 1304;
             //主将天赋清点响应
-            codes[1306] = 4;
+            codes[4] = 1306;
 			//主将天赋投点响应
-            codes[1308] = 5;
+            codes[5] = 1308;
             //玩家天赋点变更通知
-            codes[1202] = 6;
+            codes[6] = 1202;
         }
 
         /// <summary>

@@ -18,13 +18,13 @@ namespace com.welnora.service.exchange
         public ExchangeService ()
         {
             //玩家道具兑换成功通知
-            codes [1402] = 0;
+            codes[0] = 1402;
             //玩家演武币变更通知
-            codes [1203] = 1;
+            codes[1] = 1203;
             //玩家新增道具通知
-            codes [1405] = 2;
+            codes[2] = 1405;
             //抽届响应
-            codes [1400] = 3;
+            codes[3] = 1400;
 
         }
 

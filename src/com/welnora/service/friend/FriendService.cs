@@ -18,17 +18,17 @@ namespace com.welnora.service.friend
         {
             // 1810 is registered here with no comment and is not handled in onReceiveData;
             // MailService registers the same code.
-            codes [1810] = 0;
+            codes[0] = 1810;
             //增加好友响应
-            codes [2605] = 1;
+            codes[1] = 2605;
             //删除好友响应
-            codes [2610] = 2;
+            codes[2] = 2610;
             //好友列表通知
-            codes [2601] = 3;
+            codes[3] = 2601;
             //搜索好友响应
-            codes [2615] = 4;
+            codes[4] = 2615;
             //好友邀请列表通知
-            codes [2608] = 5;
+            codes[5] = 2608;
 
         }
 

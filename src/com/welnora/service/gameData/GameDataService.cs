@@ -20,9 +20,9 @@ namespace com.welnora.service.gameData
 		public GameDataService ()
 		{
 			//服务器时间通知
-			codes [2400] = 0;
+			codes[0] = 2400;
 			//服务器时间请求
-			codes [2401] = 1;
+			codes[1] = 2401;
 
 			
 		}

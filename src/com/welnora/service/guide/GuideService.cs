@@ -16,11 +16,11 @@ namespace com.welnora.service.guide
         public GuideService()
         {
             //新手角色名称确认响应
-            codes[1030] = 0;
+            codes[0] = 1030;
             //新手角色创建响应
-            codes[1035] = 1;
+            codes[1] = 1035;
             //玩家每一步新手引导完成通知
-            codes[1220] = 2;
+            codes[2] = 1220;
 
         }
 

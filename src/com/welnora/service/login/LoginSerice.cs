@@ -13,9 +13,9 @@ namespace com.welnora.service.login
         public LoginSerice()
         {
             //登录响应
-            codes[1001] = 0;
+            codes[0] = 1001;
             //登录会话响应
-            codes[1010] = 1;
+            codes[1] = 1010;
         }
         public override void onReceiveData(JsonData data)
         {

@@ -15,14 +15,14 @@ namespace com.welnora.service.mail
         public MailService()
         {
             //玩家预览邮件响应
-            codes[1810] = 0;
+            codes[0] = 1810;
             //玩家领取邮件奖励响应
-            codes[1820] = 1;
+            codes[1] = 1820;
             //玩家邮件列表通知
-            codes[1801] = 2;
+            codes[2] = 1801;
             // 1800 is the list request code; its reply is accepted and ignored, and the list
             // itself arrives as 1801.
-            codes[1800] = 3;
+            codes[3] = 1800;
         }
         public override void onReceiveData(JsonData data)
         {

@@ -13,11 +13,11 @@ namespace com.welnora.service.message
 		public MessageService ()
 		{
 			//玩家发送消息响应
-			codes[2700] = 0;
+			codes[0] = 2700;
 			//玩家接收消息通知
-			codes [2701] = 1;
+			codes[1] = 2701;
 			//玩家屏蔽消息响应
-			codes [2705] = 2;
+			codes[2] = 2705;
 			
 		}
 		

@@ -130,7 +130,7 @@ public class TradeService :  BaseService{
 
 			   
 				GameData.Instance.tradeInfoList = list;
-				TradeDataInfoModule totalModule = GameData.Instance.moduleFactory.createTradeDataInfo(total , lohas);
+				TradeDataInfo totalModule = GameData.Instance.moduleFactory.createTradeDataInfo(total , lohas);
 				GameData.Instance.tradeDataInfo = totalModule;
     }
     

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The game's message bus. Listeners are kept per message, each under the target object and id
+/// it was added with; adding the same message, target and id again replaces the listener, and
+/// remove takes the same three values.
+/// </summary>
+public static class MessageManger
+{
+	private class Listener
+	{
+		public CallFun fun;
+		public GameObject target;
+		public int id;
+	}
+
+	private static readonly Dictionary<string, List<Listener>> listeners = new Dictionary<string, List<Listener>>();
+
+	public static void addMessage(string msg, CallFun fun, GameObject target = null, int id = 100000)
+	{
+		lock (listeners)
+		{
+			List<Listener> list;
+			if (!listeners.TryGetValue(msg, out list))
+			{
+				list = new List<Listener>();
+				listeners[msg] = list;
+			}
+			Listener old = list.Find(l => (object)l.target == target && l.id == id);
+			if (old != null)
+				old.fun = fun;
+			else
+				list.Add(new Listener { fun = fun, target = target, id = id });
+		}
+	}
+
+	public static void remove(string msg, GameObject target = null, int id = 100000)
+	{
+		lock (listeners)
+		{
+			List<Listener> list;
+			if (listeners.TryGetValue(msg, out list))
+				list.RemoveAll(l => (object)l.target == target && l.id == id);
+		}
+	}
+
+	public static bool hasMessage(string msg)
+	{
+		lock (listeners)
+		{
+			List<Listener> list;
+			return listeners.TryGetValue(msg, out list) && list.Count > 0;
+		}
+	}
+
+	/// <summary>
+	/// Calls every listener of the message with the arguments, in the order they were added. A
+	/// listener whose target object has been destroyed is dropped instead.
+	/// </summary>
+	public static void sendMessage(string msg, params object[] args)
+	{
+		Listener[] calls;
+		lock (listeners)
+		{
+			List<Listener> list;
+			if (!listeners.TryGetValue(msg, out list))
+				return;
+			list.RemoveAll(l => (object)l.target != null && l.target == null);
+			calls = list.ToArray();
+		}
+		foreach (Listener l in calls)
+			l.fun(args);
+	}
+}
