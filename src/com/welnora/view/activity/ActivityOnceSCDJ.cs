@@ -114,7 +114,7 @@ namespace com.welnora.view.activity
                     SceneManger.Instance.enter("prefabs/vip/VipViewPrefab", GameLayer.MAPLAYER.GetHashCode(), false,
                         null, true);
                 VipView vipView = vipViewPrefab.transform.GetComponent<VipView>();
-                vipView.loadData();
+                vipView.loadData(false);
             }
             else
             {

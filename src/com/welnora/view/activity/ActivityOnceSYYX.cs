@@ -100,7 +100,7 @@ namespace com.welnora.view.activity
             // element and prop show nothing.
             int awardType = JsonUtil.getInt(itemData["doMacro"], "awardType");
             int receiveID = 0;
-            if (awardType != (int) AwardType.NUM)
+            if (awardType != (int) GameData.DataType.Type_金币)
             {
                 JsonData receiveItems = JsonUtil.getJsonData(itemData["doMacro"], "receiveItems");
                 if (receiveItems != null)
@@ -113,7 +113,7 @@ namespace com.welnora.view.activity
                 }
             }
 
-            if (awardType == (int) AwardType.NUM)
+            if (awardType == (int) GameData.DataType.Type_金币)
             {
                 UISprite goldSprite =
                     itemSprite.transform.Find("goldSprite").GetComponent<UISprite>();
@@ -121,7 +121,7 @@ namespace com.welnora.view.activity
                 int addGold = JsonUtil.getInt(itemData["doMacro"], "addGold");
                 this.showGoldData(goldSprite, addGold);
             }
-            else if (awardType == (int) AwardType.ARMY)
+            else if (awardType == (int) GameData.DataType.Type_军队)
             {
                 // An id of 0, from a missing or empty "receiveItems", shows the random variant
                 // instead of a specific troop.
@@ -140,7 +140,7 @@ namespace com.welnora.view.activity
                     this.showArmyData(armySprite, armyModule);
                 }
             }
-            else if (awardType == (int) AwardType.ARMY_ELEMENT)
+            else if (awardType == (int) GameData.DataType.Type_组件)
             {
                 if (receiveID == 0)
                 {
@@ -157,7 +157,7 @@ namespace com.welnora.view.activity
                     this.showElementData(elementSprite, armyElementModule);
                 }
             }
-            else if (awardType == (int) AwardType.PROP)
+            else if (awardType == (int) GameData.DataType.Type_综合)
             {
                 //道具
                 if (receiveID == 0)

@@ -105,12 +105,12 @@ namespace com.welnora.view.exchange
             // Checks only the prop notify key and then registers all four together, so a second
             // loadData call never adds duplicate handlers; it assumes the four keys are always
             // added and removed as a group.
-            if (!MessageManger.hasMessage(MsgConst.PLAYER_PROP_NOTIFY_RESPONSE))
+            if (!MessageManger.hasMessage(GameMessage.PLAYER_PROP_NOTIFY_RESPONSE))
             {
-                MessageManger.addMessage(MsgConst.PLAYER_PROP_NOTIFY_RESPONSE, onItemDataNotify, this.gameObject);
-                MessageManger.addMessage(MsgConst.ARMY_ELEMENT_NOTIFY_RESPONSE, onItemDataNotify, this.gameObject);
+                MessageManger.addMessage(GameMessage.PLAYER_PROP_NOTIFY_RESPONSE, onItemDataNotify, this.gameObject);
+                MessageManger.addMessage(GameMessage.ARMY_ELEMENT_NOTIFY_RESPONSE, onItemDataNotify, this.gameObject);
                 MessageManger.addMessage("army_list_notify_response", onItemDataNotify, this.gameObject);
-                MessageManger.addMessage(MsgConst.ARMY_BAG_OPEN_RESPONSE, onArmyBagOpenResponse, this.gameObject);
+                MessageManger.addMessage(GameMessage.ARMY_BAG_OPEN_RESPONSE, onArmyBagOpenResponse, this.gameObject);
             }
         }
 
@@ -119,10 +119,10 @@ namespace com.welnora.view.exchange
         /// </summary>
         private void OnDestroy()
         {
-            MessageManger.remove(MsgConst.PLAYER_PROP_NOTIFY_RESPONSE, this.gameObject);
-            MessageManger.remove(MsgConst.ARMY_ELEMENT_NOTIFY_RESPONSE, this.gameObject);
+            MessageManger.remove(GameMessage.PLAYER_PROP_NOTIFY_RESPONSE, this.gameObject);
+            MessageManger.remove(GameMessage.ARMY_ELEMENT_NOTIFY_RESPONSE, this.gameObject);
             MessageManger.remove("army_list_notify_response", this.gameObject);
-            MessageManger.remove(MsgConst.ARMY_BAG_OPEN_RESPONSE,this.gameObject);
+            MessageManger.remove(GameMessage.ARMY_BAG_OPEN_RESPONSE,this.gameObject);
 
         }
 

@@ -109,7 +109,7 @@ namespace com.welnora.view.exchange
             if (!MessageManger.hasMessage("player_bullet_change_notify_response"))
             {
                 MessageManger.addMessage("player_bullet_change_notify_response", onPlayerBullteChangeNotify, this.gameObject);
-                MessageManger.addMessage(MsgConst.PLAYER_DRAW_RESPONSE, onPlayerDrawResponse, this.gameObject);
+                MessageManger.addMessage(GameMessage.PLAYER_DRAW_RESPONSE, onPlayerDrawResponse, this.gameObject);
 
                 MessageManger.addMessage("playr_draw_bullet_num", onAddBullet, this.gameObject);
 
@@ -130,7 +130,7 @@ namespace com.welnora.view.exchange
         {
             Debug.Log("----------购买子弹服务器反馈消息--------onAddBullet-----------------");
             addBullet();
-            MessageManger.sendMessage(MsgConst.PLAYER_DRAW_BULLET_SUCC);
+            MessageManger.sendMessage(GameMessage.PLAYER_DRAW_BULLET_SUCCEED);
         }
 
 
@@ -138,9 +138,9 @@ namespace com.welnora.view.exchange
         private void OnDestroy()
         {
             MessageManger.remove("player_bullet_change_notify_response", this.gameObject);
-            MessageManger.remove(MsgConst.PLAYER_DRAW_RESPONSE, this.gameObject);
+            MessageManger.remove(GameMessage.PLAYER_DRAW_RESPONSE, this.gameObject);
             MessageManger.remove("playr_draw_bullet_num", this.gameObject);
-            MessageManger.remove(MsgConst.PLAYER_DRAW_BULLET_SUCC, this.gameObject);
+            MessageManger.remove(GameMessage.PLAYER_DRAW_BULLET_SUCCEED, this.gameObject);
         }
 
         public void onTabClick()

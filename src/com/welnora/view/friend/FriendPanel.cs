@@ -91,8 +91,8 @@ namespace com.welnora.view.friend
         private void initEvent()
         {
             MessageManger.addMessage("friend_list_notify_response", onFriendInfoListNotifyResponse, this.gameObject);
-            MessageManger.addMessage(MsgConst.FRIEND_SEARCH_LIST_RESPONSE, onFriendSearchListNotifyResponse, this.gameObject);
-            MessageManger.addMessage(MsgConst.FRIEND_INVITE_LIST_NOTIFY_RESPONSE,onFriendInviteListNotifyResponse,this.gameObject);
+            MessageManger.addMessage(GameMessage.FRIEND_SEARCH_LIST_RESPONSE, onFriendSearchListNotifyResponse, this.gameObject);
+            MessageManger.addMessage(GameMessage.FRIEND_INVITE_LIST_NOTIFY_RESPONSE,onFriendInviteListNotifyResponse,this.gameObject);
             
             UIEventListener.Get(searchBtnSprite.gameObject).onClick = delegate(GameObject go)
                {
@@ -133,8 +133,8 @@ namespace com.welnora.view.friend
         private void OnDestroy()
         {
             MessageManger.remove("friend_list_notify_response", this.gameObject);
-            MessageManger.remove(MsgConst.FRIEND_SEARCH_LIST_RESPONSE, this.gameObject);
-            MessageManger.remove(MsgConst.FRIEND_INVITE_LIST_NOTIFY_RESPONSE, this.gameObject);
+            MessageManger.remove(GameMessage.FRIEND_SEARCH_LIST_RESPONSE, this.gameObject);
+            MessageManger.remove(GameMessage.FRIEND_INVITE_LIST_NOTIFY_RESPONSE, this.gameObject);
         }
 
         /// <summary>

@@ -376,10 +376,10 @@ namespace com.welnora.view.pk
 			
 			int hpChanged = hpChangeModule.hpChanged;
 			// MISS is shown for zero change. BORN (revive) wins over the plain zero check.
-			if(hpChanged == 0 && hpChangeModule.special == (int)FightHpChangeModule.SpecialType.MISS){
+			if(hpChanged == 0 && hpChangeModule.special == FightHpChangeModule.DODGE){
 				hpChangeLabel.transform.localScale = new Vector3(1.8f, 1.8f, 1);
 				hpChangeLabel.text = "[63f800]MISS[-]";
-			}else if(hpChangeModule.special == (int)FightHpChangeModule.SpecialType.BORN){
+			}else if(hpChangeModule.special == FightHpChangeModule.REBIRTH){
 				hpChangeLabel.transform.localScale = new Vector3(1.8f, 1.8f, 1);
 				hpChangeLabel.text = "[63f800]【复活】生命 +"+ hpChanged + "[-]";
 			}else if(hpChanged == 0){
@@ -1693,7 +1693,7 @@ namespace com.welnora.view.pk
 
 					//搜寻战术卡 替换原始文字
 					ArmySkillClientConfigModule armySkillClientConfigModule = GameData.Instance.controller.getArmySkillClientConfigModule(sfInfoModule.skillId);
-					if(armySkillClientConfigModule != null && armySkillClientConfigModule.showType == (int)ArmySkillClientConfigModule.ShowType.Type_Lszc){
+					if(armySkillClientConfigModule != null && armySkillClientConfigModule.showType == (int)ArmySkillClientConfigModule.ShowType.Type_LSZC){
 						showLSZCEffect();
 					}
 					

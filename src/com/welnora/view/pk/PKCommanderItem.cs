@@ -491,7 +491,7 @@ namespace com.welnora.view.pk
 						}
 		
 						// The ring is hidden while auto fight runs, even on our turn.
-						if (fightInfoModule.currentTeamInfo.name == teamInfo.name && teamInfo.currentHp > 0 && fightInfoModule.fightState != FightInfoConstant.FightState.Autofight) {
+						if (fightInfoModule.currentTeamInfo.name == teamInfo.name && teamInfo.currentHp > 0 && fightInfoModule.fightState != FightInfoModule.FightState.Autofight) {
 								isShowSelectSprite (true);
 						} else {
 								isShowSelectSprite (false);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using com.welnora.module.pk;
 
 namespace com.welnora.view.pk
 {

@@ -221,7 +221,7 @@ namespace com.welnora.view.pk.bottomBar
 
             // When the battle has already reached the end state, the kill is reported with the
             // battle-end sentence (text 8) instead of the normal kill sentence.
-            if (fightInfoModule.fightState == EFightState.EFIGHTSTATE_END)
+            if (fightInfoModule.fightState == FightInfoModule.FightState.Type_结束)
             {
                 onPKWordsFinishEvent(datas);
                 return;
