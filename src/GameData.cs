@@ -59,6 +59,12 @@ public class GameData
 
     public static bool openCharge;
 
+    /// <summary>
+    /// The listener id of a view that hears a message before the others (MessageManger calls
+    /// listeners in descending id; the default id is 100000).
+    /// </summary>
+    public static int high_priority = 200000;
+
 
     /// <summary>
     /// Sent as the login code; it is an instance field, so replacing Instance restores this initial

@@ -6,5 +6,6 @@ enum GameLayer
     MAPLAYER = 8,
     UILAYER = 9,/* NGUI */
     POPLAYER = 10,
-    ADVLAYER = 11
+    ADVLAYER = 11,
+    FuncLayer = 12
 }

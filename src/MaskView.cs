@@ -4,19 +4,6 @@ using BelneTor;
 using com.welnora.module.guide;
 
 /// <summary>
-/// Anchor corner the given point stands for; ComputeTransparentRect reads it to place the clear
-/// hole.
-/// </summary>
-public enum MaskPosMode
-{
-    Center
-    , LeftTop
-    , LeftButtom
-    , RightTop
-    , RightButtom
-}
-
-/// <summary>
 /// Darkening overlay with one clear rectangle and a rotating arrow. Screen-pixel input is converted
 /// to NGUI units before layout.
 /// </summary>

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The game's message bus. Listeners are kept per message, each under the target object and id
 /// it was added with; adding the same message, target and id again replaces the listener, and
-/// remove takes the same three values.
+/// remove takes the same three values. The id is the listener's priority: a message reaches
+/// higher ids first, and equal ids in the order they were added.
 /// </summary>
 public static class MessageManger
 {
@@ -31,7 +32,10 @@ public static class MessageManger
 			if (old != null)
 				old.fun = fun;
 			else
-				list.Add(new Listener { fun = fun, target = target, id = id });
+			{
+				int at = list.FindIndex(l => l.id < id);
+				list.Insert(at < 0 ? list.Count : at, new Listener { fun = fun, target = target, id = id });
+			}
 		}
 	}
 
@@ -55,8 +59,8 @@ public static class MessageManger
 	}
 
 	/// <summary>
-	/// Calls every listener of the message with the arguments, in the order they were added. A
-	/// listener whose target object has been destroyed is dropped instead.
+	/// Calls every listener of the message with the arguments. A listener whose target object has
+	/// been destroyed is dropped instead.
 	/// </summary>
 	public static void sendMessage(string msg, params object[] args)
 	{

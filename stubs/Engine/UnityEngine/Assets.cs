@@ -29,15 +29,15 @@ namespace UnityEngine
 		{
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY)
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
 		{
 		}
 
-		public void Apply()
+		public void Compress(bool highQuality)
 		{
 		}
 
-		public byte[] EncodeToPNG()
+		public byte[] EncodeToJPG()
 		{
 			return new byte[0];
 		}

@@ -4,7 +4,7 @@ namespace com.welnora.module.pk {
     /// directly.
     /// </summary>
     public class FightInfoModule {
-        public enum FightState { Type_结束 = 0, Type_进行中 = 1 };
+        public enum FightState { Type_结束 = 0, Type_进行中 = 1, Type_未开始 = 2, Autofight = 3 };
         public enum FightType { Type_金币战场 = 1, Type_教官学堂 = 2, Type_军衔战场 = 3, Type_军事演习 = 4,Type_军备竞赛 = 5 };
         public string mapId;
         public FightTeamInfoModule teamInfo1;

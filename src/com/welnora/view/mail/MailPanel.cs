@@ -66,7 +66,7 @@ namespace com.welnora.view.mail
             {
                 // Claimed system mail is skipped, so after a claim the item leaves the list when
                 // showItems runs.
-                if (module.isFetch && module.mailType == MailType.sys)
+                if (module.isFetch && module.mailType == (int)MailModule.MailType.Type_奖励邮件)
                 {
                     continue;
                 }
