@@ -5,3 +5,4 @@ public class UIAtlas : MonoBehaviour { }
 public class UIWidget : MonoBehaviour { }
 public class UISprite : UIWidget { public string spriteName; public UIAtlas atlas; }
 public static class NGUIDebug { public static void Log(params object[] objs) { Debug.Log(string.Join(" ", objs)); } }
+public class UIRoot : MonoBehaviour { }
