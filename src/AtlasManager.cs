@@ -28,6 +28,7 @@ public static class AtlasManager
 
 	public static UIAtlas getArmyAtlas() { return load("atlas/ArmyAtlas"); }
 	public static UIAtlas getPkArmyAtlas() { return load("atlas/PkArmyAtlas"); }
+	public static UIAtlas getNPCArmyAtlas() { return load("atlas/NPCArmyAtlas"); }
 	public static UIAtlas getElementAtlas(int elementId) { return load("atlas/ElementAtlas"); }
 	public static UIAtlas getPropAtlas() { return load("atlas/PropAtlas"); }
 	public static UIAtlas getPropItemAtlas(int propId) { return getPropAtlas(); }
@@ -35,6 +36,7 @@ public static class AtlasManager
 
 	public static string getArmySpriteName(int armyId) { return "103_" + armyId; }
 	public static string getPkArmySpriteName(int armyId) { return "103_" + armyId; }
+	public static string getPkArmyHeadSpriteName(int armyId) { return "103_" + armyId + "_1"; }
 	public static string getElementIconName(int elementId) { return "icon_" + elementId; }
 	public static string getPropItemName(int propId) { return propId.ToString(); }
 	public static string getCommanderTalentIconName(int talentId) { return "talent_" + talentId; }

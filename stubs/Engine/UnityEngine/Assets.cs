@@ -116,7 +116,34 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
+		internal readonly System.Collections.Generic.List<AnimationEvent> events = new System.Collections.Generic.List<AnimationEvent>();
+
 		public float length { get; set; }
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			events.Add(evt);
+		}
+	}
+
+	public sealed class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+	}
+
+	public struct AnimationInfo
+	{
+		public AnimationClip clip;
+		public float weight;
+	}
+
+	public sealed class ExitGUIException : Exception
+	{
+	}
+
+	public class UnityException : Exception
+	{
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -148,6 +175,17 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public Color backgroundColor = Color.black;
+
+		/// <summary>
+		/// Where a world point falls on the screen, in pixels from the bottom left, for an
+		/// orthographic camera (the UI's): its height spans twice orthographicSize.
+		/// </summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 local = transform.InverseTransformPoint(position);
+			float halfHeight = orthographicSize, halfWidth = orthographicSize * Screen.width / Screen.height;
+			return new Vector3((local.x / halfWidth + 1f) * 0.5f * Screen.width, (local.y / halfHeight + 1f) * 0.5f * Screen.height, local.z);
+		}
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -217,43 +255,50 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animator : Behaviour
+	/// <summary>
+	/// Plays its controller's first clip on the real clock and calls the clip's animation events
+	/// (SendMessage on its object) as their times pass. The clip's length and the controller's
+	/// layer count are art: a view file gives them.
+	/// </summary>
+	public class Animator : MonoBehaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
+		public int layers = 1;
+		public float clipLength;
+		private AnimationClip clip;
+		private float played;
 
 		public int layerCount
 		{
-			get { return 1; }
+			get { return layers; }
 		}
 
-		public void Play(string stateName)
+		private AnimationClip Clip
 		{
+			get
+			{
+				if (clip == null) clip = new AnimationClip { length = clipLength };
+				return clip;
+			}
 		}
 
-		public void Play(string stateName, int layer, float normalizedTime)
+		public AnimationInfo[] GetCurrentAnimationClipState(int layerIndex)
 		{
+			return new[] { new AnimationInfo { clip = Clip, weight = 1f } };
 		}
 
-		public void SetTrigger(string name)
+		private void Update()
 		{
-		}
-
-		public void SetBool(string name, bool value)
-		{
-		}
-
-		public void SetInteger(string name, int value)
-		{
-		}
-
-		public void SetFloat(string name, float value)
-		{
-		}
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-		{
-			return new AnimatorStateInfo { normalizedTime = 1f };
+			AnimationClip c = Clip;
+			if (played >= c.length) return;
+			float from = played;
+			played = Math.Min(c.length, played + Time.deltaTime * speed);
+			foreach (AnimationEvent e in c.events.ToArray())
+			{
+				if (e.time > from && e.time <= played || (from == 0f && e.time == 0f))
+					gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 

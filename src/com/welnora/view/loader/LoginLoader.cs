@@ -109,7 +109,7 @@ namespace com.welnora.view.loader
 		/// 初始化事件
 		/// </summary>
 		private void initEvent(){
-			MessageManger.addMessage ("army_list_response",this.getArmyListResponse,this.gameObject);
+			MessageManger.addMessage ("army_list_response",getArmyListResponse,this.gameObject);
 		}
 
 		private void OnDestroy(){
