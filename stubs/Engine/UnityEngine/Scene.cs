@@ -460,11 +460,16 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			Time.BeginFrame();
-			foreach (MonoBehaviour mb in behaviours.ToArray())
+			// A behaviour made by another's Start starts in the same frame, as in Unity.
+			for (bool any = true; any;)
 			{
-				if (mb.started || mb.destroyed || !mb.awoken || !mb.isActiveAndEnabled) continue;
-				mb.started = true;
-				Life(mb, "Start");
+				any = false;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+				{
+					if (mb.started || mb.destroyed || !mb.awoken || !mb.isActiveAndEnabled) continue;
+					mb.started = any = true;
+					Life(mb, "Start");
+				}
 			}
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{

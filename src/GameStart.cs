@@ -1,0 +1,82 @@
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// The first scene's script. It reads the settings (Resources config/settings), makes the scene's
+/// objects (the main camera with the channel adapter and ShareSDK, the services with their socket,
+/// the logo) and answers the start-up messages: the logo's end opens the login view,
+/// socket_connect connects to the login server, the game server's connect sends the session login
+/// for the server chosen, a time-out alerts, and the channel's init lets the login view sign in.
+/// </summary>
+public class GameStart : MonoBehaviour
+{
+	private bool connectingLoginServer;
+	/// <summary>
+	/// Set by connect_success, which comes on the socket's thread; Update acts on it.
+	/// </summary>
+	private volatile bool connectDone;
+
+	void Awake()
+	{
+		readSettings();
+		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(PlateformController), typeof(ShareSDKInit));
+		mainCamera.tag = "MainCamera";
+		ServiceManager.Instance();
+		MessageManger.addMessage("enterGame", onEnterGame, gameObject);
+		MessageManger.addMessage("socket_connect", onSocketConnect, gameObject);
+		MessageManger.addMessage("connect_success", onConnectSuccess, gameObject);
+		MessageManger.addMessage("SocketTimeOut", onSocketTimeOut, gameObject);
+		MessageManger.addMessage("platformSdkInitState", onPlatformSdkInitState, gameObject);
+		Singleton<SceneManger>.Instance.enter("prefabs/logo/LogoPrefab", (int)GameLayer.MAPLAYER);
+	}
+
+	private void readSettings()
+	{
+		JsonData settings = JsonMapper.ToObject(Resources.Load<TextAsset>("config/settings").text);
+		GameData.serverList = (string)settings["serverList"];
+		GameData.loginIp = (string)settings["loginIp"];
+		GameData.loginPort = (int)settings["loginPort"];
+		GameData.openCharge = (bool)settings["openCharge"];
+		GameData.shareUrl = (string)settings["shareUrl"];
+		GameData.Instance.partnerPlatform = (string)settings["partnerPlatform"];
+		GameData.Instance.platId = (string)settings["platId"];
+	}
+
+	void Update()
+	{
+		if (!connectDone)
+			return;
+		connectDone = false;
+		if (connectingLoginServer)
+			connectingLoginServer = false;
+		else if (SocketManager.Instance.connected)
+			ServiceManager.Instance().loginService.loginSession(GameData.Instance.gameSetting.sessionId, GameData.Instance.serverId);
+	}
+
+	private void onEnterGame(object[] args)
+	{
+		Singleton<SceneManger>.Instance.enter("prefabs/login/LoginPrefab", (int)GameLayer.MAPLAYER);
+	}
+
+	private void onSocketConnect(object[] args)
+	{
+		connectingLoginServer = true;
+		ServiceManager.Instance().loginService.socketConnect(GameData.loginIp, GameData.loginPort);
+	}
+
+	private void onConnectSuccess(object[] args)
+	{
+		connectDone = true;
+	}
+
+	private void onSocketTimeOut(object[] args)
+	{
+		connectingLoginServer = false;
+		MessageManger.sendMessage("alert_confirm_message");
+	}
+
+	private void onPlatformSdkInitState(object[] args)
+	{
+		GameData.Instance.isPlatformSdkInited = (bool)args[0];
+	}
+}
