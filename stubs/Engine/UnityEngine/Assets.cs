@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -51,52 +49,11 @@ namespace UnityEngine
 		ARGB32 = 5
 	}
 
-	public enum FilterMode
-	{
-		Point,
-		Bilinear,
-		Trilinear
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat,
-		Clamp
-	}
-
-	public class Shader : Object
-	{
-		public static Shader Find(string name)
-		{
-			return new Shader { name = name };
-		}
-	}
-
 	public class Material : Object
 	{
-		public Shader shader;
-		public Texture mainTexture;
-		public Color color = Color.white;
 		public int renderQueue = 3000;
 		public Vector2 mainTextureOffset;
 		public Vector2 mainTextureScale = Vector2.one;
-
-		public Material()
-		{
-		}
-
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
-		public Material(Material source)
-		{
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-			color = source.color;
-			renderQueue = source.renderQueue;
-		}
 
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
@@ -146,10 +103,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class RuntimeAnimatorController : Object
-	{
-	}
-
 	public class AssetBundle : Object
 	{
 		public Object Load(string name, Type type)
@@ -157,14 +110,6 @@ namespace UnityEngine
 			return Resources.Load(name, type);
 		}
 
-		public Object LoadAsset(string name, Type type)
-		{
-			return Resources.Load(name, type);
-		}
-
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-		}
 	}
 
 	public class Camera : Behaviour
@@ -174,7 +119,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 
 		/// <summary>
 		/// Where a world point falls on the screen, in pixels from the bottom left, for an
@@ -202,18 +146,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
-	}
-
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public int priority = 128;
@@ -239,20 +176,10 @@ namespace UnityEngine
 			playing = false;
 		}
 
-		public void PlayOneShot(AudioClip c)
-		{
-		}
 	}
 
 	public struct AnimatorStateInfo
 	{
-		public float normalizedTime;
-		public float length;
-
-		public bool IsName(string name)
-		{
-			return false;
-		}
 	}
 
 	/// <summary>
@@ -262,7 +189,6 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : MonoBehaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
 		public int layers = 1;
 		public float clipLength;
@@ -302,88 +228,33 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
-	}
-
-	public class Animation : Behaviour
-	{
-		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
-
-		public bool isPlaying
-		{
-			get { return false; }
-		}
-
-		public bool Play()
-		{
-			return true;
-		}
-
-		public bool Play(string animation)
-		{
-			return true;
-		}
-
-		public void Stop()
-		{
-		}
-	}
-
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material = new Material();
 		public Material sharedMaterial;
-		public Material[] materials = new Material[0];
-		public Material[] sharedMaterials = new Material[0];
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
-	public class MeshRenderer : Renderer
-	{
-	}
-
+	/// <summary>Plays for its duration (a blank placeholder: one second) and stops.</summary>
 	public class ParticleSystem : Component
 	{
 		public float duration = 1f;
-		public bool loop;
-		public float startDelay;
-		public bool playOnAwake = true;
-		private bool playing;
+		private float endsAt;
 
 		public bool isPlaying
 		{
-			get { return playing; }
+			get { return Time.time < endsAt; }
 		}
 
 		public void Play()
 		{
-			playing = true;
-		}
-
-		public void Stop()
-		{
-			playing = false;
-		}
-
-		public void Clear()
-		{
+			endsAt = Time.time + duration;
 		}
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider

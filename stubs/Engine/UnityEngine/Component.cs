@@ -165,8 +165,6 @@ namespace UnityEngine
 		internal bool started;
 		internal bool enableCalled;
 
-		public bool useGUILayout { get; set; }
-
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -186,11 +184,6 @@ namespace UnityEngine
 		{
 			IEnumerator routine = Scene.CallMethod(this, methodName, value) as IEnumerator;
 			return routine == null ? null : Scene.StartCoroutine(this, routine);
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
 		}
 
 		public void StopCoroutine(IEnumerator routine)
@@ -270,7 +263,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; }
 		public int priority { get; set; }
 
 		public AsyncOperation()

@@ -24,11 +24,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().Name + ")";
@@ -87,11 +82,6 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
 		{
 			Scene.DestroyNow(obj);
-		}
-
-		public static void DestroyObject(Object obj)
-		{
-			Destroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

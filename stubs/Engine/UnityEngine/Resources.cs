@@ -113,8 +113,5 @@ namespace UnityEngine
 			return new AsyncOperation();
 		}
 
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
 	}
 }

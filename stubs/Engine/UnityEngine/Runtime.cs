@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's runtime services: Time (the real clock), Debug (the console),
-// Application, Screen, Input (no device: nothing is pressed), SystemInfo and PlayerPrefs (a file
+// Application, Screen, Input (no device: nothing is pressed) and PlayerPrefs (a file
 // under Application.persistentDataPath).
 using System;
 using System.Collections.Generic;
@@ -27,11 +27,6 @@ namespace UnityEngine
 		public static float time
 		{
 			get { return frameCount == 0 ? realtimeSinceStartup : frameTime; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return time; }
 		}
 
 		public static float realtimeSinceStartup
@@ -71,10 +66,8 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
 		public static void LogException(Exception exception, Object context) { Write("Exception: ", exception); }
-		public static void Break() { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	public enum RuntimePlatform
@@ -97,23 +90,12 @@ namespace UnityEngine
 		/// <summary>The platform the game believes it runs on; the host may set it.</summary>
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
-		public static bool isEditor
-		{
-			get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-		}
-
 		public static bool isPlaying
 		{
 			get { return true; }
 		}
 
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; }
 		public static string version { get; set; } = "1.0";
 
 		/// <summary>A writable folder; the host (the Player, a test) sets it.</summary>
@@ -135,16 +117,6 @@ namespace UnityEngine
 		public static string dataPath
 		{
 			get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
-		}
-
-		public static string streamingAssetsPath
-		{
-			get { return Path.Combine(dataPath, "StreamingAssets"); }
-		}
-
-		public static string temporaryCachePath
-		{
-			get { return Path.GetTempPath(); }
 		}
 
 		/// <summary>Set when the game asks to quit; the host ends its loop.</summary>
@@ -170,24 +142,6 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get { return 96f; } }
-		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
-	public static class SystemInfo
-	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-		public static string deviceModel { get { return "PC"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static int systemMemorySize { get { return 4096; } }
 	}
 
 	public enum KeyCode
@@ -204,38 +158,11 @@ namespace UnityEngine
 		Mouse0 = 323
 	}
 
-	public enum TouchPhase
-	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
-	}
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-	}
-
 	/// <summary>No device here: no key, button or touch is ever down.</summary>
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { return new Touch(); }
-		public static bool multiTouchEnabled { get; set; }
-		public static float GetAxis(string axisName) { return 0f; }
-		public static bool anyKeyDown { get { return false; } }
 	}
 
 	/// <summary>Kept in one file under Application.persistentDataPath, written on every change.</summary>
@@ -309,7 +236,6 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 
 		public static string GetString(string key)
 		{
@@ -346,28 +272,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			lock (typeof(PlayerPrefs))
-			{
-				Values.Remove(key);
-				Save();
-			}
-		}
-
-		public static void DeleteAll()
-		{
-			lock (typeof(PlayerPrefs))
-			{
-				Values.Clear();
-				Save();
-			}
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -103,19 +103,9 @@ namespace UnityEngine
 			foreach (Transform child in children.ToArray()) child.SetParent(null, true);
 		}
 
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
 		public void SetAsLastSibling()
 		{
 			SetSiblingIndex(int.MaxValue);
-		}
-
-		public int GetSiblingIndex()
-		{
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
 		}
 
 		public void SetSiblingIndex(int index)
@@ -124,15 +114,6 @@ namespace UnityEngine
 			List<Transform> list = parentTransform.children;
 			list.Remove(this);
 			list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-			{
-				if (t == other) return true;
-			}
-			return false;
 		}
 
 		/// <summary>A child by name or by path "a/b"; null when there is none.</summary>
@@ -251,16 +232,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d)
-		{
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
 		public void Translate(Vector3 translation)
 		{
 			localPosition += translation;
@@ -281,8 +252,5 @@ namespace UnityEngine
 			Rotate(new Vector3(x, y, z));
 		}
 
-		public void LookAt(Transform target)
-		{
-		}
 	}
 }

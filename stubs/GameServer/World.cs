@@ -1,0 +1,138 @@
+// Stand-in for the game's server: the accounts and their players, kept in memory, and the
+// handlers of the request codes (the methods marked [Code]).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	/// <summary>Marks a method (Session, JsonObject content) as the handler of a request code.</summary>
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+	public sealed class CodeAttribute : Attribute
+	{
+		public readonly int code;
+
+		public CodeAttribute(int code)
+		{
+			this.code = code;
+		}
+	}
+
+	/// <summary>A player's state in the shapes the client reads: "info" is the player info (fields "1"…"19").</summary>
+	public class Player
+	{
+		public readonly string account;
+		public readonly JsonObject state;
+
+		public Player(string account, JsonObject state)
+		{
+			this.account = account;
+			this.state = state;
+		}
+
+		public JsonObject Info
+		{
+			get { return state["info"].AsObject(); }
+		}
+
+		public JsonArray List(string name)
+		{
+			if (state[name] == null) state[name] = new JsonArray();
+			return state[name].AsArray();
+		}
+
+		public int Int(string field)
+		{
+			return (int)Info[field];
+		}
+
+		public void Add(string field, int amount)
+		{
+			Info[field] = Int(field) + amount;
+		}
+	}
+
+	public partial class World
+	{
+		private static readonly Dictionary<int, MethodInfo> handlers = new Dictionary<int, MethodInfo>();
+		private readonly JsonObject seed;
+		private readonly int gamePort;
+		private readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
+		private readonly Dictionary<string, string> sessionAccounts = new Dictionary<string, string>();
+		private readonly List<Session> online = new List<Session>();
+		private readonly Dictionary<string, JsonNode> tables = new Dictionary<string, JsonNode>();
+
+		static World()
+		{
+			foreach (MethodInfo m in typeof(World).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+			{
+				foreach (CodeAttribute c in m.GetCustomAttributes<CodeAttribute>()) handlers[c.code] = m;
+			}
+		}
+
+		public World(string seedText, int gamePort)
+		{
+			seed = JsonNode.Parse(seedText).AsObject();
+			this.gamePort = gamePort;
+			foreach (KeyValuePair<string, JsonNode> account in seed["accounts"].AsObject())
+				players[account.Key] = new Player(account.Key, account.Value.DeepClone().AsObject());
+		}
+
+		public string ServerList()
+		{
+			JsonArray list = seed["servers"].DeepClone().AsArray();
+			foreach (JsonNode server in list)
+			{
+				if (server["port"] == null) server["port"] = gamePort;
+			}
+			return list.ToJsonString();
+		}
+
+		public void Handle(Session session, int code, JsonObject content)
+		{
+			lock (this)
+			{
+				MethodInfo handler;
+				if (!handlers.TryGetValue(code, out handler))
+				{
+					Console.WriteLine("no handler for " + code);
+					return;
+				}
+				try
+				{
+					handler.Invoke(this, new object[] { session, content });
+				}
+				catch (TargetInvocationException ex)
+				{
+					Console.WriteLine("error in " + code + ": " + ex.InnerException);
+				}
+			}
+		}
+
+		public void Left(Session session)
+		{
+			lock (this) online.Remove(session);
+		}
+
+		/// <summary>A table of the client's data (data/…), as the client reads it.</summary>
+		public JsonNode Table(string path)
+		{
+			JsonNode table;
+			if (!tables.TryGetValue(path, out table))
+				tables[path] = table = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, path + ".txt")));
+			return table;
+		}
+
+		private static string Text(JsonObject content, string key)
+		{
+			return content[key] == null ? null : content[key].ToString();
+		}
+
+		private static int Number(JsonObject content, string key)
+		{
+			return int.Parse(content[key].ToString());
+		}
+	}
+}
