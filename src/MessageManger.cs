@@ -49,12 +49,15 @@ public static class MessageManger
 		}
 	}
 
+	/// <summary>
+	/// Whether the message has a listener whose target object, if it has one, is still there.
+	/// </summary>
 	public static bool hasMessage(string msg)
 	{
 		lock (listeners)
 		{
 			List<Listener> list;
-			return listeners.TryGetValue(msg, out list) && list.Count > 0;
+			return listeners.TryGetValue(msg, out list) && list.Exists(l => (object)l.target == null || l.target != null);
 		}
 	}
 

@@ -43,6 +43,29 @@ namespace GameServer
 			session.Send(1010, 1, new JsonObject { ["1"] = player.Info.DeepClone(), ["2"] = 0 });
 		}
 
+		/// <summary>
+		/// The army list ("1"). The client asks for it once its tables are loaded, so the player's
+		/// commanders (1310), army parts (1110), props (1405) and daily counters (1204) are pushed
+		/// first.
+		/// </summary>
+		[Code(1104)]
+		private void ArmyList(Session session, JsonObject content)
+		{
+			Player player = session.player;
+			session.Send(1310, 1, new JsonObject { ["1"] = true, ["2"] = player.List("commanders").DeepClone() });
+			session.Send(1110, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("elements").DeepClone() });
+			session.Send(1405, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("props").DeepClone() });
+			session.Send(1204, 1, new JsonObject { ["1"] = true, ["2"] = player.List("counters").DeepClone() });
+			session.Send(1104, 1, new JsonObject { ["1"] = player.List("armies").DeepClone() });
+		}
+
+		/// <summary>The activity list (push 2801).</summary>
+		[Code(2800)]
+		private void ActivityList(Session session, JsonObject content)
+		{
+			session.Send(2801, 1, new JsonObject { ["1"] = seed["activities"]?.DeepClone() ?? new JsonArray() });
+		}
+
 		/// <summary>The server time in seconds (push 2400).</summary>
 		[Code(2401)]
 		private void ServerTime(Session session, JsonObject content)

@@ -43,6 +43,13 @@ namespace GameServer
 			return state[name].AsArray();
 		}
 
+		/// <summary>A map of ids to counts ("elements", "props").</summary>
+		public JsonObject Counts(string name)
+		{
+			if (state[name] == null) state[name] = new JsonObject();
+			return state[name].AsObject();
+		}
+
 		public int Int(string field)
 		{
 			return (int)Info[field];

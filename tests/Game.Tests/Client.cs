@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The game as the Player starts it (one object with GameStart), against the server stand-in
+	/// on free loopback ports. Each client begins with a new scene, GameData and PlayerPrefs; the
+	/// socket and its services live on, as they do in the program.
+	/// </summary>
+	internal sealed class Client : IDisposable
+	{
+		public readonly GameServer.World server;
+
+		public Client(string channel = "none", bool withServer = true)
+		{
+			Clear();
+			GameData.Instance = new GameData();
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			int http = FreePort(), login = FreePort(), game = FreePort();
+			if (withServer)
+			{
+				server = new GameServer.World(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), game);
+				GameServer.Program.Start(server, http, login, game);
+			}
+			new GameObject("Main").AddComponent<GameStart>();
+			GameData.serverList = "http://127.0.0.1:" + http + "/serverlist";
+			GameData.loginPort = login;
+			GameData.Instance.partnerPlatform = channel;
+		}
+
+		private static int FreePort()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
+		}
+
+		private static void Clear()
+		{
+			foreach (GameObject root in EngineLoop.Roots())
+			{
+				if (root.GetComponent<GameSocket>() == null) UnityEngine.Object.DestroyImmediate(root);
+			}
+		}
+
+		/// <summary>Runs frames until the condition holds; fails after the seconds given.</summary>
+		public void RunUntil(Func<bool> condition, float seconds = 10f)
+		{
+			Assert.True(EngineLoop.RunUntil(condition, seconds), "timed out");
+		}
+
+		public GameObject Find(string path)
+		{
+			return GameObject.Find("UI Root/MAPLAYER/" + path);
+		}
+
+		public string Label(string path)
+		{
+			return Find(path).GetComponent<UILabel>().text;
+		}
+
+		public void Click(string path)
+		{
+			Find(path).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>Logs in with a typed name on the login screen.</summary>
+		public void LogIn(string account)
+		{
+			RunUntil(() => Find("LoginPrefab/testInputUsernamePanel/Input Field") != null);
+			Find("LoginPrefab/testInputUsernamePanel/Input Field").GetComponent<UIInput>().value = account;
+			Click("LoginPrefab/testInputUsernamePanel/loginBtn");
+			RunUntil(() => Label("LoginPrefab/userInfoBgSprite/serverLabel") != "");
+			RunUntil(() => Find("LoginPrefab/chanageServerSpriteBtn") != null);
+		}
+
+		/// <summary>Logs in and enters the server chosen, up to the main city.</summary>
+		public void EnterMainCity(string account)
+		{
+			LogIn(account);
+			Click("LoginPrefab/startBgSpriteBtn");
+			RunUntil(() => Find("MainViewPrefab") != null && Find("MainBackViewPrefab") != null);
+			EngineLoop.Frame();
+		}
+
+		public void Dispose()
+		{
+			ServiceManager.Instance().loginService.socketClose();
+			Clear();
+			EngineLoop.Frame();
+		}
+	}
+}
