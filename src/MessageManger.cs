@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -50,15 +53,30 @@ public static class MessageManger
 	}
 
 	/// <summary>
-	/// Whether the message has a listener whose target object, if it has one, is still there.
+	/// Whether the calling class already listens to the message. A view asks it so that it adds
+	/// its listeners once, however often it is loaded; listeners of other classes don't count, nor
+	/// listeners whose target object is gone.
 	/// </summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static bool hasMessage(string msg)
 	{
+		Type caller = owner(new StackFrame(1).GetMethod().DeclaringType);
 		lock (listeners)
 		{
 			List<Listener> list;
-			return listeners.TryGetValue(msg, out list) && list.Exists(l => (object)l.target == null || l.target != null);
+			return listeners.TryGetValue(msg, out list)
+				&& list.Exists(l => ((object)l.target == null || l.target != null) && owner(l.fun.Method.DeclaringType) == caller);
 		}
+	}
+
+	/// <summary>
+	/// The class a method belongs to, taking a lambda's compiler-made class as its outer one.
+	/// </summary>
+	private static Type owner(Type type)
+	{
+		while (type.DeclaringType != null)
+			type = type.DeclaringType;
+		return type;
 	}
 
 	/// <summary>

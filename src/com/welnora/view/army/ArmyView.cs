@@ -143,8 +143,8 @@ namespace com.welnora.view.army {
         }
 
         void initEvent() {
-            // Guard against registering twice. If any earlier owner still holds
-            // "army_bag_open_response", none of these handlers or click listeners are attached.
+            // Guard against registering twice: hasMessage tells whether an ArmyView already
+            // listens to "army_bag_open_response".
             if (!MessageManger.hasMessage("army_bag_open_response")) {
                 MessageManger.addMessage("army_bag_open_response", onArmyBagOpenResponse, this.gameObject);
                 MessageManger.addMessage("army_list_notify_response", onArmyListNotifyResponse, this.gameObject);
