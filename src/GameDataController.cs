@@ -739,7 +739,7 @@ public class GameDataController {
         CommanderInfoModule commanderInfoModule = GameData.Instance.controller.getCommanderInfoModule(commanderId);
         // The talent table is replaced, not merged, so talents missing from data are dropped.
         commanderInfoModule.learnedTalents = new Hashtable();
-        foreach (DictionaryEntry item in data) {
+        foreach (DictionaryEntry item in (IDictionary)data) {
             commanderInfoModule.learnedTalents.Add(int.Parse(item.Key.ToString()), int.Parse(item.Value.ToString()));
         }
     }
@@ -1083,7 +1083,7 @@ public class GameDataController {
         // Only the first entry is ever judged: every branch below returns, so later conditions in
         // unlockCon are never checked. A condition with an unrecognised key falls through to the
         // next entry instead.
-        foreach (DictionaryEntry item in jsonData) {
+        foreach (DictionaryEntry item in (IDictionary)jsonData) {
             // This logs on every call, once per condition entry.
             Debug.Log(item.Key + "--Key--------------------------Value--" + item.Value);
             isUnlockVoid = false;
@@ -1091,7 +1091,7 @@ public class GameDataController {
             // An object value holds a nested {varName: required} pair, which is compared against
             // the player's int dynamic variables.
             if (jsonData2.IsObject) {
-                foreach (DictionaryEntry item2 in jsonData2) {
+                foreach (DictionaryEntry item2 in (IDictionary)jsonData2) {
                     // int.Parse throws a FormatException if the configured value is not an
                     // integer, and the whole unlock check fails with it.
                     requirementNum = int.Parse(item2.Value.ToString());
