@@ -18,7 +18,8 @@ namespace com.welnora.service.blackMarket
 			codes.SetValue(1510, 1);
 			codes.SetValue(1520, 2);
 			codes.SetValue(1507, 3);
-			// Index 4 is left unset. Code 1510 is registered at both index 1 and index 6.
+			codes.SetValue(1532, 4);	//退出黑市
+			// Code 1510 is registered at both index 1 and index 6.
 			codes.SetValue(1542, 5);		//商城类型描述信息
 			codes.SetValue(1510, 6);
 			codes.SetValue(1512, 7);
@@ -38,6 +39,9 @@ namespace com.welnora.service.blackMarket
 			}
 			else if (code == 1532) {
 				onBlackMarketLeaveResponse(data);
+			}
+			else if (code == 1510) {
+				onBlackMarketChooseResponse(data);
 			}
 			else if (code == 1520) {
 				onBlackMarketBuyResponse(data);

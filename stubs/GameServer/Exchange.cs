@@ -1,0 +1,107 @@
+// Stand-in for the game's server: the exchange centre (bullet exchange 1402, lucky draw 1400) and
+// the handing out of bought or won items.
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public partial class World
+	{
+		/// <summary>What the lucky draw hands out, in turn: props, army parts and an army.</summary>
+		private static readonly int[] drawPrizes = { 9246, 5005, 9101, 1102, 9245, 5021 };
+
+		/// <summary>
+		/// Exchanges bullets ("9") for the item of the row of exchange/bulletExchange: pushes the
+		/// bullets (1203) and the item, then replies with the item id ("1").
+		/// </summary>
+		[Code(1402)]
+		private void Exchange(Session session, JsonObject content)
+		{
+			Player player = session.player;
+			int itemId = Number(content, "itemId"), count = Number(content, "itemCount");
+			JsonNode row = Row("data/exchange/bulletExchange", "itemId", itemId);
+			int cost = row == null ? 0 : (int)row["price"] * count;
+			if (row == null || player.Int("9") < cost)
+			{
+				session.Send(1402, 0, null);
+				return;
+			}
+			player.Add("9", -cost);
+			session.Send(1203, 1, new JsonObject { ["1"] = -cost, ["2"] = player.Int("9") });
+			Give(session, itemId, count);
+			session.Send(1402, 1, new JsonObject { ["1"] = itemId });
+		}
+
+		/// <summary>
+		/// Draws with the row of draw/drawConfig: takes its price in gold (currency 115) or diamonds
+		/// (114), gives its bullets and drawTimes prizes, then replies with the buy type ("1"), the
+		/// draw id ("2") and the prizes ("3").
+		/// </summary>
+		[Code(1400)]
+		private void Draw(Session session, JsonObject content)
+		{
+			Player player = session.player;
+			JsonNode row = Row("data/draw/drawConfig", "id", Number(content, "drawId"));
+			string money = row != null && (int)row["currency"] == 114 ? "5" : "4";
+			if (row == null || player.Int(money) < (int)row["price"])
+			{
+				session.Send(1400, 0, null);
+				return;
+			}
+			int price = (int)row["price"], amount = (int)row["amount"];
+			player.Add(money, -price);
+			session.Send(money == "5" ? 1201 : 1200, 1, new JsonObject { ["1"] = price, ["2"] = player.Int(money) });
+			player.Add("9", amount);
+			session.Send(1203, 1, new JsonObject { ["1"] = amount, ["2"] = player.Int("9") });
+			JsonArray prizes = new JsonArray();
+			for (int i = 0; i < (int)row["drawTimes"]; i++)
+			{
+				JsonNode draws = player.state["draws"] ?? 0;
+				int prize = drawPrizes[(int)draws % drawPrizes.Length];
+				player.state["draws"] = (int)draws + 1;
+				Give(session, prize, 1);
+				prizes.Add(prize);
+			}
+			session.Send(1400, 1, new JsonObject { ["1"] = (int)row["buyType"], ["2"] = (int)row["id"], ["3"] = prizes });
+		}
+
+		/// <summary>
+		/// Gives an item and pushes it: a prop (1405) or an army part (1110) with its new count, or
+		/// a new army (1108).
+		/// </summary>
+		private void Give(Session session, int itemId, int count)
+		{
+			Player player = session.player;
+			string key = itemId.ToString();
+			if (Row("data/prop/prop", "id", itemId) != null || Row("data/army/armyElement", "id", itemId) != null)
+			{
+				bool prop = Row("data/prop/prop", "id", itemId) != null;
+				JsonObject counts = player.Counts(prop ? "props" : "elements");
+				counts[key] = (counts[key] == null ? 0 : (int)counts[key]) + count;
+				session.Send(prop ? 1405 : 1110, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { [key] = (int)counts[key] } });
+				return;
+			}
+			JsonArray armies = new JsonArray();
+			for (int i = 0; i < count; i++)
+			{
+				JsonObject army = new JsonObject
+				{
+					["1"] = player.Info["1"] + "-a" + (player.List("armies").Count + 1),
+					["2"] = itemId, ["3"] = 0, ["4"] = 0, ["5"] = 0, ["6"] = new JsonObject(), ["7"] = 1
+				};
+				player.List("armies").Add(army);
+				armies.Add(army.DeepClone());
+			}
+			session.Send(1108, 1, new JsonObject { ["1"] = armies });
+		}
+
+		/// <summary>The row of a table whose field holds the value, or null.</summary>
+		private JsonNode Row(string table, string field, int value)
+		{
+			foreach (JsonNode row in Table(table).AsArray())
+			{
+				if ((int)row[field] == value) return row;
+			}
+			return null;
+		}
+	}
+}
