@@ -147,15 +147,5 @@ namespace GameServer
 			foreach (var slot in commander["8"].AsObject()) used += (int)slot.Value;
 			return used;
 		}
-
-		/// <summary>The first row of a data table whose field has the value.</summary>
-		private JsonNode Row(string table, string field, int value)
-		{
-			foreach (JsonNode r in Table(table).AsArray())
-			{
-				if ((int)r[field] == value) return r;
-			}
-			return null;
-		}
 	}
 }

@@ -93,15 +93,5 @@ namespace GameServer
 			}
 			session.Send(1108, 1, new JsonObject { ["1"] = armies });
 		}
-
-		/// <summary>The row of a table whose field holds the value, or null.</summary>
-		private JsonNode Row(string table, string field, int value)
-		{
-			foreach (JsonNode row in Table(table).AsArray())
-			{
-				if ((int)row[field] == value) return row;
-			}
-			return null;
-		}
 	}
 }

@@ -132,6 +132,16 @@ namespace GameServer
 			return table;
 		}
 
+		/// <summary>The first row of a data table whose field has the value, or null.</summary>
+		private JsonNode Row(string table, string field, int value)
+		{
+			foreach (JsonNode row in Table(table).AsArray())
+			{
+				if ((int)row[field] == value) return row;
+			}
+			return null;
+		}
+
 		private static string Text(JsonObject content, string key)
 		{
 			return content[key] == null ? null : content[key].ToString();
