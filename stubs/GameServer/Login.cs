@@ -56,6 +56,7 @@ namespace GameServer
 			session.Send(1110, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("elements").DeepClone() });
 			session.Send(1405, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("props").DeepClone() });
 			session.Send(1204, 1, new JsonObject { ["1"] = true, ["2"] = player.List("counters").DeepClone() });
+			SocialPushes(session);
 			session.Send(1104, 1, new JsonObject { ["1"] = player.List("armies").DeepClone() });
 		}
 

@@ -1,7 +1,8 @@
 // Stand-in for the game's server, loopback only, state in memory. It serves the server list over
 // HTTP (GET /serverlist) and speaks the client's socket protocol on the login port and the game
 // port: a request is one line {"code":"N","content":{...}}, a reply one line
-// {"code":N,"status":S,"content":{...}}. Accounts and their players come from seed.json.
+// {"code":N,"status":S,"content":{...}}. Accounts and their players come from seed.json. Lines
+// typed at its console push chat messages (see World.Command).
 //   dotnet run --project stubs/GameServer [--http 8480] [--login 8470] [--game 8471] [--seed seed.json]
 using System;
 using System.IO;
@@ -28,6 +29,8 @@ namespace GameServer
 			World world = new World(File.ReadAllText(seed), game);
 			Start(world, http, login, game);
 			Console.WriteLine("server list http://127.0.0.1:" + http + "/serverlist, login port " + login + ", game port " + game);
+			string line;
+			while ((line = Console.ReadLine()) != null) world.Command(line);
 			Thread.Sleep(Timeout.Infinite);
 		}
 
