@@ -29,6 +29,9 @@ namespace com.welnora.service.friend
             codes[4] = 2615;
             //好友邀请列表通知
             codes[5] = 2608;
+            // 2600 is the list request code; its reply is accepted and ignored, and the list
+            // itself arrives as 2601.
+            codes[6] = 2600;
 
         }
 

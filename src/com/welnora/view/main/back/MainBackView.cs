@@ -112,6 +112,7 @@ namespace com.welnora.view.main.back
             MessageManger.addMessage("pkOutEvent", onPKOutEvent, gameObject);
             MessageManger.addMessage("chanage_player_sp", onChangePlayerSpValue, gameObject);
             MessageManger.addMessage("platform_role_data", platformRoleData, gameObject);
+            MessageManger.addMessage("radio_world_msg_notify_response", onRadioWorldMsgNotify, gameObject);
         }
 
      /// <summary>
@@ -132,6 +133,7 @@ namespace com.welnora.view.main.back
          MessageManger.remove("pkOutEvent", gameObject);
          MessageManger.remove("chanage_player_sp", gameObject);
          MessageManger.remove("platform_role_data",  gameObject);
+         MessageManger.remove("radio_world_msg_notify_response", gameObject);
          SoundManager.instance().removeSound(SoundData.MUSIC_MAIN);
 
      }
@@ -225,6 +227,13 @@ namespace com.welnora.view.main.back
         private void onPlayerDinamicChangeNotifyResponse(object[] datas)
         {
             checkHasTaskFinish();
+        }
+
+        private void onRadioWorldMsgNotify(object[] datas)
+        {
+            // The ticker plays the queued broadcasts and closes itself once they are done; an open
+            // one takes the new broadcast from the same queue.
+            SceneManger.Instance.enter("prefabs/worldRadio/WorldRadioViewPrefab", GameLayer.POPLAYER.GetHashCode());
         }
 
         private void onMailArmyBagNotEnough(object[] datas)
