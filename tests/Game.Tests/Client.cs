@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,8 @@ namespace Game.Tests
 		public Client(string channel = "none", bool withServer = true)
 		{
 			Clear();
+			// PlatformManager keeps the channel adapter it found on the camera of an earlier scene.
+			typeof(PlatformManager).GetField("adapter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			GameData.Instance = new GameData();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 			int http = FreePort(), login = FreePort(), game = FreePort();

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -75,8 +74,6 @@ namespace Game.Tests
 		public void ADiamondPackGoesToTheChannelWhichLeavesItUnpaid()
 		{
 			SdkSettings.account = "player1";
-			// The adapter found on an earlier test's camera stays cached; this scene's camera has its own.
-			typeof(PlatformManager).GetField("adapter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			using (Client client = new Client("qh"))
 			{
 				client.RunUntil(() => GameData.Instance.loginName == "player1");
