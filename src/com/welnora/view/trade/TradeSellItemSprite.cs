@@ -187,6 +187,10 @@ namespace com.welnora.view.trade{
 				GameTools.alert("达到VIP3可以参与交易");
 				return;
 			}
+			if(isSell){
+				parentSellPanel.showResetTipPanel(tradeInfoModule);
+				return;
+			}
 			// This is only a check on the client. The buy request still goes out with just the
 			// tradeId.
 			if(GameData.Instance.playerInfo.diamond < tradeInfoModule.diamond){

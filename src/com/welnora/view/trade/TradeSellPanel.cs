@@ -153,6 +153,13 @@ namespace com.welnora.view.trade{
 			}
 		}
 
+		/**显示重新出售或下架界面**/
+		public void showResetTipPanel(TradeInfoModule tradeInfoModule){
+			TradeSellResetTipPanel resetTipPanel = transform.Find("resetTipPanel").GetComponent<TradeSellResetTipPanel>();
+			resetTipPanel.gameObject.SetActive(true);
+			resetTipPanel.loadData(tradeInfoModule);
+		}
+
 		private void onNotify(object[] datas){
 			isRefresh = true;
 			showScrollItems();
