@@ -213,8 +213,7 @@ public class ActivityToggleGroup : BaseMonoBehaviour
     }
 
     /// <summary>
-    /// Shows the reward hint on each tab whose module subtype appears in the award list. Hidden
-    /// tabs are updated too, using whatever module they last held.
+    /// Shows the reward hint on each shown tab whose module subtype appears in the award list.
     /// </summary>
     private void updateTogglesTipLogos()
     {
@@ -229,7 +228,7 @@ public class ActivityToggleGroup : BaseMonoBehaviour
                 subTypes.Add(activityModule.subType);
             }
         }
-        for (int i = 0; i < toggles.Length; i++)
+        for (int i = 0; i < showCount; i++)
         {
             com.welnora.module.activity.ActivityModule activityModule = toggles[i].GetComponent<ActivityItem>().activityModule;
 

@@ -59,13 +59,6 @@ namespace GameServer
 			session.Send(1104, 1, new JsonObject { ["1"] = player.List("armies").DeepClone() });
 		}
 
-		/// <summary>The activity list (push 2801).</summary>
-		[Code(2800)]
-		private void ActivityList(Session session, JsonObject content)
-		{
-			session.Send(2801, 1, new JsonObject { ["1"] = seed["activities"]?.DeepClone() ?? new JsonArray() });
-		}
-
 		/// <summary>The server time in seconds (push 2400).</summary>
 		[Code(2401)]
 		private void ServerTime(Session session, JsonObject content)
