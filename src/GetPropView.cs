@@ -96,8 +96,9 @@ public class GetPropView : MonoBehaviour
         propNameLabel.text = nameLabelText;
         outputId = getOutputId();
         PropInfoModule propInfoModule = GameData.Instance.controller.getPropInfoModule(outputId);//得到材料的玩家拥有量
+        ArmyElementInfoModule elementInfoModule = elementModule == null ? null : GameData.Instance.controller.getArmyElementInfoModule(outputId);
         // A missing info module means the player owns none, e.g. "0/5" when needNum is 5.
-        numLabel.text = (propInfoModule == null ? 0 : propInfoModule.count) + "/" + needNum;//设置数值
+        numLabel.text = (elementInfoModule != null ? elementInfoModule.count : propInfoModule == null ? 0 : propInfoModule.count) + "/" + needNum;//设置数值
         List<BattleSchoolModule> datas = GameData.Instance.controller.getBattleSchoolModuleByOutputPropId(outputId,3);//获得能获得材料的关卡列表
         print(outputId + "----------------"+datas.Count);
         List<Transform> childrens = grid.GetChildList();

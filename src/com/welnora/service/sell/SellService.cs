@@ -5,7 +5,7 @@ namespace com.welnora.service.sell{
 
 		public SellService() : base() 
 		{
-			codes[0] = 1810;
+			codes[0] = 2500;
 		}
 
 		#region implemented abstract members of BaseService
