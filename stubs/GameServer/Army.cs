@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the player's armies (assemble, deploy, refit, upgrade, skills,
-// armory places, sale), material assembly and exchange for bullets. Each handler takes the cost,
-// pushes what changed (gold 1200, diamonds 1201, bullets 1203, parts 1110, props 1405, armies
-// 1108), then replies; a request the player cannot pay gets status 0.
+// armory places, sale) and material assembly. Each handler takes the cost, pushes what changed
+// (gold 1200, diamonds 1201, parts 1110, props 1405, armies 1108), then replies; a request the
+// player cannot pay gets status 0.
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -185,41 +185,6 @@ namespace GameServer
 			army["5"] = 1;
 			session.Send(1108, 1, new JsonObject { ["1"] = new JsonArray(army) });
 			session.Send(2500, 1, new JsonObject { ["1"] = Text(content, "itemId") });
-		}
-
-		/// <summary>Exchanges bullets for one item "itemId" at its price in exchange/bulletExchange: a prop, an army part or an army.</summary>
-		[Code(1402)]
-		private void Exchange(Session session, JsonObject content)
-		{
-			Player player = session.player;
-			JsonNode row = Row("data/exchange/bulletExchange", "itemId", Number(content, "itemId"));
-			if (row == null || !Has(player, "9", (int)row["price"]))
-			{
-				session.Send(1402, 0, null);
-				return;
-			}
-			player.Add("9", -(int)row["price"]);
-			session.Send(1203, 1, new JsonObject { ["1"] = (int)row["price"], ["2"] = player.Int("9") });
-			string id = row["itemId"].ToString();
-			if (Row("data/army/army", "armyId", (int)row["itemId"]) != null)
-				session.Send(1108, 1, new JsonObject { ["1"] = new JsonArray(NewArmy(player, (int)row["itemId"]).DeepClone()) });
-			else
-			{
-				bool part = Row("data/army/armyElement", "id", (int)row["itemId"]) != null;
-				JsonObject counts = player.Counts(part ? "elements" : "props");
-				counts[id] = (counts[id] == null ? 0 : (int)counts[id]) + 1;
-				session.Send(part ? 1110 : 1405, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { [id] = (int)counts[id] } });
-			}
-			session.Send(1402, 1, new JsonObject { ["1"] = (int)row["itemId"] });
-		}
-
-		private JsonNode Row(string table, string key, int value)
-		{
-			foreach (JsonNode r in Table(table).AsArray())
-			{
-				if ((int)r[key] == value) return r;
-			}
-			return null;
 		}
 
 		private JsonNode SkillRow(string skillId, int level)
