@@ -6,7 +6,8 @@ using UnityEngine;
 /// objects (the main camera with the channel adapter and ShareSDK, the services with their socket,
 /// the logo) and answers the start-up messages: the logo's end opens the login view,
 /// socket_connect connects to the login server, the game server's connect sends the session login
-/// for the server chosen, a time-out alerts, and the channel's init lets the login view sign in.
+/// for the server chosen, a time-out alerts, the channel's init lets the login view sign in, and
+/// a new account starts the newbie guide.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -27,6 +28,7 @@ public class GameStart : MonoBehaviour
 		MessageManger.addMessage("connect_success", onConnectSuccess, gameObject);
 		MessageManger.addMessage("SocketTimeOut", onSocketTimeOut, gameObject);
 		MessageManger.addMessage("platformSdkInitState", onPlatformSdkInitState, gameObject);
+		MessageManger.addMessage("start_guide_event", onStartGuideEvent, gameObject);
 		Singleton<SceneManger>.Instance.enter("prefabs/logo/LogoPrefab", (int)GameLayer.MAPLAYER);
 	}
 
@@ -78,5 +80,14 @@ public class GameStart : MonoBehaviour
 	private void onPlatformSdkInitState(object[] args)
 	{
 		GameData.Instance.isPlatformSdkInited = (bool)args[0];
+	}
+
+	/// <summary>
+	/// A new account (session login 7): the guide manager opens and starts the new player's guide.
+	/// </summary>
+	private void onStartGuideEvent(object[] args)
+	{
+		Singleton<SceneManger>.Instance.enter(GamePrefabPath.GuideManagerViewPrefab(), (int)GameLayer.MAPLAYER).GetComponent<GuideManagerView>().loadData();
+		MessageManger.sendMessage("guide_start");
 	}
 }

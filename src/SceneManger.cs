@@ -77,9 +77,13 @@ public class SceneManger : Singleton<SceneManger>
 		exitAllButThese("prefabs/main/back/MainBackViewPrefab");
 	}
 
+	/// <summary>
+	/// Closes every screen but those given. The alerts stay: the screens that close all others
+	/// still alert afterwards (the newbie guide's name view, the main city after its tips).
+	/// </summary>
 	public void exitAllButThese(params string[] paths)
 	{
-		List<string> keep = new List<string>(paths);
+		List<string> keep = new List<string>(paths) { "prefabs/components/AlertPrefab" };
 		foreach (KeyValuePair<string, GameObject> scene in scenes.ToArray())
 		{
 			if (!keep.Contains(scene.Key))
@@ -124,7 +128,7 @@ public class SceneManger : Singleton<SceneManger>
 	{
 		if (uiRoot == null)
 		{
-			uiRoot = GameObject.Find("UI Root") ?? new GameObject("UI Root", typeof(UIRoot));
+			uiRoot = GameObject.Find("UI Root") ?? new GameObject("UI Root", typeof(UIRoot), typeof(UIPanel));
 			DontDestroyOnLoad(uiRoot);
 		}
 		string name = ((GameLayer)layer).ToString();

@@ -8,6 +8,7 @@ using com.welnora.module.commander;
 using Assets.scripts.guide;
 using Assets.scripts;
 using BelneTor;
+using LitJson;
 
 /// <summary>
 /// Drives the new-player flow and the follow-up guides. At most one guide runs at a time, because
@@ -90,6 +91,24 @@ public class GuideManagerView : BaseMonoBehaviour
     private void initData()
     {
         gameData = GameData.Instance;
+        ResourceManger.Instance.loadFile("data/guide/guideMask", null, onGuideFileLoaded);
+        ResourceManger.Instance.loadFile("data/guide/guideSpeak", null, onGuideFileLoaded);
+    }
+
+    /// <summary>
+    /// The guides' mask and speech tables, which every guide reads its steps from.
+    /// </summary>
+    private void onGuideFileLoaded(params object[] param)
+    {
+        JsonData table = core.utils.JsonUtil.ToObject(param[0].ToString());
+        if ((string)param[1] == "data/guide/guideMask")
+        {
+            gameData.guideMaskModuleList = gameData.moduleFactory.createGuideMaskModuleList(table);
+        }
+        else
+        {
+            gameData.guideSpeakModuleList = gameData.moduleFactory.createGuideSpeakModuleList(table);
+        }
     }
 
 
@@ -116,6 +135,7 @@ public class GuideManagerView : BaseMonoBehaviour
         addMessage("guideInputNameViewOpened", new CallFun(onInputNameViewOpened), this.gameObject);
         addMessage("mainViewOpened", new CallFun(onMainViewOpened), this.gameObject);
         addMessage("guideStoryLineViewClosed", new CallFun(onStoryLineViewClosed), this.gameObject);
+        addMessage("loadFileCompleteEvent", new CallFun(onLoadFilesComplete), this.gameObject);
     }
 
 
