@@ -35,6 +35,7 @@ namespace GameServer
 			}
 			if (!players.TryGetValue(account, out player))
 			{
+				roleless[session] = account;
 				session.Send(1010, 1, new JsonObject { ["2"] = 7 });
 				return;
 			}
