@@ -93,9 +93,11 @@ namespace Game.Tests
 			EngineLoop.Frame();
 		}
 
+		/// <summary>Closes the socket and lets the replies still on their way land in this client's scene, then clears it.</summary>
 		public void Dispose()
 		{
 			ServiceManager.Instance().loginService.socketClose();
+			EngineLoop.Run(0.2f);
 			Clear();
 			EngineLoop.Frame();
 		}
