@@ -1,11 +1,13 @@
 using com.welnora.module.atlas;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
 /// Finds the atlas that holds a picture, and the picture's sprite name, from the ids of the
 /// game's data: armies are "103_" and their id, army parts "icon_" and theirs, props their bare
 /// id, commanders "102_" (GameDataController.getCommanderLogoName). Commander, skill and prop
-/// skill atlases come from the atlas table (GameDataController.getAltasPathById).
+/// skill atlases come from the atlas table (data/atlas/atlas, read on the first such lookup;
+/// GameDataController.getAltasPathById).
 /// </summary>
 public static class AtlasManager
 {
@@ -23,6 +25,8 @@ public static class AtlasManager
 
 	public static UIAtlas getAtlasById(AtlasType type, int id, string subType = null)
 	{
+		if (GameData.Instance.atlasDataModules.Count == 0)
+			GameData.Instance.atlasDataModules = GameData.Instance.moduleFactory.createAltasDataModuleList(JsonMapper.ToObject(Resources.Load<TextAsset>("data/atlas/atlas").text));
 		return load(GameData.Instance.controller.getAltasPathById(type, id, subType));
 	}
 

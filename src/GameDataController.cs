@@ -1253,7 +1253,7 @@ public class GameDataController {
 
 
         if (dataType1!=null) {
-            foreach (DictionaryEntry item in dataType1) {
+            foreach (DictionaryEntry item in (IDictionary)dataType1) {
                 if (module.boolVars.ContainsKey(item.Key.ToString())) {
                     // bool.Parse and int.Parse throw on malformed values, leaving the variables
                     // before the bad entry already applied.
@@ -1264,7 +1264,7 @@ public class GameDataController {
             }
         }
         if (dataType2!=null) {
-            foreach (DictionaryEntry item in dataType2) {
+            foreach (DictionaryEntry item in (IDictionary)dataType2) {
                 if (module.intVars.ContainsKey(item.Key.ToString())) {
                     module.intVars[item.Key.ToString()] = int.Parse(item.Value.ToString());
                 } else {
@@ -1273,7 +1273,7 @@ public class GameDataController {
             }
         }
         if (dataType3!=null) {
-            foreach (DictionaryEntry item in dataType3) {
+            foreach (DictionaryEntry item in (IDictionary)dataType3) {
                 if (module.strVars.ContainsKey(item.Key.ToString())) {
                     module.strVars[item.Key.ToString()] = item.Value.ToString();
                 } else {

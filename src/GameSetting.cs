@@ -6,6 +6,6 @@ public class GameSetting
     public bool isMusic = true;
     public bool isSound = true;
     public int sessionConnectCount = 0;
-    public string version = "V1.0.0.1";
+    public string version = "1.0.0.1";
     public string sessionId = string.Empty;
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 /// the logo) and answers the start-up messages: the logo's end opens the login view,
 /// socket_connect connects to the login server, the game server's connect sends the session login
 /// for the server chosen, a time-out alerts, and the channel's init lets the login view sign in.
+/// Leaving the game (the settings' logout, the channel's logout or account switch) goes back to
+/// a new login view; the login music plays there until musicLoginCtrl stops it.
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -15,11 +17,12 @@ public class GameStart : MonoBehaviour
 	/// Set by connect_success, which comes on the socket's thread; Update acts on it.
 	/// </summary>
 	private volatile bool connectDone;
+	private GameObject mainCamera;
 
 	void Awake()
 	{
 		readSettings();
-		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(PlateformController), typeof(ShareSDKInit));
+		mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(PlateformController), typeof(ShareSDKInit));
 		mainCamera.tag = "MainCamera";
 		ServiceManager.Instance();
 		MessageManger.addMessage("enterGame", onEnterGame, gameObject);
@@ -27,6 +30,11 @@ public class GameStart : MonoBehaviour
 		MessageManger.addMessage("connect_success", onConnectSuccess, gameObject);
 		MessageManger.addMessage("SocketTimeOut", onSocketTimeOut, gameObject);
 		MessageManger.addMessage("platformSdkInitState", onPlatformSdkInitState, gameObject);
+		MessageManger.addMessage("backToLoginView", onBackToLoginView, gameObject);
+		MessageManger.addMessage("logoutEvent", onBackToLoginView, gameObject);
+		MessageManger.addMessage("platformSdkChangeAccountSuccess", onBackToLoginView, gameObject);
+		MessageManger.addMessage("musicLoginCtrl", onMusicLoginCtrl, gameObject);
+		MessageManger.addMessage("mainCameraCtrl", onMainCameraCtrl, gameObject);
 		Singleton<SceneManger>.Instance.enter("prefabs/logo/LogoPrefab", (int)GameLayer.MAPLAYER);
 	}
 
@@ -40,6 +48,11 @@ public class GameStart : MonoBehaviour
 		GameData.shareUrl = (string)settings["shareUrl"];
 		GameData.Instance.partnerPlatform = (string)settings["partnerPlatform"];
 		GameData.Instance.platId = (string)settings["platId"];
+		GameData.newApkVersion = (string)settings["newApkVersion"];
+		GameData.downloadApkUrl = (string)settings["downloadApkUrl"];
+		// SettingView keeps 1 for on and 2 for off.
+		GameData.Instance.gameSetting.isMusic = PlayerPrefs.GetInt("isMusic") != 2;
+		GameData.Instance.gameSetting.isSound = PlayerPrefs.GetInt("isSound") != 2;
 	}
 
 	void Update()
@@ -56,6 +69,28 @@ public class GameStart : MonoBehaviour
 	private void onEnterGame(object[] args)
 	{
 		Singleton<SceneManger>.Instance.enter("prefabs/login/LoginPrefab", (int)GameLayer.MAPLAYER);
+		onMusicLoginCtrl(true);
+	}
+
+	private void onBackToLoginView(object[] args)
+	{
+		ServiceManager.Instance().loginService.socketClose();
+		Singleton<SceneManger>.Instance.exitAllScene();
+		Singleton<SceneManger>.Instance.enter("prefabs/login/LoginPrefab", (int)GameLayer.MAPLAYER, false, null, true);
+		onMusicLoginCtrl(true);
+	}
+
+	private void onMusicLoginCtrl(params object[] args)
+	{
+		if ((bool)args[0])
+			SoundManager.instance().playSound(SoundData.MUSIC_LOGIN, gameObject, true, true);
+		else
+			SoundManager.instance().stopSound(SoundData.MUSIC_LOGIN);
+	}
+
+	private void onMainCameraCtrl(object[] args)
+	{
+		mainCamera.GetComponent<Camera>().enabled = (bool)args[0];
 	}
 
 	private void onSocketConnect(object[] args)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: it loads the game's first scene (one object with the start
 // class, GameStart), runs frames in real time and reads commands, one a line:
-//   tree [path]          the active objects, each with what a player sees on it
+//   tree [path]          the active objects, each with what a player sees (and hears) on it
 //   click <path>         clicks the object there, as NGUI's camera does
 //   type <path> <text>   types the text into the input field there
 //   wait <seconds>       lets the game run
@@ -135,7 +135,7 @@ public static class Program
 		foreach (KeyValuePair<string, Transform> pair in Named(Children(t))) Print(path + "/" + pair.Key, pair.Value);
 	}
 
-	/// <summary>What a player sees on the object: a label's text, a sprite's name, an input's, toggle's or slider's value.</summary>
+	/// <summary>What a player sees on the object: a label's text, a sprite's name, an input's, toggle's or slider's value; and what it hears: a sound's clip, playing or silent.</summary>
 	private static string Shows(GameObject go)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -146,8 +146,14 @@ public static class Program
 			else if (c is UIInput) sb.Append("  input=\"" + ((UIInput)c).value + "\"");
 			else if (c is UIToggle) sb.Append("  toggle=" + ((UIToggle)c).value);
 			else if (c is UISlider) sb.Append("  slider=" + ((UISlider)c).value.ToString("0.##"));
+			else if (c is AudioSource) sb.Append("  audio=" + Sound((AudioSource)c));
 		}
 		return sb.ToString();
+	}
+
+	private static string Sound(AudioSource a)
+	{
+		return (a.clip == null ? "" : a.clip.name) + (a.isPlaying ? " playing" : " silent");
 	}
 
 	/// <summary>The path ends where the rest, the text, begins: the longest leading words that name an object.</summary>
