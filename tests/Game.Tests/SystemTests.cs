@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using com.welnora.view.army;
 using UnityEngine;
 using Xunit;
@@ -14,22 +13,10 @@ namespace Game.Tests
 		private const string Settings = "SettingViewPrefab/Panel/";
 		private const string Exchange = "ExchangeViewPrefab/";
 
-		public SystemTests()
-		{
-			ForgetAdapter();
-		}
-
 		public void Dispose()
 		{
-			ForgetAdapter();
 			SdkSettings.account = "player1";
 			GameData.newApkVersion = "";
-		}
-
-		/// <summary>PlatformManager keeps the adapter of the first camera; each test has a camera of its own.</summary>
-		private static void ForgetAdapter()
-		{
-			typeof(PlatformManager).GetField("adapter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
 		/// <summary>What the game and the stand-ins write to the console while the action runs.</summary>
