@@ -45,8 +45,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The army list ("1"). The client asks for it once its tables are loaded, so the player's
-		/// commanders (1310), army parts (1110), props (1405) and daily counters (1204) are pushed
-		/// first.
+		/// commanders (1310), army parts (1110), props (1405), daily counters (1204) and academy records
+		/// (2202, 2211) are pushed first.
 		/// </summary>
 		[Code(1104)]
 		private void ArmyList(Session session, JsonObject content)
@@ -56,6 +56,7 @@ namespace GameServer
 			session.Send(1110, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("elements").DeepClone() });
 			session.Send(1405, 1, new JsonObject { ["1"] = true, ["2"] = player.Counts("props").DeepClone() });
 			session.Send(1204, 1, new JsonObject { ["1"] = true, ["2"] = player.List("counters").DeepClone() });
+			SchoolPushes(session);
 			session.Send(1104, 1, new JsonObject { ["1"] = player.List("armies").DeepClone() });
 		}
 

@@ -5,9 +5,9 @@ using com.welnora.module.battle;
 namespace com.welnora.view.battle
 {
     /// <summary>
-    /// Hosts the battle screen. Three tab toggles pick which mode panel prefab sits under "Panel".
-    /// The chosen mode is also written to gameState.battleType, so reopening the screen restores
-    /// the last tab.
+    /// Hosts the battle screen. Four tab toggles pick which mode panel prefab sits under "Panel".
+    /// The chosen mode of the first three is also written to gameState.battleType, so reopening
+    /// the screen restores the last tab.
     /// </summary>
     public class BattleView : MonoBehaviour {
 
@@ -16,6 +16,7 @@ namespace com.welnora.view.battle
         private UIToggle toggle1;
         private UIToggle toggle2;
         public UIToggle toggle3;
+        private UIToggle toggle4;
 
         private UISprite loadingSprite;
 
@@ -40,6 +41,7 @@ namespace com.welnora.view.battle
             toggle1 = btnBar.transform.Find("toggle1Sprite").Find("toggle1").GetComponent<UIToggle>();
             toggle2 = btnBar.transform.Find("toggle2").GetComponent<UIToggle>();
             toggle3 = btnBar.transform.Find("toggle3").GetComponent<UIToggle>();
+            toggle4 = btnBar.transform.Find("toggle4").GetComponent<UIToggle>();
             loadingSprite = transform.Find("loading").GetComponent<UISprite>();
             // This runs after the toggle lookups because it writes startsActive on all three
             // toggles.
@@ -108,6 +110,10 @@ namespace com.welnora.view.battle
             {
                 currentPtah = "prefabs/battle/BattleMilitaryrankPrefab";
             }
+            else if (currentToggleObj.name == toggle4.name)
+            {
+                currentPtah = "prefabs/battle/BattleGoldPrefab";
+            }
             GameObject asset = Resources.Load(currentPtah) as GameObject;
             loadingSprite.gameObject.SetActive(true);
             // Resources.Load has already finished loading. Yielding a plain object only resumes
@@ -134,6 +140,11 @@ namespace com.welnora.view.battle
                 militaryrank.BattleMilitaryrankPanel militaryrankPanel = currentPrefab.transform.GetComponent<militaryrank.BattleMilitaryrankPanel>();
                 militaryrankPanel.loadData();
             }
+            else if (currentToggleObj.name == toggle4.name)
+            {
+                gold.BattleGoldPanel goldPanel = currentPrefab.transform.GetComponent<gold.BattleGoldPanel>();
+                goldPanel.loadData();
+            }
 
             
         }
@@ -159,6 +170,10 @@ namespace com.welnora.view.battle
             {
                 currentToggleObj = toggle3.gameObject;
                 GameData.Instance.gameState.battleType = BattleConfigModule.BattleType.Type_军衔战场;
+            }
+            else if (curObj.name == toggle4.name)
+            {
+                currentToggleObj = toggle4.gameObject;
             }
             
             StartCoroutine(showPrefab());

@@ -279,8 +279,8 @@ namespace com.welnora.view.main.back
 			// close the other screens.
 			if (GameData.Instance.fightInfoModule.fightType != 3 && GameData.Instance.fightInfoModule.fightType != 2) {
 				//在此进入PK场景
-				GameObject go = SceneManger.Instance.enter("prefabs/pk/PKViewPrefab",GameLayer.POPLAYER.GetHashCode());
 				SceneManger.Instance.exitAllBugMainBack();
+				GameObject go = SceneManger.Instance.enter("prefabs/pk/PKViewPrefab",GameLayer.POPLAYER.GetHashCode());
 			}
 
 		}
