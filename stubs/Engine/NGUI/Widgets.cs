@@ -249,6 +249,15 @@ public class UIRoot : MonoBehaviour
 public class UISpriteData
 {
 	public string name = "";
+
+	public UISpriteData()
+	{
+	}
+
+	public UISpriteData(string name)
+	{
+		this.name = name;
+	}
 }
 
 /// <summary>A set of named sprites. The art is not here: an atlas lists the sprites that it was given.</summary>
