@@ -241,15 +241,5 @@ namespace GameServer
 			session.player.Add("4", gold);
 			session.Send(1200, 1, new JsonObject { ["1"] = gold, ["2"] = session.player.Int("4") });
 		}
-
-		/// <summary>Gives items: ids 9xxx are props (1405), the others army elements (1110); each push carries the new count.</summary>
-		private void Give(Session session, int itemId, int count)
-		{
-			bool prop = itemId / 1000 == 9;
-			JsonObject counts = session.player.Counts(prop ? "props" : "elements");
-			string key = itemId.ToString();
-			counts[key] = (counts[key] == null ? 0 : (int)counts[key]) + count;
-			session.Send(prop ? 1405 : 1110, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { [key] = (int)counts[key] } });
-		}
 	}
 }

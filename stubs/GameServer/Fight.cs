@@ -45,16 +45,6 @@ namespace GameServer
 		private const int HitScale = 3;
 		private readonly Dictionary<Session, Fight> fights = new Dictionary<Session, Fight>();
 
-		/// <summary>The first row of a table whose field has the value.</summary>
-		private JsonNode Row(string table, string field, int value)
-		{
-			foreach (JsonNode row in Table(table).AsArray())
-			{
-				if ((int)row[field] == value) return row;
-			}
-			return null;
-		}
-
 		/// <summary>A player's side: the commander in use and the armies deployed (position 1…5), in a column of the board.</summary>
 		private Side PlayerSide(Player player, int column, bool byServer)
 		{

@@ -142,6 +142,36 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>
+		/// Gives an item and pushes it: a prop (1405) or an army part (1110) with its new count, or
+		/// a new army (1108).
+		/// </summary>
+		private void Give(Session session, int itemId, int count)
+		{
+			Player player = session.player;
+			string key = itemId.ToString();
+			if (Row("data/prop/prop", "id", itemId) != null || Row("data/army/armyElement", "id", itemId) != null)
+			{
+				bool prop = Row("data/prop/prop", "id", itemId) != null;
+				JsonObject counts = player.Counts(prop ? "props" : "elements");
+				counts[key] = (counts[key] == null ? 0 : (int)counts[key]) + count;
+				session.Send(prop ? 1405 : 1110, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { [key] = (int)counts[key] } });
+				return;
+			}
+			JsonArray armies = new JsonArray();
+			for (int i = 0; i < count; i++)
+			{
+				JsonObject army = new JsonObject
+				{
+					["1"] = player.Info["1"] + "-a" + (player.List("armies").Count + 1),
+					["2"] = itemId, ["3"] = 0, ["4"] = 0, ["5"] = 0, ["6"] = new JsonObject(), ["7"] = 1
+				};
+				player.List("armies").Add(army);
+				armies.Add(army.DeepClone());
+			}
+			session.Send(1108, 1, new JsonObject { ["1"] = armies });
+		}
+
 		private static string Text(JsonObject content, string key)
 		{
 			return content[key] == null ? null : content[key].ToString();
