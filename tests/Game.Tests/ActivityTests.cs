@@ -133,7 +133,7 @@ namespace Game.Tests
 				Assert.Equal("events_icon_jiangpin", client.Find(page + "itemSprite1/awardLogoSprite").GetComponent<UISprite>().spriteName);
 				Assert.Equal("events_icon_dianjilingjiang", client.Find(page + "itemSprite2/awardLogoSprite").GetComponent<UISprite>().spriteName);
 				client.Click(page + "btn");
-				Assert.Contains("通关任务关卡1-f开启军衔战场", Alerts(client));
+				Assert.NotNull(client.Find("BattleViewPrefab"));
 			}
 		}
 

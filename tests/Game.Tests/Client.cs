@@ -93,9 +93,13 @@ namespace Game.Tests
 			EngineLoop.Frame();
 		}
 
-		/// <summary>Closes the socket and lets the replies still on their way land in this client's scene, then clears it.</summary>
+		/// <summary>
+		/// Lets the replies still on their way land in this client's scene (a reply cut off by the
+		/// close would stay half read in the socket), closes the socket, then clears the scene.
+		/// </summary>
 		public void Dispose()
 		{
+			EngineLoop.Run(0.5f);
 			ServiceManager.Instance().loginService.socketClose();
 			EngineLoop.Run(0.2f);
 			Clear();
