@@ -69,19 +69,7 @@ namespace DG.Tweening
 
 		private static void EnsureRunner()
 		{
-			if (runner != null) return;
-			int depth = Scene.assetDepth;
-			Scene.assetDepth = 0;
-			try
-			{
-				GameObject go = new GameObject("[DOTween]");
-				go.hideFlags = HideFlags.HideAndDontSave;
-				runner = go.AddComponent<DOTweenRunner>();
-			}
-			finally
-			{
-				Scene.assetDepth = depth;
-			}
+			if (runner == null) runner = Scene.MakeHidden<DOTweenRunner>("[DOTween]");
 		}
 	}
 

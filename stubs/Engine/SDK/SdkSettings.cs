@@ -86,19 +86,7 @@ internal static class SdkCallbacks
 
 	private static void EnsureRunner()
 	{
-		if (runner != null) return;
-		int depth = Scene.assetDepth;
-		Scene.assetDepth = 0;
-		try
-		{
-			GameObject go = new GameObject("[SDK]");
-			go.hideFlags = HideFlags.HideAndDontSave;
-			runner = go.AddComponent<SdkCallbackRunner>();
-		}
-		finally
-		{
-			Scene.assetDepth = depth;
-		}
+		if (runner == null) runner = Scene.MakeHidden<SdkCallbackRunner>("[SDK]");
 	}
 }
 

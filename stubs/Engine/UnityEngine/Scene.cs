@@ -72,6 +72,23 @@ namespace UnityEngine
 			public float repeat;
 		}
 
+		/// <summary>A hidden object of the scene with a component of the type, made in the scene even while an asset is being built.</summary>
+		internal static T MakeHidden<T>(string name) where T : Component
+		{
+			int depth = assetDepth;
+			assetDepth = 0;
+			try
+			{
+				GameObject go = new GameObject(name);
+				go.hideFlags = HideFlags.HideAndDontSave;
+				return go.AddComponent<T>();
+			}
+			finally
+			{
+				assetDepth = depth;
+			}
+		}
+
 		internal static void AddRoot(Transform t)
 		{
 			if (!roots.Contains(t)) roots.Add(t);
