@@ -30,11 +30,6 @@ namespace Game.Tests
 			return page;
 		}
 
-		private static string[] Alerts(Client client)
-		{
-			return client.Find("AlertPrefab").GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
-		}
-
 		private static string Gold(Client client)
 		{
 			return client.Label("MainBackViewPrefab/rightSprite/Sprite/goldSprite/goldLabel");
@@ -67,7 +62,7 @@ namespace Game.Tests
 				client.RunUntil(() => client.Find(page + "timeLabel") != null);
 				Assert.Matches(@"^\[b\]00:0[01]:\d\d\[/b\]$", client.Label(page + "timeLabel"));
 				client.Click(page + "btn1");
-				Assert.Contains("领取次数已经用完！", Alerts(client));
+				Assert.Contains("领取次数已经用完！", client.Alerts());
 			}
 		}
 
@@ -79,7 +74,7 @@ namespace Game.Tests
 				string page = Page(client, "toggle2", "ActivityNewJBJS");
 				Assert.Equal("[b]x2[/b]", client.Label(page + "countLabel1"));
 				client.Click(page + "btn2");
-				Assert.Contains("您的挑战次数为0！", Alerts(client));
+				Assert.Contains("您的挑战次数为0！", client.Alerts());
 				client.Click(page + "btn1");
 				client.RunUntil(() => client.Find(page + "countLabel1") != null && client.Label(page + "countLabel1") == "[b]x1[/b]");
 				Assert.Equal(3, GameData.Instance.armyElementInfoModuleList.First(e => e.elementId == 5005).count);
@@ -176,10 +171,10 @@ namespace Game.Tests
 				client.Click(page + "btn");
 				client.RunUntil(() => GameObject.Find("UI Root/GoodsPanelPrefab/Panel/goldSprite/numLabel") != null);
 				EngineLoop.Frame();
-				Assert.Contains("成功领取分享达人活动的奖励", Alerts(client));
+				Assert.Contains("成功领取分享达人活动的奖励", client.Alerts());
 				Assert.Equal("52500", Gold(client));
 				client.Click(page + "btn");
-				Assert.Contains("已经领取过奖励", Alerts(client));
+				Assert.Contains("已经领取过奖励", client.Alerts());
 			}
 		}
 
@@ -192,7 +187,7 @@ namespace Game.Tests
 				string page = Page(client, "toggle3", "ActivityOnceSYYX");
 				Assert.Equal("1000", client.Label(page + "itemSprite1/goldSprite/moneyLabel"));
 				client.Click(page + "btnSprite");
-				Assert.Contains("评价功能未完成！", Alerts(client));
+				Assert.Contains("评价功能未完成！", client.Alerts());
 			}
 		}
 
@@ -253,7 +248,7 @@ namespace Game.Tests
 				Rows(client)[0].SendMessage("OnClick");
 				client.Click(Task + "itemDetailPanel/resetBtnSprite");
 				client.RunUntil(() => Rows(client).Length == 1 && Rows(client)[0].Find("descLabel").GetComponent<UILabel>().text == "军衔争夺");
-				Assert.Contains("成功重置任务", Alerts(client));
+				Assert.Contains("成功重置任务", client.Alerts());
 			}
 		}
 	}

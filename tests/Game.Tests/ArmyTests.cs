@@ -37,12 +37,6 @@ namespace Game.Tests
 			item.SendMessage("OnClick");
 		}
 
-		private static void Alerted(Client client, string text)
-		{
-			client.RunUntil(() => client.Find("AlertPrefab").transform.Cast<Transform>()
-				.Any(t => t.Find("contentLabel") != null && t.Find("contentLabel").GetComponent<UILabel>().text == text));
-		}
-
 		[Fact]
 		public void TheSlotsArmyShowsWithItsStatsAndAnotherIsDeployedFromTheBar()
 		{
@@ -54,7 +48,7 @@ namespace Game.Tests
 				Pick(client, "雷霆主战坦克");
 				Assert.Equal("Lv.1", client.Label(Army + "selectArmyPanel/selectItemSprite/levelLabel"));
 				client.Click(Army + "selectArmyPanel/chanageSpriteBtn");
-				Alerted(client, "更换成功!");
+				client.RunUntil(() => client.Alerts().Contains("更换成功!"));
 				client.RunUntil(() => client.Find("MainViewPrefab/mainSprite/armyBtn1/armyLogo")?.GetComponent<UISprite>().spriteName == "103_1102");
 			}
 		}
@@ -73,7 +67,7 @@ namespace Game.Tests
 				Assert.Equal("[b][ff4d50]1/5[-][/b]", client.Label(Army + "armyAssemblePanel/elementsSprite/5002/valueLabel"));
 				Assert.Equal(5, GameData.Instance.armyInfoModuleList.Count);
 				client.Click(card + "directChangeToMainBtn");
-				Alerted(client, "更换成功!");
+				client.RunUntil(() => client.Alerts().Contains("更换成功!"));
 				client.RunUntil(() => client.Find("MainViewPrefab/mainSprite/armyBtn3/armyLogo")?.GetComponent<UISprite>().spriteName == "103_1102");
 			}
 		}
@@ -86,7 +80,7 @@ namespace Game.Tests
 				client.Click(Army + "topPanel/btnBar/toggle2");
 				Pick(client, "暴雨火箭炮");
 				client.Click(Army + "armyAssemblePanel/buyBtnSprite");
-				Alerted(client, "组装材料不足！");
+				client.RunUntil(() => client.Alerts().Contains("组装材料不足！"));
 				client.Click(Army + "armyAssemblePanel/elementsSprite/5005");
 				Assert.Equal("2/3", client.Label("GetPropPanelPrefab/contentPanel/nameBgSprite/numLabel"));
 				Assert.Equal("完成任务关卡 沿海防线-1", client.Label("GetPropPanelPrefab/contentPanel/getPathGridParent/Grid/131/Label"));
@@ -102,7 +96,7 @@ namespace Game.Tests
 				client.Click(Select + "upLeveSpriteBtn");
 				Assert.Equal("400", client.Label(Refit + "upLevelArmySprite/upLevelSpriteBtn/moneryLabel"));
 				client.Click(Refit + "upLevelArmySprite/upLevelSpriteBtn");
-				Alerted(client, "升级成功!");
+				client.RunUntil(() => client.Alerts().Contains("升级成功!"));
 				Assert.Equal("Lv.2", client.Label(Refit + "upLevelArmySprite/armyConSprite/gradeLabel"));
 				Assert.Equal(51600, GameData.Instance.playerInfo.gold);
 			}
@@ -117,7 +111,7 @@ namespace Game.Tests
 				client.Click(Select + "equSpriteBtn");
 				Assert.Equal("[b][69E827]6/2[-][/b]", client.Label(Refit + "equConSprite/armyConSprite/equItemConSprite/5002/iconNumLabel"));
 				client.Click(Refit + "equConSprite/equSpriteBtn");
-				Alerted(client, "强化成功");
+				client.RunUntil(() => client.Alerts().Contains("强化成功"));
 				client.RunUntil(() => client.Label(Army + "selectArmyPanel/selectItemSprite/nameLabel") == "雷霆主战坦克[FFC90D] +1[-]");
 				Assert.Equal(4, GameData.Instance.controller.getArmyElementInfoModule(5002).count);
 			}
@@ -133,16 +127,16 @@ namespace Game.Tests
 				client.Click(Select + "skillSprite3");
 				Assert.Equal("部队攻击提升5%", client.Label(skill + "skillBgSprite/contentLabel"));
 				client.Click(skill + "activateBgSprite/activateBtn");
-				Alerted(client, "技能激活成功!");
+				client.RunUntil(() => client.Alerts().Contains("技能激活成功!"));
 				client.Click(Select + "skillSprite3");
 				client.Click(skill + "upgradeBgSprite/skillPropBtn0");
 				Assert.Equal("中级战术手册", client.Label("PropAssembleViewPrefab/Panel/assemblePropSprite/propResultBtn/propResultNameLabel"));
 				client.Click("PropAssembleViewPrefab/Panel/assembleBtn");
-				Alerted(client, "材料合成成功!");
+				client.RunUntil(() => client.Alerts().Contains("材料合成成功!"));
 				Assert.Null(client.Find("PropAssembleViewPrefab"));
 				Assert.Equal(1, GameData.Instance.controller.getPropInfoModule(9246).count);
 				client.Click(skill + "upgradeBgSprite/updateBtn");
-				Alerted(client, "技能升级成功!");
+				client.RunUntil(() => client.Alerts().Contains("技能升级成功!"));
 				Assert.Equal("118_6001_2", client.Find(Select + "skillSprite3/skillIcon").GetComponent<UISprite>().spriteName);
 			}
 		}
@@ -156,7 +150,7 @@ namespace Game.Tests
 				Assert.Equal("5000", client.Label(Refit + "expansionSprite/goldBtnSprite/moneyLabel"));
 				client.Click(Refit + "expansionSprite/goldBtnSprite");
 				client.RunUntil(() => client.Label(Army + "topPanel/remainSprite/valueLabel") == "4/20");
-				Alerted(client, "扩充成功，装甲栏位+5");
+				client.RunUntil(() => client.Alerts().Contains("扩充成功，装甲栏位+5"));
 				Assert.Equal("47000", client.Label("MainBackViewPrefab/rightSprite/Sprite/goldSprite/goldLabel"));
 			}
 		}
@@ -186,7 +180,7 @@ namespace Game.Tests
 				Assert.Equal("出售装甲", client.Label("ItemInfoViewPrefab/Panel/titleLabel"));
 				Assert.Equal("1000", client.Label("ItemInfoViewPrefab/Panel/btnSprite/valueLabel"));
 				client.Click("ItemInfoViewPrefab/Panel/btnSprite");
-				Alerted(client, "出售成功");
+				client.RunUntil(() => client.Alerts().Contains("出售成功"));
 				client.RunUntil(() => client.Label(Army + "topPanel/remainSprite/valueLabel") == "3/15");
 				Assert.Equal(53000, GameData.Instance.playerInfo.gold);
 			}
@@ -203,7 +197,7 @@ namespace Game.Tests
 				view.GetComponent<ItemInfoView>().loadData(GameData.DataType.Type_综合, ItemInfoView.ItemInfoType.Type_兑换物品);
 				Assert.Equal("兑换初级战术手册", client.Label("ItemInfoViewPrefab/Panel/titleLabel"));
 				client.Click("ItemInfoViewPrefab/Panel/exchangeBtnSprite");
-				Alerted(client, "兑换成功");
+				client.RunUntil(() => client.Alerts().Contains("兑换成功"));
 				Assert.Equal(0, GameData.Instance.playerInfo.bullet);
 				Assert.Equal(5, GameData.Instance.controller.getPropInfoModule(9245).count);
 				Assert.Null(client.Find("ItemInfoViewPrefab"));

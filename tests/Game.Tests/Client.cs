@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -67,6 +68,12 @@ namespace Game.Tests
 		public string Label(string path)
 		{
 			return Find(path).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>The texts of the alerts and toasts now on screen, oldest first.</summary>
+		public string[] Alerts()
+		{
+			return Find("AlertPrefab").GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
 		}
 
 		public void Click(string path)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,12 +37,6 @@ namespace Game.Tests
 		}
 
 		/// <summary>The text of the newest alert.</summary>
-		private static string Alert(Client client)
-		{
-			Transform alerts = client.Find("AlertPrefab").transform;
-			return Text(alerts.GetChild(alerts.childCount - 1), "contentLabel");
-		}
-
 		[Fact]
 		public void TheCommandersShowAndTheOnePickedLeadsTheMainCity()
 		{
@@ -102,7 +97,7 @@ namespace Game.Tests
 				Assert.Equal("VIP等级达到3级", client.Label(View + "commanderUnlockPanel/bgSprite/descLabel"));
 				Assert.Equal("co_unclock_icon02", client.Find(View + "commanderUnlockPanel/bgSprite/statusSprite").GetComponent<UISprite>().spriteName);
 				client.Click(View + "commanderUnlockPanel/bgSprite/okBtnSprite");
-				Assert.Equal("解锁条件未达成！", Alert(client));
+				Assert.Equal("解锁条件未达成！", client.Alerts().Last());
 				Assert.Equal(52000, GameData.Instance.playerInfo.gold);
 			}
 		}
@@ -127,7 +122,7 @@ namespace Game.Tests
 				Click(item, "skillSprite/skillBtnSprite");
 				Assert.Equal("[FF3C00]需要指挥官等级达到15级（等级不足）[-]", client.Label(panel + "detailLabel"));
 				client.Click(panel + "upgradeBtnSprite");
-				Assert.Equal("指挥官等级不足，请尽快升级指挥官！", Alert(client));
+				Assert.Equal("指挥官等级不足，请尽快升级指挥官！", client.Alerts().Last());
 			}
 		}
 
@@ -146,7 +141,7 @@ namespace Game.Tests
 				Click(item, "talentSprite/cleanTalentBtn");
 				client.Click(View + "commanderItemsPanel/commanderCleanTalentPanel/bgSprite/cleanBtn");
 				client.RunUntil(() => Text(item, "talentSprite/talentNumLabel") == "8");
-				Assert.Equal("洗点成功!", Alert(client));
+				Assert.Equal("洗点成功!", client.Alerts().Last());
 				Assert.Equal(0, GameData.Instance.controller.getPropInfoModule(9004).count);
 			}
 		}
@@ -159,7 +154,7 @@ namespace Game.Tests
 				client.EnterMainCity("player1");
 				OpenCards(client);
 				Click(Pick(client, 102), "talentSprite/talentGrid/armyItemSprite(Clone)");
-				Assert.Equal("请升级指挥官!", Alert(client));
+				Assert.Equal("请升级指挥官!", client.Alerts().Last());
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Diagnostics;
 using UnityEngine;
 using Xunit;
@@ -29,12 +30,6 @@ namespace Game.Tests
 			(path == "" ? t : t.Find(path)).gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		private static string Alert(Client client)
-		{
-			Transform alerts = client.Find("AlertPrefab").transform;
-			return alerts.GetChild(alerts.childCount - 1).Find("contentLabel").GetComponent<UILabel>().text;
-		}
-
 		/// <summary>Types the price once the panel has set its wheels, then clicks sell.</summary>
 		private static void Sell(Client client, string price)
 		{
@@ -54,11 +49,11 @@ namespace Game.Tests
 				Assert.Equal("加固电路板", rows.GetChild(0).Find("elementSprite/nameLabel").GetComponent<UILabel>().text);
 				Click(rows.GetChild(0), "buyBtn");
 				client.RunUntil(() => rows.childCount == 2);
-				Assert.Equal("恭喜您购买成功！", Alert(client));
+				Assert.Equal("恭喜您购买成功！", client.Alerts().Last());
 				Assert.Equal(90, GameData.Instance.playerInfo.diamond);
 				Assert.Equal(3, GameData.Instance.controller.getArmyElementInfoModule(5005).count);
 				Click(rows.GetChild(1), "buyBtn");
-				Assert.Equal("钻石不足！", Alert(client));
+				Assert.Equal("钻石不足！", client.Alerts().Last());
 			}
 		}
 
@@ -76,7 +71,7 @@ namespace Game.Tests
 				Click(client.Find(View + "myItemsPanel/Scroll View/UIGrid").transform.GetChild(0), "");
 				Assert.Equal("军用电路板", client.Label(Price + "nameLabel"));
 				Sell(client, "0");
-				Assert.Equal("请设置出售价格！", Alert(client));
+				Assert.Equal("请设置出售价格！", client.Alerts().Last());
 				Sell(client, "120");
 				client.RunUntil(() => mine.GetChild(0).name == "itemSprite(Clone)");
 				Transform offer = mine.GetChild(0);
@@ -105,7 +100,7 @@ namespace Game.Tests
 			{
 				Transform rows = Open(client, "player1");
 				Click(rows.GetChild(0), "");
-				Assert.Equal("达到VIP3可以参与交易", Alert(client));
+				Assert.Equal("达到VIP3可以参与交易", client.Alerts().Last());
 				Assert.False(client.Find("TradeViewPrefab").transform.Find("buyTipPanel").gameObject.activeSelf);
 			}
 		}
