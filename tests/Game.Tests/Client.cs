@@ -25,11 +25,22 @@ namespace Game.Tests
 			typeof(PlatformManager).GetField("adapter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			GameData.Instance = new GameData();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-			int http = FreePort(), login = FreePort(), game = FreePort();
-			if (withServer)
+			int[] ports = FreePorts();
+			int http = ports[0], login = ports[1], game = ports[2];
+			// A free port may be taken again before the server binds it; then it tries three others.
+			for (int tries = 0; withServer; tries++)
 			{
 				server = new GameServer.World(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), game);
-				GameServer.Program.Start(server, http, login, game);
+				try
+				{
+					GameServer.Program.Start(server, http, login, game);
+					break;
+				}
+				catch (Exception e) when ((e is SocketException || e is HttpListenerException) && tries < 4)
+				{
+					ports = FreePorts();
+					http = ports[0]; login = ports[1]; game = ports[2];
+				}
 			}
 			new GameObject("Main").AddComponent<GameStart>();
 			GameData.serverList = "http://127.0.0.1:" + http + "/serverlist";
@@ -37,13 +48,18 @@ namespace Game.Tests
 			GameData.Instance.partnerPlatform = channel;
 		}
 
-		private static int FreePort()
+		/// <summary>Three different free loopback ports: the probes stay open until all three are had.</summary>
+		private static int[] FreePorts()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			return port;
+			TcpListener[] probes = new TcpListener[3];
+			for (int i = 0; i < probes.Length; i++)
+			{
+				probes[i] = new TcpListener(IPAddress.Loopback, 0);
+				probes[i].Start();
+			}
+			int[] ports = probes.Select(p => ((IPEndPoint)p.LocalEndpoint).Port).ToArray();
+			foreach (TcpListener probe in probes) probe.Stop();
+			return ports;
 		}
 
 		private static void Clear()
