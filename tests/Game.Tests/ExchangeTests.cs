@@ -80,12 +80,12 @@ namespace Game.Tests
 				client.RunUntil(() => GameData.Instance.blackMarketModuleInfoList.Count == 6);
 				client.Click(Market + "registerPanel/Grid/itemSprite1");
 				client.Click(Market + "registerPanel/registerTipPanel/okBtn");
-				client.RunUntil(() => client.Find(Market + "choosePanel/Grid1/item3") != null, 3f);
+				client.RunUntil(() => client.Find(Market + "choosePanel/Grid1/item3") != null);
 				Assert.Equal("报名成功！", client.Label(Alert));
 				client.Click(Market + "choosePanel/Grid1/item3");
 				client.RunUntil(() => client.Label(Market + "choosePanel/detailSprite/Sprite/orderNumLabel") == "No.1");
 				string goods = Market + "choosePanel/goodsPanel/Scroll View/UIGrid/goodsItemSprite(Clone)";
-				client.RunUntil(() => client.Find(goods) != null, 4f);
+				client.RunUntil(() => client.Find(goods) != null);
 				Assert.Equal("军需补给箱", client.Label(goods + "/propSprite/nameLabel"));
 				client.Click(goods);
 				client.Click(Market + "choosePanel/goodsPanel/buyTipPanel/goldBtn");

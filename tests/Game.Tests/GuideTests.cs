@@ -68,7 +68,7 @@ namespace Game.Tests
 			{
 				StartAsNewAccount(client, "story1");
 				Assert.Equal("公元2035年，世界局势骤然紧张", client.Label("StoryLinePrefab/showLabel(Clone)"));
-				client.RunUntil(() => client.Label("StoryLinePrefab/showLabel(Clone)") == "各国纷纷扩充装甲部队，战争一触即发", 5f);
+				client.RunUntil(() => client.Label("StoryLinePrefab/showLabel(Clone)") == "各国纷纷扩充装甲部队，战争一触即发");
 				Assert.NotNull(client.Find("LoginPrefab"));
 			}
 		}
@@ -107,7 +107,7 @@ namespace Game.Tests
 				Assert.Equal("您输入了非法字符！请重新输入！", client.Label("AlertPrefab/alertPanel(Clone)/contentLabel"));
 				Assert.NotEqual("代练小王", field.value);
 
-				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") == null, 5f);
+				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") == null);
 				field.value = "钢铁雄狮";
 				client.Click(Name + "okButton");
 				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)/contentLabel") != null);

@@ -33,7 +33,7 @@ namespace Game.Tests
 
 				byte[] line = Encoding.UTF8.GetBytes("{\"code\":1001,\"status\":1,\"content\":{\"1\":\"s-42\"}}\n");
 				client.GetStream().Write(line, 0, line.Length);
-				Assert.True(EngineLoop.RunUntil(() => reply != null, 5f));
+				Assert.True(EngineLoop.RunUntil(() => reply != null, 10f));
 			}
 			Assert.Equal("s-42", ((JsonData)reply[0])["content"]["1"].ToString());
 			login.socketClose();

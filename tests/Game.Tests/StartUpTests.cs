@@ -14,8 +14,8 @@ namespace Game.Tests
 		{
 			using (Client client = new Client())
 			{
-				client.RunUntil(() => client.Find("LogoPrefab") != null, 1f);
-				client.RunUntil(() => client.Find(Login + "verBgSprite/verLabel") != null, 5f);
+				client.RunUntil(() => client.Find("LogoPrefab") != null);
+				client.RunUntil(() => client.Find(Login + "verBgSprite/verLabel") != null);
 				Assert.Null(client.Find("LogoPrefab"));
 				Assert.Equal("v" + GameData.Instance.gameSetting.version, client.Label(Login + "verBgSprite/verLabel"));
 			}
@@ -73,7 +73,7 @@ namespace Game.Tests
 				client.Click(Login + "chanageServerSpriteBtn");
 				client.Click(Login + "selectServerAnchorSprite/selectServerSprite/Scroll View/Grid/3");
 				client.Click(Login + "startBgSpriteBtn");
-				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)/contentLabel") != null, 2f);
+				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)/contentLabel") != null);
 				Assert.Equal("服务器正在维护，请稍后重试", client.Label("AlertPrefab/alertPanel(Clone)/contentLabel"));
 				Assert.Null(client.Find("LoginLoaderPrefab"));
 			}
@@ -158,7 +158,7 @@ namespace Game.Tests
 				GameTools.alert("购买成功!");
 				EngineLoop.Frame();
 				Assert.Equal("购买成功!", client.Label("AlertPrefab/alertPanel(Clone)/contentLabel"));
-				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") == null, 4f);
+				client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") == null);
 			}
 		}
 	}

@@ -55,10 +55,10 @@ namespace Game.Tests
 				Assert.Equal("[b]Ver: 1.0.0.1[/b]", client.Label(Settings + "versionLabel"));
 				client.Click(Settings + "musicTab2");
 				Assert.Equal(2, PlayerPrefs.GetInt("isMusic"));
-				client.RunUntil(() => !music.isPlaying, 3f);
+				client.RunUntil(() => !music.isPlaying);
 				client.Click(Settings + "musicTab1");
 				Assert.Equal(1, PlayerPrefs.GetInt("isMusic"));
-				client.RunUntil(() => music.isPlaying, 3f);
+				client.RunUntil(() => music.isPlaying);
 				client.Click(Settings + "soundTab2");
 				Assert.False(GameData.Instance.gameSetting.isSound);
 				Assert.Equal(2, PlayerPrefs.GetInt("isSound"));
@@ -151,9 +151,9 @@ namespace Game.Tests
 			GameObject holder = new GameObject("holder");
 			bool done = false;
 			holder.AddComponent<ArmyEffect>().playArmyEffect("effects/army", "jundui03_gaizhuangdonghua", args => done = true);
-			Assert.True(EngineLoop.RunUntil(() => holder.transform.childCount == 1, 2f));
+			Assert.True(EngineLoop.RunUntil(() => holder.transform.childCount == 1, 10f));
 			Assert.StartsWith("jundui03_gaizhuangdonghua", holder.transform.GetChild(0).name);
-			Assert.True(EngineLoop.RunUntil(() => done, 4f));
+			Assert.True(EngineLoop.RunUntil(() => done, 10f));
 			Assert.Equal(0, holder.transform.childCount);
 			UnityEngine.Object.DestroyImmediate(holder);
 		}

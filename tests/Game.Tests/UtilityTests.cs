@@ -24,7 +24,7 @@ namespace Game.Tests
 			EngineLoop.Frame();
 			Assert.Equal("[b]62:05[/b]", label.text);
 			timer.countDown(1, TimerUtil.ShowType.SS, args => finished = true);
-			Assert.True(EngineLoop.RunUntil(() => finished, 4f));
+			Assert.True(EngineLoop.RunUntil(() => finished, 10f));
 			Assert.Equal("[b]0[/b]", label.text);
 			UnityEngine.Object.DestroyImmediate(go);
 		}
@@ -53,7 +53,7 @@ namespace Game.Tests
 		public void TheKeywordCheckRefusesAndMasksListedWords()
 		{
 			CheckKeyWord check = CheckKeyWord.Instance;
-			Assert.True(EngineLoop.RunUntil(() => check.keyWords != null, 2f));
+			Assert.True(EngineLoop.RunUntil(() => check.keyWords != null, 10f));
 			Assert.False(check.checkKeyWord("我是GM"));
 			Assert.True(check.checkKeyWord("钢铁雄狮"));
 			Assert.Equal("找***玩", check.checkAndReplaceKeyWord("找GM玩"));

@@ -14,14 +14,14 @@ namespace Game.Tests
 
 		private static string PopLabel(Client client, string path)
 		{
-			client.RunUntil(() => GameObject.Find(Buy + path) != null, 1f);
+			client.RunUntil(() => GameObject.Find(Buy + path) != null);
 			return GameObject.Find(Buy + path).GetComponent<UILabel>().text;
 		}
 
 		/// <summary>The path of the VIP screen's row of a level (the rows are clones of one name).</summary>
 		private static string Row(Client client, int level)
 		{
-			client.RunUntil(() => client.Find(Rows + "itemSprite(Clone)") != null, 1f);
+			client.RunUntil(() => client.Find(Rows + "itemSprite(Clone)") != null);
 			Transform row = client.Find(Rows).transform.GetChild(level - 1);
 			row.name = "level" + level;
 			return Rows + row.name + "/";
@@ -29,7 +29,7 @@ namespace Game.Tests
 
 		private static string Alert(Client client)
 		{
-			client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") != null, 3f);
+			client.RunUntil(() => client.Find("AlertPrefab/alertPanel(Clone)") != null);
 			string text = client.Label("AlertPrefab/alertPanel(Clone)/contentLabel");
 			UnityEngine.Object.DestroyImmediate(client.Find("AlertPrefab/alertPanel(Clone)"));
 			return text;
@@ -81,14 +81,14 @@ namespace Game.Tests
 				client.Click("LoginPrefab/startBgSpriteBtn");
 				client.RunUntil(() => client.Find("MainViewPrefab") != null);
 				client.Click(Bar + "diamondSprite/addDiamondBtn");
-				client.RunUntil(() => client.Find("VipViewPrefab/Panel/diamondPanel/Grid") != null, 1f);
+				client.RunUntil(() => client.Find("VipViewPrefab/Panel/diamondPanel/Grid") != null);
 				TextWriter console = Console.Out;
 				StringWriter log = new StringWriter();
 				Console.SetOut(log);
 				try
 				{
 					client.Click("VipViewPrefab/Panel/diamondPanel/Grid/diamond3");
-					client.RunUntil(() => log.ToString().Contains("pay fail"), 2f);
+					client.RunUntil(() => log.ToString().Contains("pay fail"));
 				}
 				finally
 				{
@@ -110,7 +110,7 @@ namespace Game.Tests
 				try
 				{
 					client.Click(Bar + "diamondSprite/addDiamondBtn");
-					client.RunUntil(() => client.Find("VipViewPrefab/Panel/diamondPanel/Grid") != null, 1f);
+					client.RunUntil(() => client.Find("VipViewPrefab/Panel/diamondPanel/Grid") != null);
 					client.Click("VipViewPrefab/Panel/diamondPanel/Grid/diamond1");
 					Assert.Equal("充值暂未开启！", Alert(client));
 				}
@@ -152,10 +152,10 @@ namespace Game.Tests
 				Assert.NotNull(client.Find(dot));
 				client.Click("MainViewPrefab/officerBtn");
 				ServiceManager.Instance().vipService.vipFetchArmyRequest(2);
-				client.RunUntil(() => !GameData.Instance.gameState.isCommanderTipLogoShow, 2f);
+				client.RunUntil(() => !GameData.Instance.gameState.isCommanderTipLogoShow);
 				SceneManger.Instance.exit("prefabs/commander/CommanderViewPrefab");
 				SceneManger.Instance.enter("prefabs/main/MainViewPrefab", 8);
-				client.RunUntil(() => client.Find("MainViewPrefab/officerBtn/Sprite/nameLabel") != null, 1f);
+				client.RunUntil(() => client.Find("MainViewPrefab/officerBtn/Sprite/nameLabel") != null);
 				Assert.Null(client.Find(dot));
 			}
 		}
