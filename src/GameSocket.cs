@@ -56,6 +56,8 @@ public class GameSocket : Singleton<GameSocket> {
 	public void Connect(string ip, int port)
 	{
 		isBreak = false;
+		// A reply cut off by the last close would be joined to this connection's first reply.
+		rspJson = string.Empty;
 		this.ip = ip;
 		this.port = port;
 		//建立Socket

@@ -117,8 +117,8 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Lets the replies still on their way land in this client's scene (a reply cut off by the
-		/// close would stay half read in the socket), closes the socket, then clears the scene.
+		/// Lets the replies still on their way land in this client's scene, closes the socket, then
+		/// clears the scene.
 		/// </summary>
 		public void Dispose()
 		{

@@ -13,7 +13,7 @@ namespace Game.Tests
 	public class LoginServiceTests
 	{
 		[Fact]
-		public void AccountLoginSendsOneRequestLineAndTheReplyReachesTheLoginListener()
+		public void AccountLoginSendsOneRequestLineAndTheReplyReachesTheLoginListenerAfterAnEarlierCutOffReply()
 		{
 			TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 			server.Start();
@@ -22,6 +22,15 @@ namespace Game.Tests
 			MessageManger.addMessage("service_login", args => reply = args);
 
 			var login = ServiceManager.Instance().loginService;
+			// A reply cut off by an earlier close is not joined to the next connection's reply.
+			login.socketConnect("127.0.0.1", port);
+			using (TcpClient cut = server.AcceptTcpClient())
+			{
+				byte[] half = Encoding.UTF8.GetBytes("{\"code\":2801,\"status\":1,\"content\":{\"1\":[");
+				cut.GetStream().Write(half, 0, half.Length);
+				EngineLoop.Run(0.3f);
+				login.socketClose();
+			}
 			login.socketConnect("127.0.0.1", port);
 			using (TcpClient client = server.AcceptTcpClient())
 			{
