@@ -25,26 +25,25 @@ namespace Game.Tests
 			typeof(PlatformManager).GetField("adapter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			GameData.Instance = new GameData();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-			int[] ports = FreePorts();
-			int http = ports[0], login = ports[1], game = ports[2];
-			// A free port may be taken again before the server binds it; then it tries three others.
-			for (int tries = 0; withServer; tries++)
+			int[] ports;
+			// A free port may be taken again before the server binds it; then it takes new ones, five times at most.
+			for (int tries = 1; ; tries++)
 			{
-				server = new GameServer.World(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), game);
+				ports = FreePorts();
+				if (!withServer) break;
+				server = new GameServer.World(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), ports[2]);
 				try
 				{
-					GameServer.Program.Start(server, http, login, game);
+					GameServer.Program.Start(server, ports[0], ports[1], ports[2]);
 					break;
 				}
-				catch (Exception e) when ((e is SocketException || e is HttpListenerException) && tries < 4)
+				catch (Exception e) when ((e is SocketException || e is HttpListenerException) && tries < 5)
 				{
-					ports = FreePorts();
-					http = ports[0]; login = ports[1]; game = ports[2];
 				}
 			}
 			new GameObject("Main").AddComponent<GameStart>();
-			GameData.serverList = "http://127.0.0.1:" + http + "/serverlist";
-			GameData.loginPort = login;
+			GameData.serverList = "http://127.0.0.1:" + ports[0] + "/serverlist";
+			GameData.loginPort = ports[1];
 			GameData.Instance.partnerPlatform = channel;
 		}
 
