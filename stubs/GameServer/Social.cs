@@ -220,11 +220,34 @@ namespace GameServer
 			lock (this)
 			{
 				string[] said = scope == 1 ? words[2].Split(new[] { ' ' }, 2) : new[] { words[1], words[2] };
-				foreach (Session s in online.ToArray())
-				{
-					if (scope != 1 || s.player.account == words[1])
-						s.Send(2701, 1, new JsonObject { ["1"] = said[0], ["2"] = scope, ["3"] = said[1] });
-				}
+				Chat(scope, words[1], said[0], said[1]);
+			}
+		}
+
+		/// <summary>A player's chat line: "scope" 0 world, 1 private to the player "toRoleId"; the reply, then push 2701 with the sender's name.</summary>
+		[Code(2700)]
+		private void ChatSend(Session session, JsonObject content)
+		{
+			Player to = PlayerById(Text(content, "toRoleId") ?? "");
+			session.Send(2700, 1, null);
+			Chat(Number(content, "scope"), to == null ? null : to.account, session.player.Info["2"].ToString(), Text(content, "content"));
+		}
+
+		/// <summary>Keeps whether the player shields world chat (info "11").</summary>
+		[Code(2705)]
+		private void ChatShield(Session session, JsonObject content)
+		{
+			session.player.Info["11"] = bool.Parse(Text(content, "shieldMsg"));
+			session.Send(2705, 1, null);
+		}
+
+		/// <summary>Push 2701 to the account (scope 1) or to every player online; world chat (scope 0, 2) skips who shields it.</summary>
+		private void Chat(int scope, string account, string from, string text)
+		{
+			foreach (Session s in online.ToArray())
+			{
+				if (scope == 1 ? s.player.account == account : scope == 3 || !(bool)s.player.Info["11"])
+					s.Send(2701, 1, new JsonObject { ["1"] = from, ["2"] = scope, ["3"] = text });
 			}
 		}
 

@@ -168,6 +168,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWorldLineSentFromTheChatTabReachesTheWorldList()
+		{
+			using (Client client = new Client())
+			{
+				OpenSocial(client, "player1");
+				Tap(client, Hub + "Panel/btnChat");
+				client.Find(Hub + "chatWorldPanel/msgInput").GetComponent<UIInput>().value = "大家好";
+				client.Click(Hub + "chatWorldPanel/sendBtn");
+				client.RunUntil(() => client.Find(Hub + "chatWorldPanel/Scroll View/UIGrid/itemLabel(Clone)") != null);
+				Assert.Equal("[b][91EE75]钢铁雄狮[-]：大家好[/b]", client.Label(Hub + "chatWorldPanel/Scroll View/UIGrid/itemLabel(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void AFriendsPrivateMessageIsMarkedInTheChatViewUntilRead()
 		{
 			using (Client client = new Client())

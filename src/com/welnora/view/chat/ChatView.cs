@@ -7,13 +7,15 @@ namespace com.welnora.view.chat
 {
 	/// <summary>
 	/// The private chat screen: a row for each friend, marked while its latest message is unread.
-	/// Tapping a row shows that friend's messages and marks them read.
+	/// Tapping a row shows that friend's messages and marks them read; the text field's line goes to
+	/// that friend (scope 1).
 	/// </summary>
 	public class ChatView : MonoBehaviour
 	{
 		private ChatFriendItem friendItem;
 		private UIGrid friendGrid;
 		private UILabel msgLabel;
+		private UIInput msgInput;
 
 		private List<ChatFriendItem> chatFriendItemList = new List<ChatFriendItem>();
 		private ChatFriendItem selectedFriend;
@@ -23,6 +25,7 @@ namespace com.welnora.view.chat
 			friendItem = transform.Find("friendItemSprite").GetComponent<ChatFriendItem>();
 			friendGrid = transform.Find("friendScrollView").Find("UIGrid").GetComponent<UIGrid>();
 			msgLabel = transform.Find("msgLabel").GetComponent<UILabel>();
+			msgInput = transform.Find("msgInput").GetComponent<UIInput>();
 			MessageManger.addMessage("chat_private_msg_notify_response", onChatPrivateMsgNotifyResponse, gameObject);
 
 			foreach (FriendInfoModule module in GameData.Instance.friendInfoModuleList)
@@ -77,6 +80,14 @@ namespace com.welnora.view.chat
 				item.showNewMsgSprite();
 			if (selectedFriend != null)
 				showMessages();
+		}
+
+		public void onSendBtnClick()
+		{
+			if (selectedFriend == null || msgInput.value.Length == 0)
+				return;
+			ServiceManager.Instance().messageService.playerSendMsgRequest(1, msgInput.value, selectedFriend.friendInfoModule.friendId);
+			msgInput.value = string.Empty;
 		}
 
 		public void onCloseBtnClick()
