@@ -246,7 +246,32 @@ public class AlertView : MonoBehaviour
 	
 	private void showGuide(object[] datas)
 	{
+		// datas holds [0] the text and [1] the CallFun of the confirm; null shows the next queued
+		// prompt. A prompt that comes while another is shown waits in guideList.
+		if(datas != null)
+		{
+			guideList.Add(datas);
+		}
 		
+		if(currentGuide != null || guideList.Count == 0)
+		{
+			return;
+		}
+		
+		currentGuide = NGUITools.AddChild(gameObject, guidePanel.gameObject);
+		currentGuide.SetActive(true);
+		currentGuide.transform.Find("contentLabel").GetComponent<UILabel>().text = guideList[0][0].ToString();
+		guideCallFun = guideList[0][1] as CallFun;
+	}
+	
+	public void guideBtnClick()
+	{
+		if(guideCallFun != null)
+		{
+			guideCallFun();
+		}
+		
+		destroyGuide();
 	}
 	
 	

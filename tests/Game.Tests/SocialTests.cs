@@ -74,6 +74,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANewMailPromptWaitsForTheOneShownAndEachConfirmOpensItsScreen()
+		{
+			using (Client client = new Client())
+			{
+				string guide = "AlertPrefab/guidePanel(Clone)/";
+				client.EnterMainCity("player1");
+				client.RunUntil(() => client.Find(guide + "contentLabel") != null);
+				SendAs(client, "alice", 2605, "{\"name\":\"10001\"}");
+				client.RunUntil(() => GameData.Instance.mailModuleList.Count == 3);
+				Assert.Equal("军队满足强化条件", client.Label(guide + "contentLabel"));
+				Tap(client, guide + "okBtn");
+				Assert.NotNull(client.Find("CommanderViewPrefab/commanderCardsPanel/Grid/109"));
+				Assert.Equal("您有新的邮件", client.Label(guide + "contentLabel"));
+				client.Click(guide + "okBtn");
+				client.RunUntil(() => client.Find(Mails + "itemSprite(Clone)") != null);
+				Assert.Equal("爱丽丝 请求加您为好友", Text(Grid(client, Mails).GetChild(0), "detailLabel"));
+				Assert.Null(client.Find("AlertPrefab/guidePanel(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void TheSocialButtonOpensTheHubOnMailAndTheTabsSwitchPanels()
 		{
 			using (Client client = new Client())
