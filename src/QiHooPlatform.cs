@@ -47,6 +47,7 @@ public class QiHooPlatform : MonoBehaviour ,IPlatformAdapter {
     public void logout()
     {
         MessageManger.sendMessage("backToLoginView");
+        _hasLogined = false;
         QHSDK.Instance.logout("logout");
     }
     //商品价格，单位：分

@@ -36,6 +36,12 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
+		/// <summary>The login view has signed in: its server label shows the server chosen.</summary>
+		private static bool SignedIn(Client client)
+		{
+			return client.Find(Login + "userInfoBgSprite/serverLabel") != null && client.Label(Login + "userInfoBgSprite/serverLabel") != "";
+		}
+
 		private static Client OpenSettings(string account)
 		{
 			Client client = new Client();
@@ -76,6 +82,24 @@ namespace Game.Tests
 				client.RunUntil(() => client.Find("MainViewPrefab") == null && client.Find(Login + "verBgSprite/verLabel") != null);
 				client.EnterMainCity("alice");
 				Assert.Equal("爱丽丝", client.Label("MainViewPrefab/playerStateBar/Sprite/nameLabel"));
+			}
+		}
+
+		[Fact]
+		public void TheDefaultChannelSignsInAgainAfterTheSettingsReturn()
+		{
+			using (Client client = new Client("qh"))
+			{
+				for (int entry = 0; entry < 2; entry++)
+				{
+					client.RunUntil(() => SignedIn(client));
+					client.Click(Login + "startBgSpriteBtn");
+					client.RunUntil(() => client.Find("MainViewPrefab") != null);
+					EngineLoop.Frame();
+					client.Click("MainViewPrefab/settingBtn");
+					EngineLoop.Frame();
+					client.Click(Settings + "returnBtn");
+				}
 			}
 		}
 
