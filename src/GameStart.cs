@@ -52,6 +52,8 @@ public class GameStart : MonoBehaviour
 		GameData.Instance.platId = (string)settings["platId"];
 		GameData.newApkVersion = (string)settings["newApkVersion"];
 		GameData.downloadApkUrl = (string)settings["downloadApkUrl"];
+		YingYongBaoPlatform.yybBalance = (string)settings["yybBalance"];
+		YingYongBaoPlatform.yybPay = (string)settings["yybPay"];
 		// SettingView keeps 1 for on and 2 for off.
 		GameData.Instance.gameSetting.isMusic = PlayerPrefs.GetInt("isMusic") != 2;
 		GameData.Instance.gameSetting.isSound = PlayerPrefs.GetInt("isSound") != 2;

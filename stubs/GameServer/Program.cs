@@ -1,8 +1,9 @@
-// Stand-in for the game's server, loopback only, state in memory. It serves the server list over
-// HTTP (GET /serverlist) and speaks the client's socket protocol on the login port and the game
-// port: a request is one line {"code":"N","content":{...}}, a reply one line
-// {"code":N,"status":S,"content":{...}}. Accounts and their players come from seed.json. Lines
-// typed at its console push chat messages (see World.Command).
+// Stand-in for the game's server, loopback only, state in memory. It serves the server list and
+// the yyb channel's balance over HTTP (GET /serverlist, /yyb/balance) and speaks the client's
+// socket protocol on the login port and the game port: a request is one line
+// {"code":"N","content":{...}}, a reply one line {"code":N,"status":S,"content":{...}}. Accounts
+// and their players come from seed.json. Lines typed at its console push chat messages (see
+// World.Command).
 //   dotnet run --project stubs/GameServer [--http 8480] [--login 8470] [--game 8471] [--seed seed.json]
 using System;
 using System.IO;
@@ -54,7 +55,9 @@ namespace GameServer
 			while (true)
 			{
 				HttpListenerContext context = web.GetContext();
-				byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/serverlist" ? world.ServerList() : "");
+				string path = context.Request.Url.AbsolutePath;
+				// The yyb channel's balance is what was paid through it: nothing, as its billing answers unpaid.
+				byte[] body = Encoding.UTF8.GetBytes(path == "/serverlist" ? world.ServerList() : path == "/yyb/balance" ? "0" : "");
 				context.Response.StatusCode = body.Length > 0 ? 200 : 404;
 				context.Response.ContentType = "application/json; charset=utf-8";
 				context.Response.OutputStream.Write(body, 0, body.Length);

@@ -44,6 +44,7 @@ namespace Game.Tests
 			new GameObject("Main").AddComponent<GameStart>();
 			GameData.serverList = "http://127.0.0.1:" + ports[0] + "/serverlist";
 			GameData.loginPort = ports[1];
+			YingYongBaoPlatform.yybBalance = "http://127.0.0.1:" + ports[0] + "/yyb/balance";
 			GameData.Instance.partnerPlatform = channel;
 		}
 

@@ -19,8 +19,8 @@ namespace Game.Tests
 			GameData.newApkVersion = "";
 		}
 
-		/// <summary>What the game and the stand-ins write to the console while the action runs.</summary>
-		private static string Logged(Action action)
+		/// <summary>What the game and the stand-ins write to the console while the action runs, then until the text is written.</summary>
+		private static string Logged(Action action, Client client = null, string until = null)
 		{
 			TextWriter console = Console.Out;
 			StringWriter log = new StringWriter();
@@ -28,6 +28,7 @@ namespace Game.Tests
 			try
 			{
 				action();
+				if (until != null) client.RunUntil(() => { lock (Console.Out) return log.ToString().Contains(until); });
 			}
 			finally
 			{
@@ -143,6 +144,24 @@ namespace Game.Tests
 				client.RunUntil(() => GameData.Instance.loginName == "alice");
 				Assert.True(GameData.Instance.isPlatformSdkInited);
 				Assert.Equal("alice", client.Label(Login + "userInfoBgSprite/nameLabel"));
+			}
+		}
+
+		[Fact]
+		public void TheYybChannelSignsInOnWeChatAndTheMainCityReadsItsBalance()
+		{
+			using (Client client = new Client("yyb"))
+			{
+				client.RunUntil(() => client.Find(Login + "tencentSprite/wxBtn") != null);
+				string log = Logged(() =>
+				{
+					client.Click(Login + "tencentSprite/wxBtn");
+					client.RunUntil(() => SignedIn(client));
+					client.Click(Login + "startBgSpriteBtn");
+				}, client, "getBalance==response");
+				Assert.Contains("微信登陆成功", log);
+				Assert.Contains("getBalance==response==:0", log);
+				Assert.DoesNotContain("Exception", log);
 			}
 		}
 

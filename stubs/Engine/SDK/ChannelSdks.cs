@@ -331,7 +331,7 @@ public sealed class LJSDK
 	}
 }
 
-/// <summary>The adapter reports init itself; login answers a Msdk.LoginRet JSON (QQ) to the object whose behaviour has OnLoginNotify; pay answers "code" to the named callback; exit shows its text as a toast.</summary>
+/// <summary>The adapter reports init itself; login answers a Msdk.LoginRet JSON (QQ or WX) to the object whose behaviour has OnLoginNotify; pay answers "code" to the named callback; exit shows its text as a toast.</summary>
 public sealed class YYBSDK
 {
 	private static YYBSDK instance;
@@ -349,8 +349,12 @@ public sealed class YYBSDK
 	public void login()
 	{
 		string account = SdkSettings.account;
-		SdkCallbacks.Log("YYBSDK", "login " + account + " (QQ)");
-		SdkCallbacks.SendToReceiver("OnLoginNotify", Msdk.LoginRet.SignedIn(account, Msdk.ePlatform.QQ));
+		// login() names no platform: the one asked for is the game's platId, which the QQ or WX
+		// button of the login view sets just before ("wx" for WeChat).
+		object game = System.Type.GetType("GameData, Game").GetProperty("Instance").GetValue(null);
+		bool wx = (string)game.GetType().GetField("platId").GetValue(game) == "wx";
+		SdkCallbacks.Log("YYBSDK", "login " + account + (wx ? " (WX)" : " (QQ)"));
+		SdkCallbacks.SendToReceiver("OnLoginNotify", Msdk.LoginRet.SignedIn(account, wx ? Msdk.ePlatform.WX : Msdk.ePlatform.QQ));
 	}
 
 	public void logout()
