@@ -106,8 +106,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Gives a reward ("addGold", "receiveItems" of props and army parts), pushing the new gold
-		/// (1200), props (1405) and parts (1110); returns the goods given, gold as id 115.
+		/// Gives a reward ("addGold", "receiveItems" of props, army parts, armies and commanders),
+		/// pushing the new gold (1200), props (1405), parts (1110), armies (1108) and commanders
+		/// (1310); returns the goods given, gold as id 115.
 		/// </summary>
 		private JsonObject Give(Session session, JsonObject macro)
 		{
@@ -122,12 +123,11 @@ namespace GameServer
 			}
 			foreach (KeyValuePair<string, JsonNode> item in macro["receiveItems"]?.AsObject() ?? new JsonObject())
 			{
-				string kind = IsRow("data/prop/prop", item.Key) ? "props" : IsRow("data/army/armyElement", item.Key) ? "elements" : null;
-				if (kind == null) continue;
-				JsonObject counts = player.Counts(kind);
-				counts[item.Key] = (counts[item.Key] == null ? 0 : (int)counts[item.Key]) + (int)item.Value;
+				int id = int.Parse(item.Key);
+				if (Row("data/commander/commander", "id", id) != null) NewCommander(session, id);
+				else if (IsRow("data/prop/prop", item.Key) || IsRow("data/army/armyElement", item.Key) || Row("data/army/army", "armyId", id) != null) Give(session, id, (int)item.Value);
+				else continue;
 				given[item.Key] = (int)item.Value;
-				session.Send(kind == "props" ? 1405 : 1110, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { [item.Key] = (int)counts[item.Key] } });
 			}
 			return given;
 		}

@@ -114,6 +114,7 @@ namespace GameServer
 			}
 			PayGold(session, (int)row["needGold"]);
 			army["7"] = (int)army["7"] + 1;
+			Raise(session, "$tsk_armyUpgrade");
 			session.Send(1120, 1, new JsonObject { ["1"] = army["1"].ToString(), ["2"] = (int)army["7"] });
 		}
 
@@ -141,6 +142,7 @@ namespace GameServer
 			PayGold(session, (int)now["needGold"]);
 			session.Send(1405, 1, new JsonObject { ["1"] = false, ["2"] = Take(player.Counts("props"), books) });
 			skills[skillId] = level + 1;
+			Raise(session, "$tsk_armySkill");
 			session.Send(1125, 1, new JsonObject { ["1"] = int.Parse(skillId), ["2"] = level + 1 });
 		}
 

@@ -23,15 +23,27 @@ namespace GameServer
 				return;
 			}
 			int cost = (int)row["unlockGold"];
+			player.Add("4", -cost);
+			session.Send(1200, 1, new JsonObject { ["1"] = cost, ["2"] = player.Int("4") });
+			NewCommander(session, id);
+			session.Send(1300, 1, new JsonObject { ["1"] = id });
+		}
+
+		/// <summary>Gives the player the commander at level 1 with its first skill, and pushes it (1310).</summary>
+		private void NewCommander(Session session, int id)
+		{
 			JsonObject skills = new JsonObject();
 			JsonNode skill = Row("data/commander/commanderSkills", "commanderId", id);
 			if (skill != null) skills[skill["skillId"].ToString()] = 1;
 			JsonObject commander = new JsonObject { ["1"] = id, ["2"] = 1, ["3"] = skills, ["4"] = new JsonArray(), ["5"] = 0, ["6"] = 0, ["7"] = 0, ["8"] = new JsonObject() };
-			player.List("commanders").Add(commander);
-			player.Add("4", -cost);
-			session.Send(1200, 1, new JsonObject { ["1"] = cost, ["2"] = player.Int("4") });
+			session.player.List("commanders").Add(commander);
+			PushCommander(session, commander);
+		}
+
+		/// <summary>Pushes a commander as the client keeps it (1310, "1" false: this one only).</summary>
+		private static void PushCommander(Session session, JsonObject commander)
+		{
 			session.Send(1310, 1, new JsonObject { ["1"] = false, ["2"] = new JsonArray(commander.DeepClone()) });
-			session.Send(1300, 1, new JsonObject { ["1"] = id });
 		}
 
 		/// <summary>Makes an owned commander the current one (player info "7").</summary>
@@ -82,8 +94,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Clears a commander's talent points for one dog tag (prop 9004): pushes the props (1405)
-		/// and the points given back (1202), then replies with the commander.
+		/// Clears a commander's talent points for one dog tag (prop 9004): pushes the props (1405),
+		/// the points given back (1202) and the commander (1310), then replies with the commander.
 		/// </summary>
 		[Code(1306)]
 		private void ClearCommanderTalents(Session session, JsonObject content)
@@ -102,12 +114,13 @@ namespace GameServer
 			commander["8"] = new JsonObject();
 			session.Send(1405, 1, new JsonObject { ["1"] = false, ["2"] = new JsonObject { ["9004"] = props["9004"].DeepClone() } });
 			session.Send(1202, 1, new JsonObject { ["1"] = commander["1"].DeepClone(), ["2"] = used });
+			PushCommander(session, commander);
 			session.Send(1306, 1, new JsonObject { ["1"] = commander["1"].DeepClone() });
 		}
 
 		/// <summary>
-		/// Adds talent points to the slots 1–3 ("point1".."point3"), one point a level: replies with
-		/// the commander and its slots, then pushes the points spent (1202).
+		/// Adds talent points to the slots 1–3 ("point1".."point3"), one point a level: pushes the
+		/// commander (1310), replies with it and its slots, then pushes the points spent (1202).
 		/// </summary>
 		[Code(1308)]
 		private void AddCommanderTalentPoint(Session session, JsonObject content)
@@ -127,6 +140,7 @@ namespace GameServer
 				if (points > 0) slots[slot.ToString()] = (slots[slot.ToString()] == null ? 0 : (int)slots[slot.ToString()]) + points;
 			}
 			commander["4"] = new JsonArray(new JsonObject { ["1"] = Number(content, "armyId"), ["2"] = slots.DeepClone() });
+			PushCommander(session, commander);
 			session.Send(1308, 1, new JsonObject { ["1"] = commander["1"].DeepClone(), ["2"] = slots.DeepClone() });
 			session.Send(1202, 1, new JsonObject { ["1"] = commander["1"].DeepClone(), ["2"] = -adding });
 		}

@@ -28,6 +28,7 @@ namespace GameServer
 			player.Add("9", -cost);
 			session.Send(1203, 1, new JsonObject { ["1"] = -cost, ["2"] = player.Int("9") });
 			Give(session, itemId, count);
+			Raise(session, "$tsk_exchange");
 			session.Send(1402, 1, new JsonObject { ["1"] = itemId });
 		}
 
@@ -61,6 +62,7 @@ namespace GameServer
 				Give(session, prize, 1);
 				prizes.Add(prize);
 			}
+			Raise(session, "$tsk_draw");
 			session.Send(1400, 1, new JsonObject { ["1"] = (int)row["buyType"], ["2"] = (int)row["id"], ["3"] = prizes });
 		}
 	}

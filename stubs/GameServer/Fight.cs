@@ -362,6 +362,7 @@ namespace GameServer
 				record["2"] = Math.Max((int)record["2"], star);
 				session.Send(2202, 1, new JsonObject { ["1"] = false, ["2"] = new JsonArray(record.DeepClone()) });
 				if (gold > 0) AddGold(session, gold);
+				if (won) Raise(session, "$tsk_schoolWin");
 				if (!won) fight.drops = new JsonObject();
 				foreach (KeyValuePair<string, JsonNode> drop in fight.drops) Give(session, int.Parse(drop.Key), (int)drop.Value);
 				CommanderExp(session, (int)level[won ? "winCommanderExp" : "failCommanderExp"]);
@@ -380,6 +381,7 @@ namespace GameServer
 				}
 				int gold = won ? 200 : 0;
 				if (gold > 0) AddGold(session, gold);
+				if (won) Raise(session, "$tsk_militaryWin");
 				session.Send(2115, 1, new JsonObject { ["1"] = won, ["2"] = player.Int("15"), ["3"] = m["2"].DeepClone(), ["4"] = m["3"].DeepClone(), ["5"] = m["4"].DeepClone(), ["6"] = m["5"].DeepClone(), ["7"] = m["6"].DeepClone(), ["8"] = won ? 1 : 0, ["9"] = gold, ["10"] = m["7"].DeepClone() });
 			}
 			else if (fight.type == 4)

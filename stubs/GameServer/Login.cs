@@ -46,8 +46,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The army list ("1"). The client asks for it once its tables are loaded, so the player's
-		/// commanders (1310), army parts (1110), props (1405), daily counters (1204), mails and
-		/// friend invites, own trade offers (1702) and academy records (2202, 2211) are pushed first.
+		/// commanders (1310), army parts (1110), props (1405), daily counters (1204), mails, friend
+		/// invites and friends, own trade offers (1702) and academy records (2202, 2211) are pushed first.
 		/// </summary>
 		[Code(1104)]
 		private void ArmyList(Session session, JsonObject content)

@@ -10,11 +10,12 @@ namespace GameServer
 {
 	public partial class World
 	{
-		/// <summary>What the social screens need at login: the mail list (1801) and the invites sent (2608).</summary>
+		/// <summary>What the social screens need at login: the mail list (1801), the invites sent (2608) and the friends (2601).</summary>
 		private void SocialPushes(Session session)
 		{
 			session.Send(1801, 1, new JsonObject { ["1"] = true, ["2"] = session.player.List("mails").DeepClone() });
 			session.Send(2608, 1, new JsonObject { ["1"] = true, ["2"] = session.player.List("invites").DeepClone() });
+			session.Send(2601, 1, new JsonObject { ["1"] = true, ["2"] = Friends(session.player) });
 		}
 
 		/// <summary>The mail list: the reply, then the list (push 1801).</summary>

@@ -1,5 +1,7 @@
 // Stand-in for the game's server: the daily tasks. The player's tasks in progress are info "14"
-// ("1" the task ids); the tasks are the rows of data/task/taskList.
+// ("1" the task ids, "2" the times each was finished); the tasks are the rows of data/task/taskList.
+// A task's progress is the int dynamic variable of its condition ($tsk_…), which the handler of
+// its action raises (Raise).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +24,7 @@ namespace GameServer
 			{
 				if ((int)vip["level"] == player.Int("8")) times = (int)vip["taskTimes"];
 			}
-			JsonNode task = OtherTask(doing);
+			JsonNode task = OtherTask(player);
 			if (player.Int("4") < TaskOpenGold || (int)Counter(player, "$tskfntms")["2"] + doing.Count >= times || task == null)
 			{
 				session.Send(2915, 0, null);
@@ -41,7 +43,7 @@ namespace GameServer
 			JsonArray doing = Doing(player);
 			int old = Number(content, "taskId");
 			int at = doing.IndexOf(doing.FirstOrDefault(t => (int)t == old));
-			JsonNode task = OtherTask(doing);
+			JsonNode task = OtherTask(player);
 			if (player.Int("4") < TaskResetGold || at < 0 || task == null)
 			{
 				session.Send(2910, 0, null);
@@ -54,9 +56,9 @@ namespace GameServer
 
 		/// <summary>
 		/// Finishes the task "taskId", at once for its diamonds ("finishImme") or once its intVarGE
-		/// condition is met: gives its finishMacro, counts the day's finished tasks ($tskfntms),
-		/// replies with the task ("1") and the goods other than gold ("2"), then pushes the tasks
-		/// in progress (2900).
+		/// condition is met: gives its finishMacro, counts the day's finished tasks ($tskfntms) and the
+		/// task's own finishes (info "14" "2"), replies with the task ("1") and the goods other than
+		/// gold ("2"), then pushes the tasks in progress (2900).
 		/// </summary>
 		[Code(2905)]
 		private void TaskFinish(Session session, JsonObject content)
@@ -82,6 +84,8 @@ namespace GameServer
 				session.Send(1201, 1, new JsonObject { ["1"] = (int)row["finishDiamond"], ["2"] = player.Int("5") });
 			}
 			doing.Remove(held);
+			JsonObject done = player.Info["14"]["2"].AsObject();
+			done[id.ToString()] = (done[id.ToString()] == null ? 0 : (int)done[id.ToString()]) + 1;
 			JsonObject counter = Counter(player, "$tskfntms");
 			foreach (string period in new[] { "2", "3", "4" }) counter[period] = (int)counter[period] + 1;
 			session.Send(1204, 1, new JsonObject { ["1"] = false, ["2"] = new JsonArray(counter.DeepClone()) });
@@ -96,14 +100,22 @@ namespace GameServer
 			return player.Info["14"]["1"].AsArray();
 		}
 
-		/// <summary>The first task of the table that is not in progress.</summary>
-		private JsonNode OtherTask(JsonArray doing)
+		/// <summary>The first task of the table that is neither in progress nor finished today.</summary>
+		private JsonNode OtherTask(Player player)
 		{
 			foreach (JsonNode r in Table("data/task/taskList").AsArray())
 			{
-				if (doing.FirstOrDefault(t => (int)t == (int)r["taskId"]) == null) return r;
+				if (Doing(player).FirstOrDefault(t => (int)t == (int)r["taskId"]) == null && player.Info["14"]["2"][r["taskId"].ToString()] == null) return r;
 			}
 			return null;
+		}
+
+		/// <summary>Raises the int dynamic variable of a daily task's action by one and pushes it (1207).</summary>
+		private static void Raise(Session session, string name)
+		{
+			JsonObject ints = Vars(session.player, "2");
+			ints[name] = (ints[name] == null ? 0 : (int)ints[name]) + 1;
+			session.Send(1207, 1, new JsonObject { ["2"] = new JsonObject { [name] = (int)ints[name] } });
 		}
 
 		private static bool Met(Player player, JsonNode task)

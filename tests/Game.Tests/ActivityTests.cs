@@ -247,7 +247,7 @@ namespace Game.Tests
 
 				Rows(client)[0].SendMessage("OnClick");
 				client.Click(Task + "itemDetailPanel/resetBtnSprite");
-				client.RunUntil(() => Rows(client).Length == 1 && Rows(client)[0].Find("descLabel").GetComponent<UILabel>().text == "军衔争夺");
+				client.RunUntil(() => Rows(client).Length == 1 && Rows(client)[0].Find("descLabel").GetComponent<UILabel>().text == "强化装甲");
 				Assert.Contains("成功重置任务", client.Alerts());
 			}
 		}

@@ -139,6 +139,7 @@ namespace Game.Tests
 				Assert.Equal("攻击+2", Text(item, "talentSprite/talentGrid/armyItemSprite(Clone)/itemAttDocLabel"));
 
 				Click(item, "talentSprite/cleanTalentBtn");
+				Assert.Equal("[b]1[/b]", client.Label(View + "commanderItemsPanel/commanderCleanTalentPanel/bgSprite/returnTalentValueLabel"));
 				client.Click(View + "commanderItemsPanel/commanderCleanTalentPanel/bgSprite/cleanBtn");
 				client.RunUntil(() => Text(item, "talentSprite/talentNumLabel") == "8");
 				Assert.Equal("洗点成功!", client.Alerts().Last());

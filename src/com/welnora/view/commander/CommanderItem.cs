@@ -307,6 +307,8 @@ namespace com.welnora.view.commander
 
         private void showRemainTalentValue()
         {
+            // A commander push (1310) makes the record anew, so the current one is looked up.
+            commanderInfoModule = GameData.Instance.controller.getCommanderInfoModule(commanderModule.id);
             if (commanderInfoModule == null)
             {
                 levelLabel.text = "Lv.1";
