@@ -41,9 +41,9 @@ namespace com.welnora.view.army.armyDetail
         /// 出售界面
         /// </summary>
         Type_出售,
-        Type_默认,
+        Type_默认=Type_参战,
         /// <summary>
-        /// Set to 10 explicitly, after 默认 (9). 技能激活 is 11 and 技能合成 is 12.
+        /// Set to 10 explicitly, so 9 is unused after 出售 (8). 技能激活 is 11 and 技能合成 is 12.
         /// </summary>
         Type_技能升级=10,//技能升级
         Type_技能激活,//技能激活
