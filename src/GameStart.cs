@@ -32,6 +32,7 @@ public class GameStart : MonoBehaviour
 		MessageManger.addMessage("SocketTimeOut", onSocketTimeOut, gameObject);
 		MessageManger.addMessage("platformSdkInitState", onPlatformSdkInitState, gameObject);
 		MessageManger.addMessage("start_guide_event", onStartGuideEvent, gameObject);
+		MessageManger.addMessage("start_game_event", onStartGameEvent, gameObject);
 		MessageManger.addMessage("backToLoginView", onBackToLoginView, gameObject);
 		MessageManger.addMessage("logoutEvent", onBackToLoginView, gameObject);
 		MessageManger.addMessage("platformSdkChangeAccountSuccess", onBackToLoginView, gameObject);
@@ -122,7 +123,15 @@ public class GameStart : MonoBehaviour
 	/// </summary>
 	private void onStartGuideEvent(object[] args)
 	{
-		Singleton<SceneManger>.Instance.enter(GamePrefabPath.GuideManagerViewPrefab(), (int)GameLayer.MAPLAYER).GetComponent<GuideManagerView>().loadData();
+		onStartGameEvent(args);
 		MessageManger.sendMessage("guide_start");
+	}
+
+	/// <summary>
+	/// A player's session (session login 0): the guide manager opens for the tutorials not yet done.
+	/// </summary>
+	private void onStartGameEvent(object[] args)
+	{
+		Singleton<SceneManger>.Instance.enter(GamePrefabPath.GuideManagerViewPrefab(), (int)GameLayer.MAPLAYER).GetComponent<GuideManagerView>().loadData();
 	}
 }

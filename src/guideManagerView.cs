@@ -194,6 +194,7 @@ public class GuideManagerView : BaseMonoBehaviour
     {
         // senders[0] must be the guideDic key string, "_" plus the type name.
         string key = senders[0] as string;
+        reportGuide();
         if (guideDic.ContainsKey(key))
         {
             guideDic.Remove(key);
@@ -203,31 +204,41 @@ public class GuideManagerView : BaseMonoBehaviour
 
     private void onPkOut(params object[] senders)
     {
+        if (reportGuide())
+        {
+            StartCoroutine(jumpToMainView(senders));
+        }
+    }
+
+    /// <summary>
+    /// Reports the running guide to the guide service, when it ends and on the way out of a
+    /// battle; false when none of these three guides runs.
+    /// </summary>
+    private bool reportGuide()
+    {
         // Only the first guide found is completed. Each branch reports fixed guide ids to the
-        // guide service (1 and 2, then 4, then 3) before returning to the main view.
+        // guide service (1 and 2, then 4, then 3).
         string key = "_" + typeof(ArmyUpgradeRefineGuide).Name;
 
         if (guideDic.ContainsKey(key) && guideDic[key] != null)
         {
             ServiceManager.Instance().guideService.oneGuideComplete(1);
             ServiceManager.Instance().guideService.oneGuideComplete(2);
-            StartCoroutine(jumpToMainView(senders));
-            return;
+            return true;
         }
         key = "_" + typeof(CommanderSkillUpgradeGuide).Name;
         if (guideDic.ContainsKey(key) && guideDic[key] != null)
         {
             ServiceManager.Instance().guideService.oneGuideComplete(4);
-            StartCoroutine(jumpToMainView(senders));
-            return;
+            return true;
         }
         key = "_" + typeof(ArmySkillActivityGuide).Name;
         if (guideDic.ContainsKey(key) && guideDic[key] != null)
         {
             ServiceManager.Instance().guideService.oneGuideComplete(3);
-            StartCoroutine(jumpToMainView(senders));
-            return;
+            return true;
         }
+        return false;
     }
 
     IEnumerator jumpToMainView(params object[] senders)

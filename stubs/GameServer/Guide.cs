@@ -46,12 +46,21 @@ namespace GameServer
 			session.Send(1035, 1, new JsonObject { ["1"] = true });
 		}
 
-		/// <summary>Stores the tutorial step that the player finished (player info "17").</summary>
+		/// <summary>The tutorial that each step (1–4) completes, as the flag the guide manager reads.</summary>
+		private static readonly string[] guideFlags = { null, "$guide_amrfn", "$guide_amrfn", "$guide_amsklup", "$guide_cmdsklup" };
+
+		/// <summary>
+		/// Stores the tutorial step that the player finished (player info "17") and sets the flag of
+		/// its tutorial, pushed with 1207.
+		/// </summary>
 		[Code(1220)]
 		private void GuideStep(Session session, JsonObject content)
 		{
-			session.player.Info["17"] = Number(content, "step");
-			session.Send(1220, 1, new JsonObject { ["1"] = Number(content, "step") });
+			int step = Number(content, "step");
+			session.player.Info["17"] = step;
+			Vars(session.player, "1")[guideFlags[step]] = true;
+			session.Send(1207, 1, new JsonObject { ["1"] = new JsonObject { [guideFlags[step]] = true } });
+			session.Send(1220, 1, new JsonObject { ["1"] = step });
 		}
 
 		private bool NameTaken(string name)

@@ -18,7 +18,7 @@ namespace Game.Tests
 	{
 		public readonly GameServer.World server;
 
-		public Client(string channel = "none", bool withServer = true)
+		public Client(string channel = "none", bool withServer = true, string seed = null)
 		{
 			Clear();
 			// PlatformManager keeps the channel adapter it found on the camera of an earlier scene.
@@ -31,7 +31,7 @@ namespace Game.Tests
 			{
 				ports = FreePorts();
 				if (!withServer) break;
-				server = new GameServer.World(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), ports[2]);
+				server = new GameServer.World(seed ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), ports[2]);
 				try
 				{
 					GameServer.Program.Start(server, ports[0], ports[1], ports[2]);

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Assets.scripts.guide;
 using UnityEngine;
 using Xunit;
@@ -121,8 +123,16 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>Clicks the path once the guide has shown its step for a speech's least time.</summary>
+		private static void Follow(Client client, GuideListBase guide, int step, string path)
+		{
+			client.RunUntil(() => guide.step == step && guide.isCurrentShowed());
+			EngineLoop.Run(1.2f);
+			client.Click(path);
+		}
+
 		[Fact]
-		public void ATutorialSpeaksThenMovesOnWhenTheMaskedButtonIsClicked()
+		public void ANewPlayerAssemblesThenUpgradesAndRefitsTheDeployedArmyAsTheTutorialsLead()
 		{
 			using (Client client = new Client())
 			{
@@ -133,19 +143,63 @@ namespace Game.Tests
 				client.Find(Name + "commanderIcon/inputNameField").GetComponent<UIInput>().value = "钢铁先锋";
 				client.Click(Name + "okButton");
 				client.RunUntil(() => client.Find("SpeakViewPrefab") != null);
-				Assert.Equal("[90B2E5]缴获的军配可以强化4号位的马尼托克，让我们去试试。", Speech(client));
-				ArmyUpgradeRefineGuide guide = Object.FindObjectOfType<ArmyUpgradeRefineGuide>();
+				Assert.Equal("[90B2E5]指挥官，3号位还空着。组装军配已经备齐，去组装一支新部队吧！", Speech(client));
+				GuideListBase guide = Object.FindObjectOfType<ArmyAssembleGuide>();
+				string card = "ArmyViewPrefab/myArmyPanel/armyDetailPanel/ArmyDetailPanelChildPrefab(Clone)/", refit = "ArmyViewPrefab/armyRefinePanel/conSprite/";
+				Follow(client, guide, 0, "SpeakViewPrefab/Panel/bgBtn");
+				Follow(client, guide, 1, "MainViewPrefab/mainSprite/armyBtn3/armyLogo");
+				Follow(client, guide, 2, "ArmyViewPrefab/armyAssemblePanel/buyBtnSprite");
+				Follow(client, guide, 3, "ArmyAssembleAnimationPrefab1/animation3Panel/bgSpritePanel/directChangeToMainBtn");
+				Follow(client, guide, 4, "SpeakViewPrefab/Panel/bgBtn");
+				Follow(client, guide, 5, "MainViewPrefab/fightingBtn");
+				client.RunUntil(() => client.Find("BattleViewPrefab") != null);
+				client.Click("BattleViewPrefab/returnBtn");
+				client.RunUntil(() => (guide = Object.FindObjectOfType<ArmyUpgradeRefineGuide>()) != null);
+				Assert.Equal("103_1101", client.Find("MainViewPrefab/mainSprite/armyBtn3/armyLogo").GetComponent<UISprite>().spriteName);
 
-				EngineLoop.Run(1.2f);
-				client.Click("SpeakViewPrefab/Panel/bgBtn");
-				client.RunUntil(() => client.Find("MaskViewPrefab/maskPanel/MaskTransparent") != null);
-				Assert.Equal(1, guide.step);
+				Follow(client, guide, 0, "SpeakViewPrefab/Panel/bgBtn");
+				Follow(client, guide, 1, "MainViewPrefab/mainSprite/armyBtn4/armyLogo");
+				Follow(client, guide, 2, card + "upLeveSpriteBtn");
+				Follow(client, guide, 3, refit + "upLevelArmySprite/upLevelSpriteBtn");
+				Follow(client, guide, 4, "SpeakViewPrefab/Panel/bgBtn");
+				Assert.Equal("Lv.2", client.Label(refit + "upLevelArmySprite/armyConSprite/gradeLabel"));
+				Follow(client, guide, 5, refit + "closeSpriteBtn");
+				Follow(client, guide, 6, card + "equSpriteBtn");
+				Follow(client, guide, 7, refit + "equConSprite/equSpriteBtn");
+				Follow(client, guide, 9, "ArmyViewPrefab/topPanel/returnBtn");
+				Follow(client, guide, 10, "SpeakViewPrefab/Panel/bgBtn");
+				Assert.Equal("[90B2E5]马尼托克强化完成了！回到主界面出战吧。", Speech(client));
+				Follow(client, guide, 11, "MainViewPrefab/fightingBtn");
+				client.RunUntil(() => GameData.Instance.playerInfo.dynamicVar.boolVars.ContainsKey("$guide_amrfn"));
+				Assert.Equal(1, GameData.Instance.controller.getMainArmyInfoModule(4).refineLevel);
+			}
+		}
 
-				EngineLoop.Run(0.1f);
-				client.Click("MainViewPrefab/mainSprite/armyBtn4/armyLogo");
-				client.RunUntil(() => guide.step == 2);
-				Assert.NotNull(client.Find("ArmyViewPrefab"));
-				Assert.NotNull(client.Find("MaskViewPrefab"));
+		[Fact]
+		public void AReturningPlayerWithACommanderAtLevelTenIsLedToItsSkillThenTheGuideCloses()
+		{
+			JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
+			seed["accounts"]["player1"]["commanders"][0]["2"] = 10;
+			seed["accounts"]["player1"]["info"]["13"]["1"].AsObject().Remove("$guide_cmdsklup");
+			using (Client client = new Client(seed: seed.ToJsonString()))
+			{
+				client.EnterMainCity("player1");
+				client.RunUntil(() => client.Find("SpeakViewPrefab") != null);
+				Assert.Equal("[90B2E5]指挥官已达到10级，可以学习新的技能了。", Speech(client));
+				GuideListBase guide = Object.FindObjectOfType<CommanderSkillUpgradeGuide>();
+				string skill = "CommanderViewPrefab/commanderItemsPanel/Scroll View/Grid/commanderItemSprite(Clone)/skillSprite/skillBtnSprite";
+				Follow(client, guide, 0, "SpeakViewPrefab/Panel/bgBtn");
+				Follow(client, guide, 1, "MainViewPrefab/officerBtn");
+				Follow(client, guide, 2, "CommanderViewPrefab/commanderCardsPanel/Grid/109");
+				Follow(client, guide, 3, skill);
+				Follow(client, guide, 4, "CommanderViewPrefab/commanderItemsPanel/commanderSkillUpgradePanel/bgSprite/upgradeBtnSprite");
+				Follow(client, guide, 5, skill);
+				Follow(client, guide, 7, "SpeakViewPrefab/Panel/bgBtn");
+				Follow(client, guide, 8, "MainViewPrefab/fightingBtn");
+				client.RunUntil(() => GameData.Instance.playerInfo.dynamicVar.boolVars.ContainsKey("$guide_cmdsklup"));
+				Assert.Equal(3, GameData.Instance.controller.getCommanderInfoModule(109).learnedSkills[1009]);
+				client.Click("BattleViewPrefab/returnBtn");
+				client.RunUntil(() => client.Find("MainViewPrefab") != null && client.Find("GuideManagerViewPrefab") == null);
 			}
 		}
 	}
