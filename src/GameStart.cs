@@ -7,7 +7,8 @@ using UnityEngine;
 /// the logo) and answers the start-up messages: the logo's end opens the login view,
 /// socket_connect connects to the login server, the game server's connect sends the session login
 /// for the server chosen, a time-out alerts, the channel's init lets the login view sign in, and
-/// a new account starts the newbie guide. Leaving the game (the settings' logout, the channel's
+/// a new account starts the newbie guide, and a returning player's session opens the guide manager
+/// for the tutorials not yet done. Leaving the game (the settings' logout, the channel's
 /// logout or account switch) goes back to a new login view; the login music plays there until
 /// musicLoginCtrl stops it.
 /// </summary>
