@@ -13,11 +13,8 @@ namespace GameServer
 		[Code(1210)]
 		private void Share(Session session, JsonObject content)
 		{
-			JsonObject ints = session.player.Info["13"]["2"].AsObject();
-			int times = (ints["actSharetms"] == null ? 0 : (int)ints["actSharetms"]) + 1;
-			ints["actSharetms"] = times;
 			session.Send(1210, 1, null);
-			session.Send(1207, 1, new JsonObject { ["2"] = new JsonObject { ["actSharetms"] = times } });
+			Raise(session, "actSharetms");
 		}
 	}
 }

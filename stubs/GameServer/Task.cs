@@ -110,7 +110,7 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>Raises the int dynamic variable of a daily task's action by one and pushes it (1207).</summary>
+		/// <summary>Raises an int dynamic variable (a daily task's progress, the share count) by one and pushes it (1207).</summary>
 		private static void Raise(Session session, string name)
 		{
 			JsonObject ints = Vars(session.player, "2");
