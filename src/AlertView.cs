@@ -291,6 +291,16 @@ public class AlertView : MonoBehaviour
 		}
 	}
 	
+	public void dropGuides()
+	{
+		if(currentGuide)
+		{
+			guideList.RemoveRange(1, guideList.Count - 1);
+		}
+		
+		destroyGuide();
+	}
+	
 	private void showTip(object[] datas)
 	{
 		// datas holds: [0] icon sprite name, [1] text, [2] anchor GameObject, [3] a TipDirection

@@ -64,9 +64,16 @@ public class SceneManger : Singleton<SceneManger>
 			DestroyImmediate(view);
 	}
 
+	/// <summary>
+	/// Closes every screen on the way back to the login view; the alert screen drops the
+	/// session's guide prompts without running them.
+	/// </summary>
 	public void exitAllScene()
 	{
 		exitAllButThese();
+		GameObject alert = getScene("prefabs/components/AlertPrefab");
+		if (alert != null)
+			alert.GetComponent<AlertView>().dropGuides();
 	}
 
 	/// <summary>

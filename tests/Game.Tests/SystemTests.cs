@@ -95,11 +95,13 @@ namespace Game.Tests
 				{
 					client.RunUntil(() => SignedIn(client));
 					client.Click(Login + "startBgSpriteBtn");
-					client.RunUntil(() => client.Find("MainViewPrefab") != null);
+					client.RunUntil(() => client.Find("MainViewPrefab") != null && client.Find("AlertPrefab/guidePanel(Clone)") != null);
 					EngineLoop.Frame();
 					client.Click("MainViewPrefab/settingBtn");
 					EngineLoop.Frame();
 					client.Click(Settings + "returnBtn");
+					EngineLoop.Frame();
+					Assert.Null(client.Find("AlertPrefab/guidePanel(Clone)"));
 				}
 			}
 		}
