@@ -52,9 +52,9 @@ public class AnimPic : MonoBehaviour
         
         while (true)
         {
-            // When count reaches countMax - 1, a non-looping sheet hides and the coroutine ends. A
+            // When count reaches countMax, a non-looping sheet hides and the coroutine ends. A
             // looping one restarts from cell 0.
-            if (count == countMax - 1)
+            if (count >= countMax)
             {
                 if (!isLoop)
                 {
