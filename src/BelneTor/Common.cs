@@ -86,8 +86,8 @@ namespace BelneTor
         public static void ClearChildren(Transform parent)
         {
             GameObject go = new GameObject("DeleteGO");
-            foreach (Transform tran in parent)
-                tran.parent = go.transform;
+            while (parent.childCount > 0)
+                parent.GetChild(0).parent = go.transform;
             UnityEngine.Object.Destroy(go);
         }
 
@@ -120,9 +120,9 @@ namespace BelneTor
             // The new holder is reset to a local identity, so the children keep their world poses
             // when moved under it.
             Reset(parent);
-            foreach (Transform info in trans)
+            while (trans.childCount > 1)
             {
-                var t = info as Transform;
+                var t = trans.GetChild(0);
                 t.parent = parent;
             }
             return parent;
@@ -166,9 +166,9 @@ namespace BelneTor
             if (trans.childCount != 1)
                 throw new Exception(string.Format("物体下子物体数量不对，必须只能存在1个子物体"));
             var child = trans.GetChild(0);
-            foreach (Transform info in child)
+            while (child.childCount > 0)
             {
-                var t = info as Transform;
+                var t = child.GetChild(0);
                 t.parent = trans;
             }
             UnityEngine.Object.Destroy(child.gameObject);
