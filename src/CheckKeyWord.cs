@@ -79,7 +79,7 @@ public class CheckKeyWord
             if (ishave)
             {
                 // Every match becomes exactly three asterisks, whatever the word's length.
-                str =str.Replace(keyWords[i].Trim(),"***");
+                str = Regex.Replace(str, keyWords[i].Trim(), "***");
             }
 
         }
