@@ -63,14 +63,17 @@ public class ExchangeGetGoodsItemPanel : MonoBehaviour
 		drawId = (int)jd["content"]["2"];
 		elementIds = jd["content"]["3"];
 
-		// Null when no draw module matches both id and type, and the amount read just below would
-		// then throw.
+		// Null when no draw module matches both id and type; the bullet count is then not sent.
 		drawModule = getDrawModle (drawId, drawType);
 
 		// Reset so the next click or success message shows the bullet panel before any goods.
 		isPlayEfct = false;
 
 		gameObject.SetActive(isPlayEfct);
+
+		if (drawModule == null) {
+			return;
+		}
 
 		MessageManger.sendMessage("playr_draw_bullet_num", new object[]{drawModule.amount});
 
