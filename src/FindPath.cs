@@ -45,7 +45,7 @@ class FindPath  {
                 {
                     Vector2 tv2 = new Vector2(wt_v2_.x - 1, wt_v2_.y);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j])
+                    if (wt_v2_.x >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
                     {
                         wt_yn_[str_i,str_j] = true;
                         wt_yn_int_[str_i,str_j] = c_;
@@ -61,7 +61,7 @@ class FindPath  {
 
                     tv2 = new Vector2(wt_v2_.x + 1, wt_v2_.y);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] )
+                    if (wt_v2_.x <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
                     {
                         wt_yn_[str_i,str_j] = true;
                         wt_yn_int_[str_i,str_j] = c_;
@@ -75,7 +75,7 @@ class FindPath  {
                     }
                     tv2 = new Vector2(wt_v2_.x, wt_v2_.y - 1);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] )
+                    if (wt_v2_.y >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
                     {
                         wt_yn_[str_i,str_j] = true;
                         wt_yn_int_[str_i,str_j] = c_;
@@ -91,7 +91,7 @@ class FindPath  {
 
                     tv2 = new Vector2(wt_v2_.x, wt_v2_.y + 1);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j])
+                    if (wt_v2_.y <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
                     {
                         wt_yn_[str_i,str_j] = true;
                         wt_yn_int_[str_i,str_j] = c_;
