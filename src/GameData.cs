@@ -260,7 +260,7 @@ public class GameData
     public List<MessageModule> worldChatMessageModuleList = new List<MessageModule>();
 
     /// <summary>
-    /// Keyed by string per private chat partner, each with its own message list; not cleared on
+    /// Keyed by string per private chat partner, each with its own message list; cleared on
     /// account reset.
     /// </summary>
     public Dictionary<string, List<MessageModule> > privateChatMessageList =  new Dictionary<string, List<MessageModule>>();
@@ -391,6 +391,9 @@ public class GameData
         battleGoldInfoList.Clear();
         battleExerciseRoomInfoList.Clear();
         friendInfoModuleList.Clear();
+        mailModuleList.Clear();
+        friendInviteList.Clear();
+        privateChatMessageList.Clear();
         commanderInfoModuleList.Clear();
         myFightingArmyList.Clear();
 
