@@ -1010,7 +1010,8 @@ public class GameDataController {
         BattleSchoolInfoModule battleSchoolInfoModule = null;
         for (int i = 0; i < battleSchoolInfoList.Count; i++) {
             battleSchoolInfoModule = battleSchoolInfoList[i];
-            if (battleSchoolInfoModule.id == id) {
+            BattleSchoolModule battleSchoolModule = getBattleSchoolModule(battleSchoolInfoModule.id);
+            if (battleSchoolModule != null && battleSchoolModule.bigId == id) {
                 index.Add(battleSchoolInfoModule);
             }
         }
@@ -1024,7 +1025,7 @@ public class GameDataController {
     public int getBigBattleSchoolStarNum(int bigId) {
         int star = 0;
 
-        // This sums stars across every progress record whose id equals bigId.
+        // This sums stars across every progress record whose stage belongs to bigId.
         List<BattleSchoolInfoModule> battleSchoolInfoModule = getBattleSchoolInfoModuleList(bigId);
 
         for (int i = 0; i < battleSchoolInfoModule.Count; i++) {
@@ -1080,9 +1081,9 @@ public class GameDataController {
         int requirementNum = 0;
         PlayerDynamicVarModule playerDynamicVarModule = GameData.Instance.playerInfo.dynamicVar;
         bool isUnlockVoid = true;
-        // Only the first entry is ever judged: every branch below returns, so later conditions in
-        // unlockCon are never checked. A condition with an unrecognised key falls through to the
-        // next entry instead.
+        bool isUnlockMet = false;
+        // Every entry is judged, and the first condition that fails returns false. A condition
+        // with an unrecognised key is skipped and moves on to the next entry instead.
         foreach (DictionaryEntry item in (IDictionary)jsonData) {
             // This logs on every call, once per condition entry.
             Debug.Log(item.Key + "--Key--------------------------Value--" + item.Value);
@@ -1097,13 +1098,15 @@ public class GameDataController {
                     requirementNum = int.Parse(item2.Value.ToString());
                     varName = item2.Key.ToString();
 
+                    currentNum = 0;
                     if (playerDynamicVarModule.intVars.ContainsKey(varName)) {
                         currentNum = playerDynamicVarModule.intVars[varName];
                     }
                     // A variable the player has never received counts as 0, so a requirement of 1
-                    // or more fails. jsonData.Count is at least 1 here, so the ternary always
-                    // takes the comparison.
-                    return jsonData.Count > 0 ? currentNum >= requirementNum : true;
+                    // or more fails.
+                    if (currentNum < requirementNum) {
+                        return false;
+                    }
                 }
             } else {
                 requirementNum = int.Parse(item.Value.ToString());
@@ -1112,29 +1115,43 @@ public class GameDataController {
                 if (varName.Equals("intVarGE")) {
                     // This looks up the literal key "intVarGE" in intVars, not a variable named by
                     // the config.
+                    currentNum = 0;
                     if (playerDynamicVarModule.intVars.ContainsKey(varName)) {
                         currentNum = playerDynamicVarModule.intVars[varName];
                     }
-                    return jsonData.Count > 0 ? currentNum >= requirementNum : true;
+                    if (currentNum < requirementNum) {
+                        return false;
+                    }
                 } else if (varName.Equals("clearSchoolId")) {
                     // Here the required number is a campaign stage id. The condition holds once
                     // that stage has at least one star; a stage with no progress record counts as
                     // locked.
                     BattleSchoolInfoModule battleSchoolInfoModule = getBattleSchoolInfoModule(requirementNum);
-                    return battleSchoolInfoModule == null ? false : battleSchoolInfoModule.star > 0;
+                    if (battleSchoolInfoModule == null || battleSchoolInfoModule.star <= 0) {
+                        return false;
+                    }
 
                 } else if (varName.Equals("friendNumGE")) {
-                    return GameData.Instance.friendInfoModuleList.Count >= requirementNum;
+                    if (GameData.Instance.friendInfoModuleList.Count < requirementNum) {
+                        return false;
+                    }
                 }else if(varName.Equals("militaryRankGE")) {
-                    return GameData.Instance.playerInfo.militaryRank >= requirementNum;
+                    if (GameData.Instance.playerInfo.militaryRank < requirementNum) {
+                        return false;
+                    }
                 } else if (varName.Equals("vipLevelGE")) {
-                    return GameData.Instance.playerInfo.vipLevel >= requirementNum;
+                    if (GameData.Instance.playerInfo.vipLevel < requirementNum) {
+                        return false;
+                    }
+                } else {
+                    continue;
                 }
             }
+            isUnlockMet = true;
         }
-        // Reached only when unlockCon has no entries, which counts as unlocked, or when every
-        // entry has an unrecognised key, which counts as locked.
-        return isUnlockVoid;
+        // Reached when unlockCon has no entries, which counts as unlocked, or when no entry failed.
+        // If every entry has an unrecognised key, it counts as locked.
+        return isUnlockVoid || isUnlockMet;
     }
 
 
