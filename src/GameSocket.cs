@@ -19,6 +19,7 @@ public class GameSocket : Singleton<GameSocket> {
 	public CallFun onReceiveDataHandle;
 	public Action onTimeOut;
 	private string rspJson = string.Empty;
+	private volatile bool isConnectSuccess = false;
 
 	public bool connected
 	{
@@ -30,6 +31,12 @@ public class GameSocket : Singleton<GameSocket> {
 
 	// Update is called once per frame
 	void Update () {
+		if (isConnectSuccess)
+		{
+			isConnectSuccess = false;
+			GameData.Instance.gameSetting.sessionConnectCount ++;
+			MessageManger.sendMessage("connect_success");
+		}
 		// isGetData hands the reply between threads. The receive thread sets it and waits while it
 		// is true; this code clears it.
 		if (isGetData)
@@ -102,15 +109,23 @@ public class GameSocket : Singleton<GameSocket> {
 	private void ConnectCallback(IAsyncResult asyncConnect)
 	{
 		// Runs on a thread-pool thread, not on Unity's main thread.
-		GameData.Instance.gameSetting.sessionConnectCount ++;
-		MessageManger.sendMessage("connect_success");
+		try
+		{
+			((Socket)asyncConnect.AsyncState).EndConnect(asyncConnect);
+			isConnectSuccess = true;
+		}
+		catch (Exception)
+		{
+		}
 		
 	}
 	
 	private void ReceiveSorket()
 	{
+		Socket socket = this.socket;
 		if (socket == null)
 			return;
+		Decoder decoder = Encoding.UTF8.GetDecoder();
 		while (true)
 		{
 			if (!socket.Connected)
@@ -156,7 +171,9 @@ public class GameSocket : Singleton<GameSocket> {
 				}
 
 				// 返回包，可能因为数据比较大返回一个不完整的包，将包全部拼凑起来
-				rspJson += Encoding.UTF8.GetString(destinationArray);
+				char[] chars = new char[decoder.GetCharCount(destinationArray, 0, len)];
+				decoder.GetChars(destinationArray, 0, len, chars, 0);
+				rspJson += new string(chars);
 				// The text counts as complete only when it ends with "\n". For "ab\n", the length
 				// is 3 and LastIndexOf is 2, and 2 + 1 = 3.
 				if (rspJson.Length == rspJson.LastIndexOf("\n") + 1){

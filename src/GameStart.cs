@@ -16,7 +16,7 @@ public class GameStart : MonoBehaviour
 {
 	private bool connectingLoginServer;
 	/// <summary>
-	/// Set by connect_success, which comes on the socket's thread; Update acts on it.
+	/// Set by connect_success, which GameSocket sends from its Update; Update acts on it.
 	/// </summary>
 	private volatile bool connectDone;
 	private GameObject mainCamera;
