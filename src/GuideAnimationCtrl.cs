@@ -232,9 +232,9 @@ public class GuideAnimationCtrl : BaseMonoBehaviour
 
     void initAnimationEvents()
     {
-        // With one layer or fewer, nothing is added and animationInfos stays as before, so the
+        // With no layer, nothing is added and animationInfos stays as before, so the
         // coroutine keeps polling.
-        if (animator.layerCount <= 1)
+        if (animator.layerCount < 1)
         {
             Debug.Log("-------animator.layerCount:------------"+ animator.layerCount);
             return;
