@@ -219,8 +219,8 @@ public abstract class GuideListBase : BaseMonoBehaviour, IGuide
     /// </summary>
     public void tryShowCurrent()
     {
-        // This checks only the upper bound of step.
-        if (step < moduleList.Count)
+        // This checks both bounds of step.
+        if (step > -1 && step < moduleList.Count)
         {
             show(moduleList[step]);
         }
