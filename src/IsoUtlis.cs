@@ -60,11 +60,11 @@ public class IsoUtlis
 
         int passNum_x = sx / TileWidth;  //跳过了几个单元格
         int passNum_y = sy / TileHeigth;  //跳过了几个单元格
-        if (passNum_x < 0)
+        if (sx % TileWidth < 0)
         {
             passNum_x--;
         }
-        if (passNum_y < 0)
+        if (sy % TileHeigth < 0)
         {
             passNum_y--;
         }
