@@ -295,10 +295,10 @@ public class NewTipController : MonoBehaviour
                     isEnough ++;
                 }
             }
-            // This test does not depend on the current army, so the first army not skipped decides
-            // the flag. The flag is set only when armyInfoModuleList fills armyBagCapacity
-            // exactly. The guide here does not check isShowGuide.
-            if (GameData.Instance.playerInfo.armyBagCapacity == GameData.Instance.armyInfoModuleList.Count)
+            // The flag is set by the first army whose elements and gold are all met while
+            // armyInfoModuleList is below armyBagCapacity. The guide here does not check isShowGuide.
+            if (isEnough == items.Count &&
+                GameData.Instance.armyInfoModuleList.Count < GameData.Instance.playerInfo.armyBagCapacity)
             {
                 gameState.isArmyAssembleTipLogoShow = true;
                 GameTools.alertGuide("军队满足组装条件", (senders) =>
