@@ -17,9 +17,9 @@ using System.Security.Cryptography;
 		{
 			//加密方法
 			MD5 md5Hasher = MD5.Create ();
-			// ASCII encoding turns every non-ASCII character into '?', so inputs that differ only
-			// in such characters give the same hash.
-			byte[] data = Encoding.ASCII.GetBytes (input);
+			// UTF-8 encoding keeps every character, so inputs that differ only
+			// in non-ASCII characters give different hashes.
+			byte[] data = Encoding.UTF8.GetBytes (input);
 			byte[] hashToData = md5Hasher.ComputeHash (data);
 			StringBuilder sBuilder = new StringBuilder ();
 			for (int i = 0; i < hashToData.Length; i++) {
