@@ -59,6 +59,7 @@ public class ShareManager : Singleton<ShareManager>
     {
         // In the Windows editor a relative capture path is not under persistentDataPath, so the
         // full path is given there.
+        File.Delete(Application.persistentDataPath + "/ScreenShot.png");
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
             Application.CaptureScreenshot(Application.persistentDataPath + "/ScreenShot.png");
@@ -67,18 +68,32 @@ public class ShareManager : Singleton<ShareManager>
         {
             Application.CaptureScreenshot("ScreenShot.png");
         }
-        // CaptureScreenshot writes at the end of the frame, so the file may not exist yet, or may
-        // still be an older one, when share reads it.
-        share(shareTitle, shareContent, Application.persistentDataPath + "/ScreenShot.png");
+        // CaptureScreenshot writes at the end of the frame, so share waits until the new file exists.
+        StartCoroutine(SharePNGWhenWritten(shareTitle, shareContent, Application.persistentDataPath + "/ScreenShot.png"));
+    }
+
+    private IEnumerator SharePNGWhenWritten(string shareTitle, string shareContent, string path)
+    {
+        yield return new WaitForEndOfFrame();
+        while (!File.Exists(path))
+        {
+            yield return null;
+        }
+        share(shareTitle, shareContent, path);
     }
 
     /// <summary>
-    /// The capture coroutine waits for the end of the frame, so share runs before the new JPG is
+    /// The capture coroutine waits for the end of the frame, so share runs after the new JPG is
     /// written.
     /// </summary>
     public void shareScreenShotJPG(string shareTitle, string shareContent, string shareUrl= "http://www.baidu.com")
     {
-		StartCoroutine(GetCapture());
+		StartCoroutine(CaptureAndShareJPG(shareTitle, shareContent, shareUrl));
+    }
+
+    private IEnumerator CaptureAndShareJPG(string shareTitle, string shareContent, string shareUrl)
+    {
+		yield return StartCoroutine(GetCapture());
 		
 		share(shareTitle, shareContent, Application.persistentDataPath + "/screencapture.jpg",ContentType.Image,"description",shareUrl,shareUrl);
     }
