@@ -151,15 +151,15 @@ public class SocketManager
 			string value = entry.Value.ToString();
 			if (key != null && value != null)
 			{
-				// A value that starts with "[" and ends with "]" is inserted raw as a JSON array;
-				// anything else is quoted as a string. Quotes inside values are not escaped.
+				// A value that starts with "[" and ends with "]" is inserted as a JSON array when it
+				// parses as one; anything else is quoted as an escaped string.
 				if (value.IndexOf("[") == 0 && value.IndexOf("]") == (value.Length - 1))
 				{
-					requestData += "\"" + key + "\"" + ":" + value + ",";
+					requestData += "\"" + key + "\"" + ":" + toJsonArray(value) + ",";
 				}
 				else
 				{
-					requestData += "\"" + key + "\"" + ":" + "\"" + value + "\"" + ",";
+					requestData += "\"" + key + "\"" + ":" + "\"" + escapeJson(value) + "\"" + ",";
 				}
 			}
 			
@@ -175,6 +175,25 @@ public class SocketManager
 		requestData += "}\n";
 		MonoBehaviour.print("requestData:::: " + requestData);
 		socket.SendMessage(requestData);
+	}
+	
+	private static string escapeJson(string s)
+	{
+		return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t");
+	}
+	
+	private static string toJsonArray(string value)
+	{
+		try
+		{
+			JsonData arr = JsonMapper.ToObject(value);
+			if (arr != null && arr.IsArray)
+				return arr.ToJson();
+		}
+		catch (Exception)
+		{
+		}
+		return "\"" + escapeJson(value) + "\"";
 	}
 	
 	/**
