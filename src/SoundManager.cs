@@ -65,7 +65,7 @@ public class SoundManager
 	{
 		AudioSource audioSource = null;
 		
-		if (audioSourceDict.ContainsKey (soundPath))
+		if (audioSourceDict.ContainsKey (soundPath) && audioSourceDict [soundPath] != null)
 		{
 			audioSource = audioSourceDict [soundPath];
 		} 
@@ -81,7 +81,7 @@ public class SoundManager
 			audioSource.volume = vol;
 			audioSource.pitch = 1.0f;
 			audioSource.enabled = true;
-			audioSourceDict.Add (soundPath, audioSource);
+			audioSourceDict [soundPath] = audioSource;
 		}
 		
 		bool canPlay = false;
@@ -151,10 +151,15 @@ public class SoundManager
 	/// </param>
 	public void removeSound (string soundPath)
 	{
-		// Only paths that have a cached source are removed. The AudioSource component stays on its
-		// object; it is only dropped from the cache.
+		// Only paths that have a cached source are removed. The AudioSource component is destroyed
+		// and dropped from the cache.
 		if (audioSourceDict.ContainsKey (soundPath))
 		{
+			AudioSource audioSource = audioSourceDict [soundPath];
+			if (audioSource != null)
+			{
+				Object.Destroy (audioSource);
+			}
 			audioSourceDict.Remove (soundPath);
 			audioClipDict.Remove (soundPath);
 			// Unloads assets no longer referenced, which can include the clip just dropped.
