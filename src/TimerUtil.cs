@@ -58,6 +58,7 @@ public class TimerUtil : MonoBehaviour {
 
         countTimeSecond = cdSeconds;
         showType = type;
+        isStop = false;
 
         this.timeCallFun = timeCallFun;
         this.finishCallFun = finishCallFun;
@@ -262,7 +263,7 @@ public class TimerUtil : MonoBehaviour {
     public string getRemainTime(int millisecond) {
 
         // Treats its argument as seconds despite the name. Only the largest unit is shown, e.g.
-        // 90000 gives 1天; exactly 24 hours falls to 24小时, and one hour or less falls to minutes.
+        // 90000 gives 1天; exactly 24 hours falls to 24小时, and under one hour falls to minutes.
         hour = millisecond / 3600;
         minute = (millisecond - hour * 3600) / 60;
         second = millisecond - hour * 3600 - minute * 60;
@@ -273,7 +274,7 @@ public class TimerUtil : MonoBehaviour {
         {
             timeStr = hour / 24 + "天";
         }
-        else if (hour > 1)
+        else if (hour >= 1)
         {
             timeStr = hour + "小时";
         }
