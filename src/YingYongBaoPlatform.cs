@@ -200,9 +200,8 @@ public class YingYongBaoPlatform : MonoBehaviour ,IPlatformAdapter
 				_hasLogined = false;
 			}
 
-			// The not-installed and cancel codes only raise an alert and a relogin event; any
-			// other flag except -2, success included, calls login(), which returns at once while
-			// _hasLogined is true.
+			// The not-installed and cancel codes raise an alert and a relogin event; any other
+			// failed flag except -2 raises only the relogin event.
 			if (ret.flag == Msdk.Coder.eCode_WX_NotInstall) {
 				GameTools.alert("未安装微信");
 			MessageManger.sendMessage ("relogin_event");
@@ -215,8 +214,8 @@ public class YingYongBaoPlatform : MonoBehaviour ,IPlatformAdapter
 			}else if (ret.flag == Msdk.Coder.eCode_QQ_UserCancel) {
 				GameTools.alert("QQ取消登陆");
 			MessageManger.sendMessage ("relogin_event");
-			}else if(ret.flag != -2){
-				login();
+			}else if(ret.flag != -2 && !isLogin){
+				MessageManger.sendMessage ("relogin_event");
 			}                   
 		}
 
