@@ -109,7 +109,7 @@ namespace com.welnora.view
             {
                 UISprite propItemSc = (propBtns[i].transform.FindChild("skillIcon") as Transform).GetComponent<UISprite>();
                 UILabel propItemName = (propBtns[i].transform.FindChild("nameLabel") as Transform).GetComponent<UILabel>();
-                propItemSc.atlas = atlas;
+                propItemSc.atlas = AtlasManager.getPropItemAtlas(needItemModule.id);
                 propItemSc.spriteName = needItemSpriteName;
                 propItemName.text = itemName;
             }
