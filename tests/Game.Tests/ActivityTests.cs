@@ -138,7 +138,7 @@ namespace Game.Tests
 			using (Client client = Open())
 			{
 				client.Click(Panel + "btnBar/toggle3");
-				string page = Page(client, "toggleSprite1/toggle1", "ActivityDailyRWDR");
+				string page = Page(client, "toggleSprite1/toggle1", "ActivityDailyRWDR", "dailyPanel");
 				client.Click(page + "btn");
 				EngineLoop.Frame();
 				Assert.NotNull(client.Find(Task + "Sprite/Panel/openBtnSprite(Clone)"));
@@ -152,7 +152,7 @@ namespace Game.Tests
 			using (Client client = Open())
 			{
 				client.Click(Panel + "btnBar/toggle2");
-				string page = Page(client, "toggleSprite1/toggle1", "ActivityOnceBJJZ");
+				string page = Page(client, "toggleSprite1/toggle1", "ActivityOnceBJJZ", "oncePanel");
 				Assert.Equal("汉斯", client.Label(page + "nameLabel"));
 				client.Click(page + "btnSprite");
 				EngineLoop.Frame();
@@ -184,7 +184,7 @@ namespace Game.Tests
 			using (Client client = Open())
 			{
 				client.Click(Panel + "btnBar/toggle2");
-				string page = Page(client, "toggle3", "ActivityOnceSYYX");
+				string page = Page(client, "toggle3", "ActivityOnceSYYX", "oncePanel");
 				Assert.Equal("1000", client.Label(page + "itemSprite1/goldSprite/moneyLabel"));
 				client.Click(page + "btnSprite");
 				Assert.Contains("评价功能未完成！", client.Alerts());

@@ -153,6 +153,10 @@ namespace com.welnora.view.activity
             // A type tab is hidden when its list is null, empty, or has no module that is both
             // enabled and not completed. Each hidden tab lowers toggleCount, which sets the final
             // bar width.
+            toggleCount = 3;
+            toggle1.gameObject.SetActive(true);
+            toggle2.gameObject.SetActive(true);
+            toggle3.gameObject.SetActive(true);
             if (dailyModules == null || dailyModules.Count == 0 || !checkActivitys(dailyModules))
             {
                 toggle1.gameObject.SetActive(false);
@@ -218,7 +222,7 @@ namespace com.welnora.view.activity
                 }
                 else
                 {
-                    activityToggleGroup.loadData(oncewModules, newPanel.transform);
+                    activityToggleGroup.loadData(oncewModules, oncePanel.transform);
                 }
 
                 currentPanel = oncePanel;
@@ -231,7 +235,7 @@ namespace com.welnora.view.activity
                 }
                 else
                 {
-                    activityToggleGroup.loadData(newModules, newPanel.transform);         
+                    activityToggleGroup.loadData(newModules, dailyPanel.transform);         
                 }
                 currentPanel = dailyPanel;
             }
