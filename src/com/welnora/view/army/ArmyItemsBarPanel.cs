@@ -361,7 +361,7 @@ public class ArmyItemsBarPanel : MonoBehaviour
 
 
 		int newCount = uiGrid.GetChildList().Count;
-		if (oldCount!=newCount)
+		if (oldCount!=newCount && newCount > 0)
         {
 			// Keeps the view near the same items after a resize. Example: value 0.6 with 10
 			// children growing to 15 gives 0.6*10/15 = 0.4.
