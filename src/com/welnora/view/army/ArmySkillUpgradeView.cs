@@ -109,20 +109,21 @@ namespace com.welnora.view.army {
 			skillContentLabel.text = armySkillModule.remark;	
 			skillLevelLabel.text = "Lv."+(skillLevel == 0 ? 1 : skillLevel);
 
-			// nextArmySkillModule is dereferenced here, so a skill already at its top level with
-			// no next record throws at this line.
-			print ("------nextArmySkillModule-----------------------------" + this.nextArmySkillModule.skillName);
+			// nextArmySkillModule is null for a skill already at its top level with no next record.
+			print ("------nextArmySkillModule-----------------------------" + (this.nextArmySkillModule == null ? "" : this.nextArmySkillModule.skillName));
 
 			// Level 0 shows only the activate panel and level 1 or more shows only the upgrade
-			// panel. The two states never show together.
+			// panel, which stays hidden at the top level. The two states never show together.
 			if(this.skillLevel == 0) {
 				activateBgSprite.gameObject.SetActive(true);
 				upgradeBgSprite.gameObject.SetActive(false);
 				this.initActiviteUI();
 			} else {
 				activateBgSprite.gameObject.SetActive(false);
-				upgradeBgSprite.gameObject.SetActive(true);
-				this.initUpgradeUI();
+				upgradeBgSprite.gameObject.SetActive(nextArmySkillModule != null);
+				if(nextArmySkillModule != null) {
+					this.initUpgradeUI();
+				}
 			}
 		}
 	
@@ -154,8 +155,8 @@ namespace com.welnora.view.army {
 			needItemInfoModule = GameData.Instance.controller.getPropInfoModule( nextArmySkillModule.needItem1);
 			needItemModule = GameData.Instance.controller.getPropModule( nextArmySkillModule.needItem1);
 			string propNameLable = needItemModule.name;
-			// Upgrade cost items come from the next level's record, but the gold label and the
-			// click checks below read the current armySkillModule.
+			// Upgrade cost items, the gold label and the click checks below all come from the
+			// next level's record.
 			for (int i=0; i<4; i++) {
 				UISprite skillPropIcon = skillUpgradePropBtns[i].transform.FindChild("skillIcon").GetComponent<UISprite>();
 				UILabel skillPropNameLabel = skillUpgradePropBtns[i].transform.FindChild("nameLabel").GetComponent<UILabel>();
@@ -163,7 +164,7 @@ namespace com.welnora.view.army {
 				skillPropIcon.spriteName = propName;
 				skillPropNameLabel.text = propNameLable;
 			}
-			this.updateGoldLabel.text = armySkillModule.needGold.ToString();
+			this.updateGoldLabel.text = nextArmySkillModule.needGold.ToString();
 			
 			this.playerHavingCount = needItemInfoModule == null ? 0 : needItemInfoModule.count;
 			for (int i=0; i<4; i++) {
@@ -203,10 +204,10 @@ namespace com.welnora.view.army {
 		}
 	
 		private void onClick_UpdateBtn(GameObject go) {
-			if( GameData.Instance.playerInfo.gold < armySkillModule.needGold) {
+			if( GameData.Instance.playerInfo.gold < nextArmySkillModule.needGold) {
 				GameTools.alert("金币不足！");
 			}
-			else if(playerHavingCount < armySkillModule.itemCount1){
+			else if(playerHavingCount < nextArmySkillModule.itemCount1){
 				GameTools.alert("材料不足！");
 			}
 			else {
@@ -224,11 +225,12 @@ namespace com.welnora.view.army {
 	
 		private void onClick_skillUpgradePropFalseBtn(GameObject go) {
 			// Items with an assemble rule open the assemble view. Items without one open the
-			// get-prop panel, which is told the count armySkillModule.itemCount1.
+			// get-prop panel, which is told the count nextArmySkillModule.itemCount1 (level 1's at
+			// level 0).
 			AssembleRuleModule rule = GameData.Instance.controller.getAssembleRuleModule(this.needItemModule.id);
 			if(rule == null) {
 				GameObject parentObj = Singleton<SceneManger>.Instance.enter("prefabs/components/GetPropPanelPrefab", GameLayer.MAPLAYER.GetHashCode());
-				parentObj.GetComponent<GetPropView>().loadData(needItemModule,armySkillModule.itemCount1);
+				parentObj.GetComponent<GetPropView>().loadData(needItemModule,nextArmySkillModule.itemCount1);
 			}else {
 				GameObject go1 = Singleton<SceneManger>.Instance.enter("prefabs/components/PropAssembleViewPrefab", GameLayer.MAPLAYER.GetHashCode());
 				go1.GetComponent<PropAssembleView>().loadData (needItemModule);
