@@ -214,11 +214,11 @@ namespace com.welnora.view.army {
         }
 
         /// <summary>
-        /// Unregisters the handlers added in initEvent, except "army_sell_open". That one stays
-        /// bound to this gameObject.
+        /// Unregisters the handlers added in initEvent.
         /// </summary>
         void OnDestroy() {
             MessageManger.remove("army_bag_open_response", this.gameObject);
+            MessageManger.remove("army_sell_open", this.gameObject);
             MessageManger.remove("army_list_notify_response", this.gameObject);
             MessageManger.remove("tipLogoArmyAssembleNotice", this.gameObject);
             MessageManger.remove("tipLogoArmyRefineNotice", this.gameObject);
@@ -247,9 +247,8 @@ namespace com.welnora.view.army {
                 armyBgPanel.gameObject.SetActive(true);
                 myArmyPanel.loadData();
                 showTips(toggle1Btn1);
-                // Returning to the list tab shows the clear button even if isSell is still true,
-                // so the button no longer matches the flag.
-                changeSellBtnToClearBtn();
+                // Returning to the list tab shows the button that matches isSell.
+                updateSellBtn();
             } else if (selectedToggle.name == toggle1Btn2.name) {
                 // The assembly tab closes any open unit detail and hides both sell buttons and the
                 // capacity counter.
