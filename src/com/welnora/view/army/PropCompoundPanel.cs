@@ -97,10 +97,10 @@ namespace com.welnora.view.army
 			propItemModule = GameData.Instance.controller.getPropModule(propId);
 			PropInfoModule propInfoModule = GameData.Instance.controller.getPropInfoModule(propId);
 			UISprite uISprite = null;
+			count = 0;
 			if (propInfoModule != null)
 			{
-				// count is left unchanged when the player holds none, so it can carry over from
-				// the previous prop.
+				// count stays at zero when the player holds none.
 				count = propInfoModule.count;
 			}
 			for (int i = 1; i < 5; ++i)
@@ -113,7 +113,7 @@ namespace com.welnora.view.army
 				uISprite.alpha = (i > count) ? 0.5f : 1f;
 			}
 			compoundSprite.spriteName = "exchange_icon_bg02_" + propData.propModule.star;
-			elementSprite.spriteName = "icon_" + propId;
+			elementSprite.spriteName = "icon_" + propData.propModule.id;
 		}
 
 		private void initEvent()
