@@ -172,6 +172,11 @@ namespace com.welnora.view.army.animation
 
             print("--------------------GUIDE_HIDE---------------------");
             MessageManger.sendMessage("guideHide");
+            //清除上次播放留下的副本，并重新显示原始精灵
+            if (bgSpriteCopyGo != null) Destroy(bgSpriteCopyGo);
+            if (armySpriteCopyGo != null) Destroy(armySpriteCopyGo);
+            armySprite.gameObject.SetActive(true);
+            bgSprite.gameObject.SetActive(true);
             //1、重置Animation动画，回到未播放时的状态
             UITweener[] uis = panel.GetComponentsInChildren<UITweener>(true);
             for (int i = 0; i < uis.Length; i++)
