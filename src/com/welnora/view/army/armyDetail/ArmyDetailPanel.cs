@@ -647,8 +647,8 @@ namespace com.welnora.view.army.armyDetail
 
         public void onClickUpLevel(GameObject go = null)
         {
-            // Requires armyInfoModule to be set. The click is ignored at the level cap of 60.
-            if (armyInfoModule.level < 60)
+            // The click is ignored without armyInfoModule or at the level cap of 60.
+            if (armyInfoModule != null && armyInfoModule.level < 60)
             {
                 MessageManger.sendMessage("army_up_grade_click", armyModule, armyInfoModule);
                 MessageManger.sendMessage("guideUpdate");
@@ -657,7 +657,7 @@ namespace com.welnora.view.army.armyDetail
 
         public void onClickEquLevel(GameObject go = null)
         {
-            if (armyInfoModule.refineLevel < 5)
+            if (armyInfoModule != null && armyInfoModule.refineLevel < 5)
             {
                 MessageManger.sendMessage("army_up_EQU_click", armyModule, armyInfoModule);
                 MessageManger.sendMessage("guideUpdate");
