@@ -67,8 +67,8 @@ namespace com.welnora.view.army.armyRefine
 			{
 				nameLabel.text = armyModule.name;
 			}
-			// The label shows armyModule.gold with a "Lv." prefix.
-			valueLabel.text = "Lv." + armyModule.gold;
+			// The label shows armyModule.gold.
+			valueLabel.text = armyModule.gold.ToString();
 		}
 
 		private void initEvent()
