@@ -241,8 +241,9 @@ namespace com.welnora.view.army.myArmy {
 
 			for (int i=0; i<fightingArmyList.Count;i++) {
 				fightingArmyModule = fightingArmyList [i];
-				// Throws if any fighting slot has a null armyModule, unlike showMyOwerArmyInfos,
-				// which skips such slots.
+				// Skips fighting slots with a null armyModule, like showMyOwerArmyInfos.
+				if (fightingArmyModule.armyModule == null)
+					continue;
 				string armyIconName = "icon_armytype_" + fightingArmyModule.armyModule.armyType;
 				switch (i+1) {
 				case 1:
@@ -329,7 +330,8 @@ namespace com.welnora.view.army.myArmy {
 				fightingArmyModule = fightingArmyList [i];
 				// Blocks sending a unit that already fights in another slot; re-sending the unit
 				// already in this slot is allowed. currentSelectItem must be set by a prior pick.
-				if (fightingArmyModule.armyModule.armyId == currentSelectItem.armyModule.armyId
+				if (fightingArmyModule.armyModule != null
+					&& fightingArmyModule.armyModule.armyId == currentSelectItem.armyModule.armyId
 					&& (mainArmyInfoModule == null || currentSelectItem.armyModule.armyId != mainArmyInfoModule.armyId)) {
 					GameTools.alert ("不能派遣同样的装甲出战!");
 					return;
