@@ -95,6 +95,10 @@ namespace com.welnora.view.awardItem{
 			int num = giftGivingModule.num;
 			tileSprite.spriteName = "draw_buy_jiangli_wenzi";
 			zidanSprite.gameObject.SetActive (false);
+			diamondSprite.gameObject.SetActive (false);
+			goldSprite.gameObject.SetActive (false);
+			armySprite.gameObject.SetActive (false);
+			goodsSprite.gameObject.SetActive (false);
 			//钻石图标
 			if (itemId == 114) {
 				diamondSprite.gameObject.SetActive (true);
