@@ -226,21 +226,20 @@ namespace com.welnora.view.battle.exercise
 
         /// <summary>
         /// Converts the scrollbar value to a cell index with gridWidth 20, steps it by one, and
-        /// converts back. Each click moves the value by cellWidth / 20; with cellWidth 2, 0.5
-        /// becomes 0.6 or 0.4.
+        /// converts back. Each click moves the value by 1 / 20; 0.5 becomes 0.55 or 0.45.
         /// </summary>
         public void onPageBtnClick()
         {
             GameObject curObj = UICamera.currentTouch.current;
             float value = scrollBar.value;
-            float gridIndex = value * gridWidth / cellWidth;
+            float gridIndex = value * gridWidth;
             if (curObj.name == leftBtn.name)
             {
-                scrollBar.value = (gridIndex - 1) * cellWidth / gridWidth;
+                scrollBar.value = (gridIndex - 1) / gridWidth;
             }
             else if (curObj.name == rightBtn.name)
             {
-                scrollBar.value = (gridIndex + 1) * cellWidth / gridWidth;
+                scrollBar.value = (gridIndex + 1) / gridWidth;
             }
             
         }
