@@ -714,11 +714,14 @@ namespace com.welnora.view.battle.school
         }
 
         /// <summary>
-        /// Turns on only the child widget that matches the item type. Other types leave every child
-        /// as it was.
+        /// Hides every child widget, then turns on only the one that matches the item type. Other
+        /// types leave every child hidden.
         /// </summary>
         private void showAwardGift(int type, int itemId, UISprite giftItemSprite)
         {
+            giftItemSprite.transform.Find("armySprite").gameObject.SetActive(false);
+            giftItemSprite.transform.Find("elementSprite").gameObject.SetActive(false);
+            giftItemSprite.transform.Find("propSprite").gameObject.SetActive(false);
             if (type == 103)
             {
                 UISprite armySprite = giftItemSprite.transform.Find("armySprite").GetComponent<UISprite>();
@@ -801,7 +804,12 @@ namespace com.welnora.view.battle.school
             }
 
             //聚焦框显示
-			showFocuseSprite(true);
+			bool isFocusChapter = GameData.Instance.gameState.currentBattleSchoolId == 0 || this.num == GameData.Instance.gameState.currentBattleId;
+			showFocuseSprite(isFocusChapter);
+			if (!isFocusChapter)
+			{
+				focuseSprite.gameObject.SetActive(false);
+			}
 
 			if (null != selectSchoolLevelItem)
             {
