@@ -167,13 +167,13 @@ namespace com.welnora.view.battle.school {
             BattleSchoolItem schoolItem = null;
             if (GameData.Instance.gameState.pkFromScarletWorld) {
 
-                // On the difficulty 2 path centerNum may be 11–20, so % 10 maps it to a list
-                // index. For example, 13 → index 2. A value of 20 gives 0 and returns early.
-                if (this.schoolItemList == null || this.centerNum % 10 <= 0 ||
+                // On the difficulty 2 path centerNum may be 11–20, so (centerNum - 1) % 10 maps it
+                // to a list index. For example, 13 → index 2 and 20 → index 9.
+                if (this.schoolItemList == null || this.centerNum <= 0 ||
                     this.schoolItemList.Count <= 0) {
                     return;
                 }
-                schoolItem = this.schoolItemList[this.centerNum % 10 - 1];
+                schoolItem = this.schoolItemList[(this.centerNum - 1) % 10];
                 centerPos = schoolItem.transform;
             } else {
                 if (this.schoolItemList == null || this.centerNum <= 0 || this.schoolItemList.Count <= 0) {
@@ -214,7 +214,7 @@ namespace com.welnora.view.battle.school {
             for (int i = 0; i < child_num; i++) {
                 item = this.schoolItemList[i];
                 if (GameData.Instance.gameState.pkFromScarletWorld) {
-                    num = item.num % 10;
+                    num = (item.num - 1) % 10 + 1;
                 } else {
                     num = item.num;
                 }
@@ -296,7 +296,7 @@ namespace com.welnora.view.battle.school {
         private void showItemPosition() {
             Transform centerPos = null;
             if (GameData.Instance.gameState.pkFromScarletWorld) {
-                centerPos = this.schoolItemList[this.centerNum % 10 - 1].transform;
+                centerPos = this.schoolItemList[(this.centerNum - 1) % 10].transform;
             } else {
                 centerPos = this.schoolItemList[this.centerNum - 1].transform;
             }
