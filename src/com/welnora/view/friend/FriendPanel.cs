@@ -223,6 +223,10 @@ namespace com.welnora.view.friend
         /// </summary>
         private void onFriendInviteListNotifyResponse(object[] datas)
         {
+            if (friendSearchItemList == null)
+            {
+                return;
+            }
             FriendSearchItem item;
             for (int i = 0; i < friendSearchItemList.Count; i++)
             {
