@@ -194,12 +194,11 @@ namespace com.welnora.view.itemInfo
             logoSprite.spriteName = AtlasManager.getArmySpriteName(itemId);
             starSprite.spriteName = "army_star" + armyModule.star;
             nameLabel.text = armyModule.name;
-            // In sell mode the sell table is keyed by star and an assemble flag inverted from
-            // isAssemble, with 1 mapping to 0. Other modes show the army's own list price.
+            // In sell mode the sell table is keyed by star and isAssemble, as the server pays.
+            // Other modes show the army's own list price.
             if (itemInfoType == ItemInfoType.Type_卖出装甲)
             {
-                int isA=armyModule.isAssemble==1?0:1;
-                ArmySellModule tmp = GameData.Instance.controller.getArmySellModule(armyModule.star,isA);
+                ArmySellModule tmp = GameData.Instance.controller.getArmySellModule(armyModule.star,armyModule.isAssemble);
                 valueLabel.text = tmp.price.ToString();
             }
             else {
@@ -252,8 +251,8 @@ namespace com.welnora.view.itemInfo
         {
             if (itemInfoType == ItemInfoType.Type_卖出装甲)
             {
-                // The button price is looked up with isAssemble passed directly, not inverted as
-                // in showArmyData, so the two sell-table lookups can use different keys.
+                // The button price is looked up with isAssemble as in showArmyData, so both
+                // sell-table lookups use the same key.
                 this.btnValue=GameData.Instance.controller.getArmySellModule(armyModule.star, armyModule.isAssemble).price;
                 valueLabel.text = this.btnValue.ToString();
             }
