@@ -261,9 +261,9 @@ namespace com.welnora.view.login
             if (GameData.newApkVersion!=null&& GameData.newApkVersion!=string.Empty)
             {
                 // Compares major, then minor, then patch. A later part is checked only when the
-                // earlier new part is not greater. For example, new "1.3.0" against current
+                // earlier parts are equal. For example, new "1.3.0" against current
                 // "1.2.9" pops up at the minor part. An older major such as "0.9.9" against
-                // "1.0.0" still pops up if its minor is higher.
+                // "1.0.0" does not pop up.
                 string[] newVersion = GameData.newApkVersion.Split('.');
                 string[] versions = GameData.Instance.gameSetting.version.Split('.');
                 bool isNeedPopUp = false;
@@ -273,11 +273,11 @@ namespace com.welnora.view.login
                 {
                     isNeedPopUp = true;
                 }
-                else if (newVersion[1] != null && int.Parse(newVersion[1]) > int.Parse(versions[1]))
+                else if (newVersion[1] != null && int.Parse(newVersion[0]) == int.Parse(versions[0]) && int.Parse(newVersion[1]) > int.Parse(versions[1]))
                 {
                     isNeedPopUp = true;
                 }
-                else if (newVersion[2] != null && int.Parse(newVersion[2]) > int.Parse(versions[2]))
+                else if (newVersion[2] != null && int.Parse(newVersion[0]) == int.Parse(versions[0]) && int.Parse(newVersion[1]) == int.Parse(versions[1]) && int.Parse(newVersion[2]) > int.Parse(versions[2]))
                 {
                     isNeedPopUp = true;
                 }
