@@ -324,8 +324,12 @@ namespace com.welnora.view.login
 		public void onBtnClick ()
 		{
 
-			// Status 2 blocks connecting with an alert; a null currentServerModule passes this
-			// check and fails on the connect call.
+			// Status 2 blocks connecting with an alert; a null currentServerModule means no server
+			// is loaded yet, so an alert asks for one and nothing is connected.
+			if (currentServerModule == null) {
+				GameTools.alert ("请选择服务器！");
+				return;
+			}
 			if (currentServerModule != null && currentServerModule.status == 2) {
 				GameTools.alert ("服务器正在维护中。。。");
 				return;
