@@ -137,6 +137,7 @@ namespace com.welnora.view.mail
 		private void showItems ()
 		{
 			cleanGrid ();
+			giftArmyCount = 0;
 
 			if (mailModule.gold > 0) {
 				GameObject go1 = NGUITools.AddChild (uiGrid.gameObject, goldItemSprite.gameObject);
@@ -179,6 +180,7 @@ namespace com.welnora.view.mail
 						armySprite.gameObject.SetActive (true);
 
 						ArmyModule module = GameData.Instance.controller.getArmyModuleItem (infoModule.itemId);
+						giftArmyCount += infoModule.count;
 						showArmyData (armySprite, module);
 						UIEventListener.Get (go3.gameObject).onClick = delegate(GameObject go) {
 							onItemClick (GameData.DataType.Type_军队, module, infoModule.armyInfoModule);
@@ -326,9 +328,9 @@ namespace com.welnora.view.mail
 		
 			PlayerInfo playerInfo = GameData.Instance.playerInfo;
 		
-			// The claim needs strictly more free slots than giftArmyCount. For example, capacity
-			// 50 with 48 used gives 2 free, which passes for a count of 1 but not 2.
-			if (playerInfo.armyBagCapacity - GameData.Instance.armyInfoModuleList.Count > giftArmyCount) {
+			// The claim needs at least giftArmyCount free slots. For example, capacity 50 with 48
+			// used gives 2 free, which passes for a count of 2 but not 3.
+			if (playerInfo.armyBagCapacity - GameData.Instance.armyInfoModuleList.Count >= giftArmyCount) {
 				
 				return true;
 			}
