@@ -248,15 +248,23 @@ namespace com.welnora.view.main.back
             {
                 TaskModule taskModule = allTaskTemplate[i];
                 var conditionSet = taskModule.conditionSet.intVarGE;
+                bool hasCondition = false;
+                bool allReached = true;
                 foreach (KeyValuePair<string, int> pair in conditionSet)
                 {
-                    // ContainsKey is checked first so a variable the player lacks is skipped
-                    // instead of throwing. One finish request is sent for each satisfied
-                    // condition, so a task with two satisfied conditions sends two requests.
-                    if (playerInfo.dynamicVar.intVars.ContainsKey(pair.Key) && playerInfo.dynamicVar.intVars[pair.Key + string.Empty] >= pair.Value)
+                    // ContainsKey is checked first so a variable the player lacks counts as not
+                    // reached instead of throwing. One finish request is sent per task, and only
+                    // when every condition is satisfied.
+                    hasCondition = true;
+                    if (!(playerInfo.dynamicVar.intVars.ContainsKey(pair.Key) && playerInfo.dynamicVar.intVars[pair.Key + string.Empty] >= pair.Value))
                     {
-                        ServiceManager.Instance().taskService.taskFinishRequest(taskModule.taskId,false);
+                        allReached = false;
+                        break;
                     }
+                }
+                if (hasCondition && allReached)
+                {
+                    ServiceManager.Instance().taskService.taskFinishRequest(taskModule.taskId,false);
                 }
             }
             
