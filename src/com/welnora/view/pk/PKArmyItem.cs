@@ -1790,14 +1790,16 @@ namespace com.welnora.view.pk
 			words = words == null ? string.Empty : words;
 			yield return new WaitForSeconds(delayTime);
 			
-			buffEffect = NGUITools.AddChild(this.gameObject, effectObj);
+			GameObject effect = NGUITools.AddChild(this.gameObject, effectObj);
+			buffEffect = effect;
 			buffEffect.gameObject.SetActive(true);
 			buffEffect.transform.localScale = buffEffect.transform.localScale;
 			UILabel skillNameLabel = buffEffect.transform.Find("Panel").Find("skillNameLabel").GetComponent<UILabel>();
 			skillNameLabel.text = words;
 			
-			// Two seconds later the effect stored last in buffEffect is destroyed.
-			Invoke("stopBuffEffect", 2);
+			// Two seconds later the effect created by this call is destroyed.
+			yield return new WaitForSeconds(2);
+			NGUITools.Destroy(effect);
 		}
 		
 		//根据属性，返回替换后的属性值最终属性 牵涉到卡牌的等级
