@@ -620,8 +620,8 @@ namespace com.welnora.view.pk
 		
 						int maxXp = teamInfo.maxXp;
 						int currentXp = teamInfo.currentXp;
-						// The skill fires only at full exp; with maxXp 0 any exp passes.
-						if (currentXp < maxXp) {
+						// The skill fires only at full exp; a base with maxXp 0 has no skill.
+						if (maxXp == 0 || currentXp < maxXp) {
 								print (currentXp + "=====技能未满=======" + maxXp);
 								return;
 						}
