@@ -302,13 +302,15 @@ namespace com.welnora.view.pk.bottomBar
 
         private string getPlayerName(string showName)
         {
+            FightTeamInfoModule nameTeam = showName == currentFightTeamInfoModule.name ? currentFightTeamInfoModule
+                : (currentFightTeamInfoModule == fightTeamInfoModule1 ? fightTeamInfoModule2 : fightTeamInfoModule1);
             if (showName == "电脑" || showName == "base2")
             {
-                return GameData.Instance.controller.getCommanderModule(currentFightTeamInfoModule.commanderId).name;
+                return GameData.Instance.controller.getCommanderModule(nameTeam.commanderId).name;
             }
             else if (showName == "base1")
             {
-                return currentFightTeamInfoModule.name;
+                return nameTeam.name;
             }
             else
             {
