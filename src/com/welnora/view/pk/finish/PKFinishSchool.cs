@@ -182,7 +182,9 @@ namespace com.welnora.view.pk.finish
 
         private void initLoseData()
         {
+            this.upgradeCmdLevelLabel = this.detailSprite.transform.Find("upgradeLevelLabel").GetComponent<UILabel>();
 
+            this.upgradeCmdLevelLabel.gameObject.SetActive(false);
         }
 
         private void initCommonUI()
