@@ -365,15 +365,14 @@ namespace com.welnora.view.trade
 				leftButton.gameObject.SetActive(false);
 				rightButton.gameObject.SetActive(false);
 			}
-			// Only the all-categories view sends currentPage; a single category always asks for
-			// page 1.
+			// Both the all-categories view and a single category send currentPage.
 			if (showAll)
 			{
 				ServiceManager.Instance().tradeService.tradeListRequest(currentPage, 0, 0, 0);
 			}
 			else
 			{
-				ServiceManager.Instance().tradeService.tradeListRequest(1, (int)showDataType, 0, 0);
+				ServiceManager.Instance().tradeService.tradeListRequest(currentPage, (int)showDataType, 0, 0);
 			}
 		}
 		private void onLeftButtonClick(GameObject go)
@@ -404,7 +403,7 @@ namespace com.welnora.view.trade
 			}
 			else
 			{
-				ServiceManager.Instance().tradeService.tradeListRequest(1, (int)showDataType, 0, 0);
+				ServiceManager.Instance().tradeService.tradeListRequest(currentPage, (int)showDataType, 0, 0);
 			}
 		}
 	}
