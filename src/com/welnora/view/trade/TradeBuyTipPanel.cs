@@ -147,6 +147,8 @@ namespace com.welnora.view.trade
 			logoSprite.atlas = AtlasManager.getPropItemAtlas(propModule.id);
 			logoSprite.spriteName = AtlasManager.getPropItemName(propModule.id);
 			descLabel.text = propModule.remark;
+			moneyLabel.text = tradeInfoModule.diamond + string.Empty;
+			moneyLabel2.text = tradeInfoModule.diamond + string.Empty;
 			titleLabel.text = "技能道具兑换";
 			TimerUtil timeUtil = titleLabel.transform.GetComponent<TimerUtil>();
 			// Remaining time is expireTime minus the current server time, shown as hours and
