@@ -125,8 +125,9 @@ namespace com.welnora.view.vip
         /// 玩家动态变量变化，刷新领取状态
         /// </summary>
         private void loginSessionSuccess(object[] go) {
-            // Runs on every dynamic-variable change, not only after this row's claim. Any
-            // already-claimed row will show the success alert again.
+            // Runs on every dynamic-variable change, not only after this row's claim. The success
+            // alert shows only when this row turns from unclaimed to claimed.
+            bool wasAddArmy = getFlgSprite.gameObject.activeSelf;
             bool isAddArmy = false;
             string valueKey = "$hasFcdvip" + vipLevelModule.level;
             if (GameData.Instance.playerInfo.dynamicVar.boolVars.ContainsKey(valueKey))
@@ -135,7 +136,7 @@ namespace com.welnora.view.vip
             }
             getFlgSprite.gameObject.SetActive(isAddArmy);
             getSpriteBtn.gameObject.SetActive(!isAddArmy);
-            if (isAddArmy) {
+            if (isAddArmy && !wasAddArmy) {
                 GameTools.alert("领取成功!");
             }
         }
