@@ -22,7 +22,7 @@ namespace com.welnora.view.vip
         private List<GameObject> itemObjectList;
         private PlayerInfo playeInfo;
         /// <summary>
-        /// Zero-based index of the centred item; initData sets it to vipLevel - 1.
+        /// Zero-based index of the centred item; initData sets it to vipLevel - 1, not below 0.
         /// </summary>
         private int currentItemNum = 3;
 
@@ -48,7 +48,7 @@ namespace com.welnora.view.vip
             itemObjectList = new List<GameObject>();
             playeInfo = GameData.Instance.playerInfo;
             // VIP level 1 maps to item 0, so level 3 opens on the third page.
-            currentItemNum = playeInfo.vipLevel - 1;
+            currentItemNum = Mathf.Max(playeInfo.vipLevel - 1, 0);
 
             // After a swipe settles, the centred item becomes the current page.
             scrollView.onStoppedMoving += OnDragFinished;
@@ -108,14 +108,16 @@ namespace com.welnora.view.vip
 
          void showHideBtns()
          {
-             // Only one branch runs per call, so hiding one button leaves the other in whatever
-             // state it already had.
+             // Only one branch runs per call, and each branch sets both buttons so neither keeps
+             // a stale state.
              if (currentItemNum == 0)
              {
                  leftBtn.gameObject.SetActive(false);
+                 rightBtn.gameObject.SetActive(currentItemNum != itemObjectList.Count - 1);
              }
              else if (currentItemNum == itemObjectList.Count - 1)
              {
+                 leftBtn.gameObject.SetActive(true);
                  rightBtn.gameObject.SetActive(false);
              }else
              {
