@@ -99,7 +99,7 @@ namespace com.welnora.view.army {
             FightingArmyModule tmpFightingArmyModule = null;
             for (int i = 0; i < myFightingArmyList.Count; i++) {
                 tmpFightingArmyModule = myFightingArmyList[i];
-                if (tmpFightingArmyModule.armyModule.armyId == armyInfoModule.armyId) {
+                if (tmpFightingArmyModule.armyModule != null && tmpFightingArmyModule.armyModule.armyId == armyInfoModule.armyId) {
                     GameTools.alert("不能派遣同样的装甲出战!");
                     return;
                 }

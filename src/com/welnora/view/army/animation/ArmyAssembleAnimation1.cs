@@ -64,7 +64,7 @@ namespace com.welnora.view.army.animation
                 {
                     module = list[i];
                     //如果已有同一兵种出战，直接返回
-                    if (module.armyModule.armyId == armyModule.armyId)
+                    if (module.armyModule != null && module.armyModule.armyId == armyModule.armyId)
                     {
                         GameTools.alert("不能派遣同一种军队出战");
                         return;
