@@ -179,6 +179,7 @@ namespace Game.Tests
 				client.Click(Bar + "itemSprite(Clone)/sellBtn");
 				Assert.Equal("出售装甲", client.Label("ItemInfoViewPrefab/Panel/titleLabel"));
 				Assert.Equal("1000", client.Label("ItemInfoViewPrefab/Panel/btnSprite/valueLabel"));
+				Assert.Equal("1000", client.Label("ItemInfoViewPrefab/Panel/itemSprite/itemArmySprite/selectItemSprite/valueLabel"));
 				client.Click("ItemInfoViewPrefab/Panel/btnSprite");
 				client.RunUntil(() => client.Alerts().Contains("出售成功"));
 				client.RunUntil(() => client.Label(Army + "topPanel/remainSprite/valueLabel") == "3/15");
