@@ -172,8 +172,8 @@ namespace com.welnora.view.pk
             int maxXp = teamInfo.maxXp;
             int currentP = teamInfo.currentXp;
             // The skill is ready when XP equals or exceeds the cap. For example, currentXp 100
-            // with maxXp 100 returns true.
-            if (currentP >= maxXp)
+            // with maxXp 100 returns true. A cap of 0 means the base has no skill.
+            if (maxXp != 0 && currentP >= maxXp)
             {
                 return true;
             }
