@@ -89,6 +89,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APageButtonScrollsTheRoomsByOneStep()
+		{
+			using (Client client = OpenHub("player1"))
+			{
+				Tab(client, "toggle2", "BattleExercisePrefab(Clone)");
+				string exercise = Hub + "Panel/BattleExercisePrefab(Clone)";
+				UIScrollBar bar = client.Find(exercise).transform.Find("Scroll Bar").GetComponent<UIScrollBar>();
+				client.RunUntil(() => client.Find(exercise + "/Scroll View/UIGrid/tableSprite(Clone)") != null);
+				client.Click(exercise + "/rightBtnPanel/rightBtn");
+				Assert.Equal(0.55f, bar.value, 3);
+			}
+		}
+
+		[Fact]
 		public void RankTriesAreBoughtThenARankBattleReachesTheLoader()
 		{
 			using (Client client = OpenHub("player1"))
