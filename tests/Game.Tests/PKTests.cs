@@ -67,6 +67,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHitOnTheInstructorNamesHimAsTheDefender()
+		{
+			using (Client client = BattleTests.OpenHub("player1"))
+			{
+				PKView view = Fight(client, 6);
+				Tap(view.pkArmysPanel.getPKArmyItemById("10001-a3"), "armySprite/bodySprite");
+				Tap(view.pkArmysPanel.rightCommanderItem, "attackLogoSprite");
+				client.RunUntil(() => Text(view.pkBottomBarPanel, "bgSprite/textLabel").Contains("造成了"), 15f);
+				Assert.Contains("对军队[ff9494]雷诺[-]", Text(view.pkBottomBarPanel, "bgSprite/textLabel"));
+			}
+		}
+
+		[Fact]
 		public void TheRobotPlaysForThePlayerThenASurrenderLandsInTheHub()
 		{
 			using (Client client = BattleTests.OpenHub("player1"))
