@@ -167,16 +167,18 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void ANewerApkVersionAsksTheChannelToUpdate()
+		[Theory]
+		[InlineData("1.1.0", true)]
+		[InlineData("0.9.9", false)]
+		public void ANewerApkVersionAsksTheChannelToUpdate(string version, bool update)
 		{
 			using (Client client = new Client("mi"))
 			{
-				GameData.newApkVersion = "1.1.0";
+				GameData.newApkVersion = version;
 				string log = Logged(() => client.RunUntil(() => client.Find(Login + "verBgSprite/verLabel") != null));
 				EngineLoop.Frame();
-				Assert.Contains("[MISDK] updateApk 1.0.0.1 -> 1.1.0", log);
-				Assert.Equal("", client.Label(Login + "verBgSprite/verLabel"));
+				Assert.Equal(update, log.Contains("[MISDK] updateApk 1.0.0.1 -> " + version));
+				Assert.Equal(update ? "" : "v1.0.0.1", client.Label(Login + "verBgSprite/verLabel"));
 			}
 		}
 
