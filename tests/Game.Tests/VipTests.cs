@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,21 @@ namespace Game.Tests
 				Assert.True(client.Find(row + "armyGet/getFlgSprite").activeSelf);
 				Assert.Null(client.Find(row + "armyGet/getSpriteBtn"));
 				Assert.Contains(GameData.Instance.armyInfoModuleList, army => army.armyId == 1201);
+			}
+		}
+
+		[Fact]
+		public void APlayerWithoutVipSeesTheFirstLevelWithOnlyTheRightButton()
+		{
+			JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+			seed["accounts"]["player1"]["info"]["8"] = 0;
+			using (Client client = new Client(seed: seed.ToJsonString()))
+			{
+				string buttons = "VipViewPrefab/Panel/vipPanel/btnPanel/";
+				client.EnterMainCity("player1");
+				client.Click("MainViewPrefab/rightBtnSprite/vipBtn");
+				client.RunUntil(() => client.Find(buttons + "leftBtn") == null);
+				Assert.NotNull(client.Find(buttons + "rightBtn"));
 			}
 		}
 
