@@ -83,6 +83,8 @@ namespace Game.Tests
 				client.RunUntil(() => client.Find(guide + "contentLabel") != null);
 				SendAs(client, "alice", 2605, "{\"name\":\"10001\"}");
 				client.RunUntil(() => GameData.Instance.mailModuleList.Count == 3);
+				Assert.Equal("军队满足组装条件", client.Label(guide + "contentLabel"));
+				Tap(client, guide + "okBtn");
 				Assert.Equal("军队满足强化条件", client.Label(guide + "contentLabel"));
 				Tap(client, guide + "okBtn");
 				Assert.NotNull(client.Find("CommanderViewPrefab/commanderCardsPanel/Grid/109"));
