@@ -190,17 +190,19 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void AWorldLineSentFromTheChatTabReachesTheWorldList()
+		[Theory]
+		[InlineData("大家好")]
+		[InlineData("他说\"好\"")]
+		public void AWorldLineSentFromTheChatTabReachesTheWorldList(string line)
 		{
 			using (Client client = new Client())
 			{
 				OpenSocial(client, "player1");
 				Tap(client, Hub + "Panel/btnChat");
-				client.Find(Hub + "chatWorldPanel/msgInput").GetComponent<UIInput>().value = "大家好";
+				client.Find(Hub + "chatWorldPanel/msgInput").GetComponent<UIInput>().value = line;
 				client.Click(Hub + "chatWorldPanel/sendBtn");
 				client.RunUntil(() => client.Find(Hub + "chatWorldPanel/Scroll View/UIGrid/itemLabel(Clone)") != null);
-				Assert.Equal("[b][91EE75]钢铁雄狮[-]：大家好[/b]", client.Label(Hub + "chatWorldPanel/Scroll View/UIGrid/itemLabel(Clone)"));
+				Assert.Equal("[b][91EE75]钢铁雄狮[-]：" + line + "[/b]", client.Label(Hub + "chatWorldPanel/Scroll View/UIGrid/itemLabel(Clone)"));
 			}
 		}
 
