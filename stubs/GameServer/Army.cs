@@ -120,8 +120,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Activates (level 0) or raises skill "skillId" of army "itemId", for what the skill view
-		/// shows: the gold and count of the skill's row at its level (level 1 to activate), and the
-		/// book of the next level's row.
+		/// shows: the gold, book and count of the next level's row (level 1 to activate).
 		/// </summary>
 		[Code(1125)]
 		private void UpgradeArmySkill(Session session, JsonObject content)
@@ -131,15 +130,15 @@ namespace GameServer
 			string skillId = Text(content, "skillId");
 			JsonObject skills = army["6"].AsObject();
 			int level = skills[skillId] == null ? 0 : (int)skills[skillId];
-			JsonNode now = SkillRow(skillId, level == 0 ? 1 : level), next = SkillRow(skillId, level + 1);
+			JsonNode next = SkillRow(skillId, level + 1);
 			JsonObject books = new JsonObject();
-			if (now != null && next != null) books[next["needItem1"].ToString()] = (int)now["itemCount1"];
-			if (now == null || next == null || !Has(player, "4", (int)now["needGold"]) || !Has(player.Counts("props"), books))
+			if (next != null) books[next["needItem1"].ToString()] = (int)next["itemCount1"];
+			if (next == null || !Has(player, "4", (int)next["needGold"]) || !Has(player.Counts("props"), books))
 			{
 				session.Send(1125, 0, null);
 				return;
 			}
-			PayGold(session, (int)now["needGold"]);
+			PayGold(session, (int)next["needGold"]);
 			session.Send(1405, 1, new JsonObject { ["1"] = false, ["2"] = Take(player.Counts("props"), books) });
 			skills[skillId] = level + 1;
 			Raise(session, "$tsk_armySkill");

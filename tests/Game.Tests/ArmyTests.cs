@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using com.welnora.module.prop;
 using com.welnora.view.itemInfo;
 using UnityEngine;
@@ -18,9 +20,9 @@ namespace Game.Tests
 		/// Enters the main city and opens the army screen of the slot; for a slot with an army, waits
 		/// until the bar has shown the armory. Views go on layer 8 (GameLayer.MAPLAYER).
 		/// </summary>
-		private static Client OpenArmy(int slot)
+		private static Client OpenArmy(int slot, string seed = null)
 		{
-			Client client = new Client();
+			Client client = new Client(seed: seed);
 			client.EnterMainCity("player1");
 			client.Click("MainViewPrefab/mainSprite/armyBtn" + slot + "/armyLogo");
 			client.RunUntil(() => client.Find(Army + "topPanel") != null);
@@ -120,7 +122,9 @@ namespace Game.Tests
 		[Fact]
 		public void ASkillIsActivatedThenItsBookIsAssembledAndItIsRaised()
 		{
-			using (Client client = OpenArmy(1))
+			JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
+			seed["accounts"]["player1"]["props"]["9245"] = 7;
+			using (Client client = OpenArmy(1, seed.ToJsonString()))
 			{
 				string skill = "ArmySkillUpgradeViewPrefab/Panel/";
 				Pick(client, "雷霆主战坦克");
@@ -135,6 +139,11 @@ namespace Game.Tests
 				client.RunUntil(() => client.Alerts().Contains("材料合成成功!"));
 				Assert.Null(client.Find("PropAssembleViewPrefab"));
 				Assert.Equal(1, GameData.Instance.controller.getPropInfoModule(9246).count);
+				client.Click(skill + "upgradeBgSprite/updateBtn");
+				Assert.Contains("材料不足！", client.Alerts());
+				client.Click(skill + "upgradeBgSprite/skillPropBtn1");
+				client.Click("PropAssembleViewPrefab/Panel/assembleBtn");
+				client.RunUntil(() => GameData.Instance.controller.getPropInfoModule(9246).count == 2);
 				client.Click(skill + "upgradeBgSprite/updateBtn");
 				client.RunUntil(() => client.Alerts().Contains("技能升级成功!"));
 				Assert.Equal("118_6001_2", client.Find(Select + "skillSprite3/skillIcon").GetComponent<UISprite>().spriteName);
