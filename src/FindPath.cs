@@ -7,10 +7,10 @@ class FindPath  {
     /// A 21x21 grid covering coordinates -10..10 on both axes, where index = coordinate + 10. The
     /// state is static and shared, so calls must not run at the same time.
     /// </summary>
-    static bool[,] wt_yn_ = new bool[21,21];//储存已经走过的位置
-    static int[,] wt_yn_int_ = new int[21, 21];//储存位置是第几个走到
-    //bss_ 为瓦片是否是可走路线的描述 op_为起点位置 ed_为终点位置
-    public static Vector2[] startFindPth(bool[,] bss_,Vector2 op_,Vector2 ed_)
+    static bool[,] visited = new bool[21,21];//储存已经走过的位置
+    static int[,] visitRound = new int[21, 21];//储存位置是第几个走到
+    //walkable 为瓦片是否是可走路线的描述 start为起点位置 end为终点位置
+    public static Vector2[] startFindPth(bool[,] walkable,Vector2 start,Vector2 end)
     {
         bool f_ = false;
         Vector2[] end_pths = new Vector2[0];
@@ -18,21 +18,21 @@ class FindPath  {
         Vector2[] wt_g_yg = new Vector2[0];
 
         // Both grids are static and reused, so every call starts by clearing the previous search.
-        System.Array.Clear(wt_yn_, 0, wt_yn_.Length);
-        System.Array.Clear(wt_yn_int_, 0, wt_yn_int_.Length);
+        System.Array.Clear(visited, 0, visited.Length);
+        System.Array.Clear(visitRound, 0, visitRound.Length);
         // Start and end must lie within -10..10 on both axes, or indexing throws
         // IndexOutOfRangeException.
-        wt_yn_int_[(int)op_.x + 10 , (int)op_.y + 10] = 0;
-        wt_yn_[(int)op_.x + 10,(int)op_.y+10] = true;//起步为已经走过的位置，为并不走双向路线
+        visitRound[(int)start.x + 10 , (int)start.y + 10] = 0;
+        visited[(int)start.x + 10,(int)start.y+10] = true;//起步为已经走过的位置，为并不走双向路线
        
-        wt_g_yg = add_v2_(wt_g_yg,new Vector2(op_.x,op_.y));
+        wt_g_yg = add_v2_(wt_g_yg,new Vector2(start.x,start.y));
         // c_ is the breadth-first round. Each cell first reached in round c_ stores c_ in
-        // wt_yn_int_, and the start stores 0.
+        // visitRound, and the start stores 0.
         int c_ = 1;
         bool min_b_ = true;
         int str_i, str_j;//向相应方向走的位置下标
-        int ed_i = (int)ed_.x + 10;
-        int ed_j = (int)ed_.y + 10;
+        int endI = (int)end.x + 10;
+        int endJ = (int)end.y + 10;
         while (min_b_)
         {
             wk_st_yg = wt_g_yg;
@@ -45,14 +45,14 @@ class FindPath  {
                 {
                     Vector2 tv2 = new Vector2(wt_v2_.x - 1, wt_v2_.y);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
+                    if (wt_v2_.x >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
                     {
-                        wt_yn_[str_i,str_j] = true;
-                        wt_yn_int_[str_i,str_j] = c_;
+                        visited[str_i,str_j] = true;
+                        visitRound[str_i,str_j] = c_;
                         wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
                     }
                     // break only leaves the for loop; clearing min_b_ is what ends the while loop.
-                    if (ed_i == str_i && ed_j == str_j)
+                    if (endI == str_i && endJ == str_j)
                     {
                         f_ = true;
                         min_b_ = false;
@@ -61,13 +61,13 @@ class FindPath  {
 
                     tv2 = new Vector2(wt_v2_.x + 1, wt_v2_.y);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
+                    if (wt_v2_.x <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
                     {
-                        wt_yn_[str_i,str_j] = true;
-                        wt_yn_int_[str_i,str_j] = c_;
+                        visited[str_i,str_j] = true;
+                        visitRound[str_i,str_j] = c_;
                         wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
                     }
-                    if (ed_i == str_i && ed_j == str_j)
+                    if (endI == str_i && endJ == str_j)
                     {
                         f_ = true;
                         min_b_ = false;
@@ -75,14 +75,14 @@ class FindPath  {
                     }
                     tv2 = new Vector2(wt_v2_.x, wt_v2_.y - 1);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
+                    if (wt_v2_.y >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
                     {
-                        wt_yn_[str_i,str_j] = true;
-                        wt_yn_int_[str_i,str_j] = c_;
+                        visited[str_i,str_j] = true;
+                        visitRound[str_i,str_j] = c_;
 
                         wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
                     }
-                    if (ed_i == str_i && ed_j == str_j)
+                    if (endI == str_i && endJ == str_j)
                     {
                         f_ = true;
                         min_b_ = false;
@@ -91,14 +91,14 @@ class FindPath  {
 
                     tv2 = new Vector2(wt_v2_.x, wt_v2_.y + 1);
                     str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !wt_yn_[str_i,str_j] && bss_[str_i,str_j])
+                    if (wt_v2_.y <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
                     {
-                        wt_yn_[str_i,str_j] = true;
-                        wt_yn_int_[str_i,str_j] = c_;
+                        visited[str_i,str_j] = true;
+                        visitRound[str_i,str_j] = c_;
 
                         wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
                     }
-                    if (ed_i == str_i && ed_j == str_j)
+                    if (endI == str_i && endJ == str_j)
                     {
                         f_ = true;
                         min_b_ = false;
@@ -123,9 +123,9 @@ class FindPath  {
         {
             // The path is built end first and grows toward the start, so it holds at most multime_
             // + 1 points.
-            end_pths = add_v2_(end_pths, new Vector2((int)ed_.x  , (int)ed_.y ));
-            int p_i = (int)ed_.x + 10;
-            int p_j = (int)ed_.y + 10;
+            end_pths = add_v2_(end_pths, new Vector2((int)end.x  , (int)end.y ));
+            int p_i = (int)end.x + 10;
+            int p_j = (int)end.y + 10;
             for (int i = 0; i < multime_; i++)
             {
                 // At each step back, take the first neighbour (order: -x, +x, -y, +y) whose stored
@@ -156,7 +156,7 @@ class FindPath  {
                         CN6_ = p_j+1;
                     }
 
-                    if (CN5_ >= 0 && CN5_ <= 20 && CN6_ >= 0 && CN6_ <= 20 && wt_yn_int_[CN5_,CN6_] == wt_i_yg)
+                    if (CN5_ >= 0 && CN5_ <= 20 && CN6_ >= 0 && CN6_ <= 20 && visitRound[CN5_,CN6_] == wt_i_yg)
                     {
                         end_pths = add_v2_(end_pths, new Vector2(CN5_-10,CN6_-10));
                         p_i = CN5_;p_j = CN6_;
