@@ -12,10 +12,10 @@ class FindPath  {
     //walkable 为瓦片是否是可走路线的描述 start为起点位置 end为终点位置
     public static Vector2[] startFindPth(bool[,] walkable,Vector2 start,Vector2 end)
     {
-        bool f_ = false;
-        Vector2[] end_pths = new Vector2[0];
-        Vector2[] wk_st_yg= new Vector2[0];
-        Vector2[] wt_g_yg = new Vector2[0];
+        bool found = false;
+        Vector2[] path = new Vector2[0];
+        Vector2[] frontier= new Vector2[0];
+        Vector2[] nextFrontier = new Vector2[0];
 
         // Both grids are static and reused, so every call starts by clearing the previous search.
         System.Array.Clear(visited, 0, visited.Length);
@@ -25,105 +25,105 @@ class FindPath  {
         visitRound[(int)start.x + 10 , (int)start.y + 10] = 0;
         visited[(int)start.x + 10,(int)start.y+10] = true;//起步为已经走过的位置，为并不走双向路线
        
-        wt_g_yg = add_v2_(wt_g_yg,new Vector2(start.x,start.y));
-        // c_ is the breadth-first round. Each cell first reached in round c_ stores c_ in
+        nextFrontier = add_v2_(nextFrontier,new Vector2(start.x,start.y));
+        // round is the breadth-first round. Each cell first reached in a round stores that round in
         // visitRound, and the start stores 0.
-        int c_ = 1;
-        bool min_b_ = true;
-        int str_i, str_j;//向相应方向走的位置下标
+        int round = 1;
+        bool searching = true;
+        int nextI, nextJ;//向相应方向走的位置下标
         int endI = (int)end.x + 10;
         int endJ = (int)end.y + 10;
-        while (min_b_)
+        while (searching)
         {
-            wk_st_yg = wt_g_yg;
-            wt_g_yg = new Vector2[0];
-            for (int i = 0; i < wk_st_yg.Length; i++)
+            frontier = nextFrontier;
+            nextFrontier = new Vector2[0];
+            for (int i = 0; i < frontier.Length; i++)
             {
                 //向上下左右四个方向查找
-                Vector2 wt_v2_ = new Vector2(wk_st_yg[i].x , wk_st_yg[i].y);
-                if (wt_v2_.x >= -10 && wt_v2_.x <= 10 && wt_v2_.y >= -10 && wt_v2_.y <= 10)
+                Vector2 current = new Vector2(frontier[i].x , frontier[i].y);
+                if (current.x >= -10 && current.x <= 10 && current.y >= -10 && current.y <= 10)
                 {
-                    Vector2 tv2 = new Vector2(wt_v2_.x - 1, wt_v2_.y);
-                    str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
+                    Vector2 neighbour = new Vector2(current.x - 1, current.y);
+                    nextI = (int)neighbour.x + 10; nextJ = (int)neighbour.y + 10;
+                    if (current.x >= -10 && nextI >= 0 && nextI <= 20 && nextJ >= 0 && nextJ <= 20 && !visited[nextI,nextJ] && walkable[nextI,nextJ])
                     {
-                        visited[str_i,str_j] = true;
-                        visitRound[str_i,str_j] = c_;
-                        wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
+                        visited[nextI,nextJ] = true;
+                        visitRound[nextI,nextJ] = round;
+                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
-                    // break only leaves the for loop; clearing min_b_ is what ends the while loop.
-                    if (endI == str_i && endJ == str_j)
+                    // break only leaves the for loop; clearing searching is what ends the while loop.
+                    if (endI == nextI && endJ == nextJ)
                     {
-                        f_ = true;
-                        min_b_ = false;
+                        found = true;
+                        searching = false;
                         break;
                     }
 
-                    tv2 = new Vector2(wt_v2_.x + 1, wt_v2_.y);
-                    str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.x <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
+                    neighbour = new Vector2(current.x + 1, current.y);
+                    nextI = (int)neighbour.x + 10; nextJ = (int)neighbour.y + 10;
+                    if (current.x <= 10 && nextI >= 0 && nextI <= 20 && nextJ >= 0 && nextJ <= 20 && !visited[nextI,nextJ] && walkable[nextI,nextJ])
                     {
-                        visited[str_i,str_j] = true;
-                        visitRound[str_i,str_j] = c_;
-                        wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
+                        visited[nextI,nextJ] = true;
+                        visitRound[nextI,nextJ] = round;
+                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
-                    if (endI == str_i && endJ == str_j)
+                    if (endI == nextI && endJ == nextJ)
                     {
-                        f_ = true;
-                        min_b_ = false;
+                        found = true;
+                        searching = false;
                         break;
                     }
-                    tv2 = new Vector2(wt_v2_.x, wt_v2_.y - 1);
-                    str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y >= -10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
+                    neighbour = new Vector2(current.x, current.y - 1);
+                    nextI = (int)neighbour.x + 10; nextJ = (int)neighbour.y + 10;
+                    if (current.y >= -10 && nextI >= 0 && nextI <= 20 && nextJ >= 0 && nextJ <= 20 && !visited[nextI,nextJ] && walkable[nextI,nextJ])
                     {
-                        visited[str_i,str_j] = true;
-                        visitRound[str_i,str_j] = c_;
+                        visited[nextI,nextJ] = true;
+                        visitRound[nextI,nextJ] = round;
 
-                        wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
+                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
-                    if (endI == str_i && endJ == str_j)
+                    if (endI == nextI && endJ == nextJ)
                     {
-                        f_ = true;
-                        min_b_ = false;
+                        found = true;
+                        searching = false;
                         break;
                     }
 
-                    tv2 = new Vector2(wt_v2_.x, wt_v2_.y + 1);
-                    str_i = (int)tv2.x + 10; str_j = (int)tv2.y + 10;
-                    if (wt_v2_.y <= 10 && str_i >= 0 && str_i <= 20 && str_j >= 0 && str_j <= 20 && !visited[str_i,str_j] && walkable[str_i,str_j])
+                    neighbour = new Vector2(current.x, current.y + 1);
+                    nextI = (int)neighbour.x + 10; nextJ = (int)neighbour.y + 10;
+                    if (current.y <= 10 && nextI >= 0 && nextI <= 20 && nextJ >= 0 && nextJ <= 20 && !visited[nextI,nextJ] && walkable[nextI,nextJ])
                     {
-                        visited[str_i,str_j] = true;
-                        visitRound[str_i,str_j] = c_;
+                        visited[nextI,nextJ] = true;
+                        visitRound[nextI,nextJ] = round;
 
-                        wt_g_yg = add_v2_(wt_g_yg, new Vector2(str_i-10,str_j-10));
+                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
-                    if (endI == str_i && endJ == str_j)
+                    if (endI == nextI && endJ == nextJ)
                     {
-                        f_ = true;
-                        min_b_ = false;
+                        found = true;
+                        searching = false;
                         break;
                     }
 
                 }
             }
-            c_++;
-            // Stops after 200 rounds. If the end was not reached by then, f_ stays false and an
+            round++;
+            // Stops after 200 rounds. If the end was not reached by then, found stays false and an
             // empty array is returned.
-            if (c_ >= 200)
+            if (round >= 200)
             {
-                min_b_ = false;
+                searching = false;
                 break;
             }
         }
-        // c_ was incremented once after the round that reached the end. Example: an end next to
-        // the start is found in round 1, so c_ = 2 and multime_ = 1.
-        int multime_ = c_-1;
-        if (f_)
+        // round was incremented once after the round that reached the end. Example: an end next to
+        // the start is found in round 1, so round = 2 and multime_ = 1.
+        int multime_ = round-1;
+        if (found)
         {
             // The path is built end first and grows toward the start, so it holds at most multime_
             // + 1 points.
-            end_pths = add_v2_(end_pths, new Vector2((int)end.x  , (int)end.y ));
+            path = add_v2_(path, new Vector2((int)end.x  , (int)end.y ));
             int p_i = (int)end.x + 10;
             int p_j = (int)end.y + 10;
             for (int i = 0; i < multime_; i++)
@@ -158,7 +158,7 @@ class FindPath  {
 
                     if (CN5_ >= 0 && CN5_ <= 20 && CN6_ >= 0 && CN6_ <= 20 && visitRound[CN5_,CN6_] == wt_i_yg)
                     {
-                        end_pths = add_v2_(end_pths, new Vector2(CN5_-10,CN6_-10));
+                        path = add_v2_(path, new Vector2(CN5_-10,CN6_-10));
                         p_i = CN5_;p_j = CN6_;
                         break;
                     }
@@ -168,7 +168,7 @@ class FindPath  {
             }
             
         }
-        return end_pths;
+        return path;
     }
     /// <summary>
     /// Returns a new array one element longer and leaves the input unchanged. Building n points
