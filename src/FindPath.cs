@@ -117,49 +117,49 @@ class FindPath  {
             }
         }
         // round was incremented once after the round that reached the end. Example: an end next to
-        // the start is found in round 1, so round = 2 and multime_ = 1.
-        int multime_ = round-1;
+        // the start is found in round 1, so round = 2 and steps = 1.
+        int steps = round-1;
         if (found)
         {
-            // The path is built end first and grows toward the start, so it holds at most multime_
+            // The path is built end first and grows toward the start, so it holds at most steps
             // + 1 points.
             path = add_v2_(path, new Vector2((int)end.x  , (int)end.y ));
-            int p_i = (int)end.x + 10;
-            int p_j = (int)end.y + 10;
-            for (int i = 0; i < multime_; i++)
+            int pathI = (int)end.x + 10;
+            int pathJ = (int)end.y + 10;
+            for (int i = 0; i < steps; i++)
             {
                 // At each step back, take the first neighbour (order: -x, +x, -y, +y) whose stored
-                // round equals wt_i_yg.
-                int wt_i_yg = multime_ - i;
+                // round equals wantedRound.
+                int wantedRound = steps - i;
                 for (int j = 0; j < 4; j++)
                 {
                     
-                    int CN5_ = -1, CN6_ = -1;
+                    int neighbourI = -1, neighbourJ = -1;
 
                     if (j == 0)
                     {
-                        CN5_ = p_i-1;
-                        CN6_ = p_j;
+                        neighbourI = pathI-1;
+                        neighbourJ = pathJ;
                     }else if (j == 1)
                     {
-                        CN5_ = p_i + 1;
-                        CN6_ =p_j;
+                        neighbourI = pathI + 1;
+                        neighbourJ =pathJ;
                     }
                     else if (j == 2)
                     {
-                        CN5_ = p_i ;
-                        CN6_ = p_j-1;
+                        neighbourI = pathI ;
+                        neighbourJ = pathJ-1;
                     }
                     else if (j == 3)
                     {
-                        CN5_ = p_i;
-                        CN6_ = p_j+1;
+                        neighbourI = pathI;
+                        neighbourJ = pathJ+1;
                     }
 
-                    if (CN5_ >= 0 && CN5_ <= 20 && CN6_ >= 0 && CN6_ <= 20 && visitRound[CN5_,CN6_] == wt_i_yg)
+                    if (neighbourI >= 0 && neighbourI <= 20 && neighbourJ >= 0 && neighbourJ <= 20 && visitRound[neighbourI,neighbourJ] == wantedRound)
                     {
-                        path = add_v2_(path, new Vector2(CN5_-10,CN6_-10));
-                        p_i = CN5_;p_j = CN6_;
+                        path = add_v2_(path, new Vector2(neighbourI-10,neighbourJ-10));
+                        pathI = neighbourI;pathJ = neighbourJ;
                         break;
                     }
 
@@ -174,19 +174,19 @@ class FindPath  {
     /// Returns a new array one element longer and leaves the input unchanged. Building n points
     /// this way copies about n²/2 elements.
     /// </summary>
-    static Vector2[] add_v2_(Vector2[] add_v2_s, Vector2 add_v2_)
+    static Vector2[] add_v2_(Vector2[] points, Vector2 point)
     {
-        int ccint = add_v2_s.Length + 1;
-        Vector2[] wk_dt_ = new Vector2[ccint];
-        if (ccint > 1)
+        int newLength = points.Length + 1;
+        Vector2[] result = new Vector2[newLength];
+        if (newLength > 1)
         {
-            for (int i = 0; i < ccint - 1; i++)
+            for (int i = 0; i < newLength - 1; i++)
             {
-                wk_dt_[i] = add_v2_s[i];
+                result[i] = points[i];
             }
         }
-        wk_dt_[ccint - 1] = add_v2_;
-        return wk_dt_;
+        result[newLength - 1] = point;
+        return result;
 
     }
 
