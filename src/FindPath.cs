@@ -25,7 +25,7 @@ class FindPath  {
         visitRound[(int)start.x + 10 , (int)start.y + 10] = 0;
         visited[(int)start.x + 10,(int)start.y+10] = true;//起步为已经走过的位置，为并不走双向路线
        
-        nextFrontier = add_v2_(nextFrontier,new Vector2(start.x,start.y));
+        nextFrontier = AppendPoint(nextFrontier,new Vector2(start.x,start.y));
         // round is the breadth-first round. Each cell first reached in a round stores that round in
         // visitRound, and the start stores 0.
         int round = 1;
@@ -49,7 +49,7 @@ class FindPath  {
                     {
                         visited[nextI,nextJ] = true;
                         visitRound[nextI,nextJ] = round;
-                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
+                        nextFrontier = AppendPoint(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
                     // break only leaves the for loop; clearing searching is what ends the while loop.
                     if (endI == nextI && endJ == nextJ)
@@ -65,7 +65,7 @@ class FindPath  {
                     {
                         visited[nextI,nextJ] = true;
                         visitRound[nextI,nextJ] = round;
-                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
+                        nextFrontier = AppendPoint(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
                     if (endI == nextI && endJ == nextJ)
                     {
@@ -80,7 +80,7 @@ class FindPath  {
                         visited[nextI,nextJ] = true;
                         visitRound[nextI,nextJ] = round;
 
-                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
+                        nextFrontier = AppendPoint(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
                     if (endI == nextI && endJ == nextJ)
                     {
@@ -96,7 +96,7 @@ class FindPath  {
                         visited[nextI,nextJ] = true;
                         visitRound[nextI,nextJ] = round;
 
-                        nextFrontier = add_v2_(nextFrontier, new Vector2(nextI-10,nextJ-10));
+                        nextFrontier = AppendPoint(nextFrontier, new Vector2(nextI-10,nextJ-10));
                     }
                     if (endI == nextI && endJ == nextJ)
                     {
@@ -123,7 +123,7 @@ class FindPath  {
         {
             // The path is built end first and grows toward the start, so it holds at most steps
             // + 1 points.
-            path = add_v2_(path, new Vector2((int)end.x  , (int)end.y ));
+            path = AppendPoint(path, new Vector2((int)end.x  , (int)end.y ));
             int pathI = (int)end.x + 10;
             int pathJ = (int)end.y + 10;
             for (int i = 0; i < steps; i++)
@@ -158,7 +158,7 @@ class FindPath  {
 
                     if (neighbourI >= 0 && neighbourI <= 20 && neighbourJ >= 0 && neighbourJ <= 20 && visitRound[neighbourI,neighbourJ] == wantedRound)
                     {
-                        path = add_v2_(path, new Vector2(neighbourI-10,neighbourJ-10));
+                        path = AppendPoint(path, new Vector2(neighbourI-10,neighbourJ-10));
                         pathI = neighbourI;pathJ = neighbourJ;
                         break;
                     }
@@ -174,7 +174,7 @@ class FindPath  {
     /// Returns a new array one element longer and leaves the input unchanged. Building n points
     /// this way copies about n²/2 elements.
     /// </summary>
-    static Vector2[] add_v2_(Vector2[] points, Vector2 point)
+    static Vector2[] AppendPoint(Vector2[] points, Vector2 point)
     {
         int newLength = points.Length + 1;
         Vector2[] result = new Vector2[newLength];
