@@ -272,12 +272,11 @@ namespace BelneTor
             var dic = new System.Collections.Generic.SortedList<int, Transform>(trans.childCount);
             foreach (Transform info in trans)
             {
-                var t = info as Transform;
-                var key = getInt(t);
+                var key = getInt(info);
                 if (!dic.ContainsKey(key))
                 {
-                    Debug.Log(t + ": " + key);
-                    dic.Add(key, t);
+                    Debug.Log(info + ": " + key);
+                    dic.Add(key, info);
                 }
                 else
                     Debug.LogError(key);
