@@ -296,7 +296,7 @@ namespace com.welnora.view.friend
             children = searchGrid.GetChildList();
             for (int i = children.Count - 1; i >= 0; i--)
             {
-                Transform item = (Transform)children[i];
+                Transform item = children[i];
                 NGUITools.Destroy(item.gameObject);
             }
 

@@ -116,19 +116,19 @@ namespace com.welnora.view.army.armyAssemble
             {
                 if (idx == 0)
                 {
-                    element1 = (item as Transform).GetComponent<UISprite>();
+                    element1 = item.GetComponent<UISprite>();
                 }
                 else if (idx == 1)
                 {
-                    element2 = (item as Transform).GetComponent<UISprite>();
+                    element2 = item.GetComponent<UISprite>();
                 }
                 else if (idx == 2)
                 {
-                    element3 = (item as Transform).GetComponent<UISprite>();
+                    element3 = item.GetComponent<UISprite>();
                 }
                 else if (idx == 3)
                 {
-                    element4 = (item as Transform).GetComponent<UISprite>();
+                    element4 = item.GetComponent<UISprite>();
                 }
                 idx++;
             }
