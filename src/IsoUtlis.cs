@@ -56,7 +56,7 @@ public class IsoUtlis
     //获取屏幕坐标(sx,sy)点击时所指向的格子坐标
     public static Vector2 StageToLogic(int sx,int sy)
     {
-        int[] wt_v_ = new int[2];
+        int[] tile = new int[2];
 
         int passNum_x = sx / TileWidth;  //跳过了几个单元格
         int passNum_y = sy / TileHeigth;  //跳过了几个单元格
@@ -70,40 +70,40 @@ public class IsoUtlis
         }
         // Rectangle (passNum_x, passNum_y) maps to tile (x + y, x - y). The corner triangles below
         // shift the result to a neighbouring tile.
-        wt_v_[0] = (passNum_x + passNum_y) ;
-        wt_v_[1] = (passNum_x - passNum_y) ;
+        tile[0] = (passNum_x + passNum_y) ;
+        tile[1] = (passNum_x - passNum_y) ;
 
         // % keeps the sign of sx. Adding TileWidth brings a negative offset into 0..TileWidth-1.
-        int _x_ = sx % TileWidth;
-        if (_x_ < 0)
+        int offsetX = sx % TileWidth;
+        if (offsetX < 0)
         {
-            _x_ += TileWidth;
+            offsetX += TileWidth;
         }
-        int _y_ = sy % TileHeigth;
-        if (_y_ < 0)
+        int offsetY = sy % TileHeigth;
+        if (offsetY < 0)
         {
-            _y_ += TileHeigth;
+            offsetY += TileHeigth;
         }
         // An offset in none of the four corner triangles keeps the rectangle's own tile. That
         // includes points lying exactly on a triangle edge.
-        if (IsoUtlis.isInsideTriangle(_x_, _y_, new int[] {0,TileWidth/2,0},new int[]{0,0,TileHeigth/2 }))//左上三角形
+        if (IsoUtlis.isInsideTriangle(offsetX, offsetY, new int[] {0,TileWidth/2,0},new int[]{0,0,TileHeigth/2 }))//左上三角形
         {
-            wt_v_[0]--;
+            tile[0]--;
         }
-        else if (IsoUtlis.isInsideTriangle(_x_, _y_, new int[] { TileWidth/2, TileWidth, TileWidth }, new int[] { 0, 0, TileHeigth/2 }))//右上三角形
+        else if (IsoUtlis.isInsideTriangle(offsetX, offsetY, new int[] { TileWidth/2, TileWidth, TileWidth }, new int[] { 0, 0, TileHeigth/2 }))//右上三角形
         {
-            wt_v_[1]--;
+            tile[1]--;
         }
-        else if (IsoUtlis.isInsideTriangle(_x_, _y_, new int[] {TileWidth, TileWidth, TileWidth/2 }, new int[] {TileHeigth/2, TileHeigth, TileHeigth }))//右下三角形
+        else if (IsoUtlis.isInsideTriangle(offsetX, offsetY, new int[] {TileWidth, TileWidth, TileWidth/2 }, new int[] {TileHeigth/2, TileHeigth, TileHeigth }))//右下三角形
         {
-            wt_v_[0]++;
+            tile[0]++;
         }
-        else if (IsoUtlis.isInsideTriangle(_x_, _y_, new int[] { 0,TileWidth / 2,0 }, new int[] { TileHeigth / 2, TileHeigth , TileHeigth }))//左下三角形
+        else if (IsoUtlis.isInsideTriangle(offsetX, offsetY, new int[] { 0,TileWidth / 2,0 }, new int[] { TileHeigth / 2, TileHeigth , TileHeigth }))//左下三角形
         {
-            wt_v_[1]++;
+            tile[1]++;
         }
-        pos.x = wt_v_[0];
-        pos.y = wt_v_[1];
+        pos.x = tile[0];
+        pos.y = tile[1];
         return pos;
 
     }
