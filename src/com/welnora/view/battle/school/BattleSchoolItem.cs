@@ -481,10 +481,10 @@ namespace com.welnora.view.battle.school
             int i;
             for (i = 0; i < this.schoolLevelItemList.Count - 1; i++)
             {
-                BattleSchoolLevelItem BattleSchoolLevelItem1 = this.schoolLevelItemList[i];
-                BattleSchoolLevelItem BattleSchoolLevelItem2 = this.schoolLevelItemList[i + 1];
-                Vector3 vector1 = BattleSchoolLevelItem1.transform.localPosition;
-                Vector3 vector2 = BattleSchoolLevelItem2.transform.localPosition;
+                BattleSchoolLevelItem levelItem = this.schoolLevelItemList[i];
+                BattleSchoolLevelItem nextLevelItem = this.schoolLevelItemList[i + 1];
+                Vector3 vector1 = levelItem.transform.localPosition;
+                Vector3 vector2 = nextLevelItem.transform.localPosition;
 
                 GameObject tempLineSpriteClone = NGUITools.AddChild(levelItemContainerSprite.gameObject, tempLineSprite.gameObject);
                 tempLineSpriteClone.SetActive(true);
@@ -495,7 +495,7 @@ namespace com.welnora.view.battle.school
                 // The width is the truncated distance, so 10.9 units gives a 10-pixel line.
                 line.width = (int)distance;
                 tempLineSpriteClone.gameObject.transform.localEulerAngles = new Vector3(0, 0, rotation);
-                if (BattleSchoolLevelItem2.isLock)
+                if (nextLevelItem.isLock)
                 {
                     line.alpha = 0.5f;
                 }
@@ -532,27 +532,27 @@ namespace com.welnora.view.battle.school
 		/// Clones one level item per stage of this chapter and totals their stars into starNum.
 		/// </summary>
 		private void showLevelItems(){
-			int Int32_1 = currentSchoolModuleList.Count;
+			int moduleCount = currentSchoolModuleList.Count;
             starNum = 0;
-			for (int i = 0; i < Int32_1; i++)
+			for (int i = 0; i < moduleCount; i++)
             {
-                BattleSchoolModule BattleSchoolModule1 = this.currentSchoolModuleList[i];
-                BattleSchoolInfoModule battleSchoolInfoModule = GameData.Instance.controller.getBattleSchoolInfoModule(BattleSchoolModule1.id);
-                GameObject BattleSchoolLevelItem1Clone = NGUITools.AddChild(levelItemContainerSprite.gameObject, tempLevelItemSprite.gameObject);
-                BattleSchoolLevelItem1Clone.gameObject.SetActive(true);
+                BattleSchoolModule schoolModule = this.currentSchoolModuleList[i];
+                BattleSchoolInfoModule battleSchoolInfoModule = GameData.Instance.controller.getBattleSchoolInfoModule(schoolModule.id);
+                GameObject levelItemClone = NGUITools.AddChild(levelItemContainerSprite.gameObject, tempLevelItemSprite.gameObject);
+                levelItemClone.gameObject.SetActive(true);
 
 				// Configured positions are measured from the background's corner. Half the
 				// background size is subtracted to move them to NGUI's centre origin. For a
 				// 1000-wide map, posX 300 becomes -200. A stage with no position entry keeps the
 				// template's position.
-				if(GameData.Instance.battleBattleSchoolPositionDict.ContainsKey(BattleSchoolModule1.id)){
-					 BattleSchoolPositionModule BattleSchoolPositionModule1 = GameData.Instance.battleBattleSchoolPositionDict[BattleSchoolModule1.id];
-					 BattleSchoolLevelItem1Clone.transform.localPosition = new Vector3( BattleSchoolPositionModule1.posX - backgroundSprite.width / 2, BattleSchoolPositionModule1.posY - backgroundSprite.height / 2, 0);
+				if(GameData.Instance.battleBattleSchoolPositionDict.ContainsKey(schoolModule.id)){
+					 BattleSchoolPositionModule positionModule = GameData.Instance.battleBattleSchoolPositionDict[schoolModule.id];
+					 levelItemClone.transform.localPosition = new Vector3( positionModule.posX - backgroundSprite.width / 2, positionModule.posY - backgroundSprite.height / 2, 0);
 				}
 
-                BattleSchoolLevelItem BattleSchoolLevelItem1 = BattleSchoolLevelItem1Clone.GetComponent<BattleSchoolLevelItem>();
-				BattleSchoolLevelItem1.loadData(this,BattleSchoolModule1,battleSchoolInfoModule);
-				schoolLevelItemList.Add(BattleSchoolLevelItem1);
+                BattleSchoolLevelItem levelItem = levelItemClone.GetComponent<BattleSchoolLevelItem>();
+				levelItem.loadData(this,schoolModule,battleSchoolInfoModule);
+				schoolLevelItemList.Add(levelItem);
                 this.starNum += battleSchoolInfoModule == null ? 0 : battleSchoolInfoModule.star;
             }
 
@@ -785,15 +785,15 @@ namespace com.welnora.view.battle.school
         {
 			if (GameData.Instance.gameState.currentBattleSchoolId == 0)
             {
-				int Int32_1 = schoolLevelItemList.Count;
-				for (int Int32_2 = 0; Int32_2 < Int32_1; Int32_2++)
+				int itemCount = schoolLevelItemList.Count;
+				for (int i = 0; i < itemCount; i++)
                 {
-					BattleSchoolLevelItem BattleSchoolLevelItem1 = schoolLevelItemList[Int32_2];
-					if (BattleSchoolLevelItem1.isLock)
+					BattleSchoolLevelItem levelItem = schoolLevelItemList[i];
+					if (levelItem.isLock)
                     {
                         break;
                     }
-					selectSchoolLevelItem = BattleSchoolLevelItem1;
+					selectSchoolLevelItem = levelItem;
                 }
             }
             else
@@ -848,15 +848,15 @@ namespace com.welnora.view.battle.school
             }
 			if(null == selectSchoolLevelItem)
             {
-				int Int32_1 = schoolLevelItemList.Count;
-				for (int Int32_2 = 0; Int32_2 < Int32_1; Int32_2++)
+				int itemCount = schoolLevelItemList.Count;
+				for (int i = 0; i < itemCount; i++)
                 {
-					BattleSchoolLevelItem BattleSchoolLevelItem1 = schoolLevelItemList[Int32_2];
-					if (BattleSchoolLevelItem1.isLock)
+					BattleSchoolLevelItem levelItem = schoolLevelItemList[i];
+					if (levelItem.isLock)
                     {
                         break;
                     }
-					selectSchoolLevelItem = BattleSchoolLevelItem1;
+					selectSchoolLevelItem = levelItem;
                 }
             }
 			focuseSprite.transform.localPosition = selectSchoolLevelItem.transform.localPosition;
@@ -864,9 +864,9 @@ namespace com.welnora.view.battle.school
 
             if (schoolLevelItemList != null)
             {
-                foreach (BattleSchoolLevelItem BattleSchoolLevelItem1 in schoolLevelItemList)
+                foreach (BattleSchoolLevelItem levelItem in schoolLevelItemList)
                 {
-                    if (BattleSchoolLevelItem1 == selectSchoolLevelItem && isNotClick && null != battleSchoolPanel)
+                    if (levelItem == selectSchoolLevelItem && isNotClick && null != battleSchoolPanel)
                     {
                         battleSchoolPanel.showOnlyOneSelectfocuseSprite(this.selectSchoolLevelItem.battleSchoolModule.bigId, this.selectSchoolLevelItem.transform.localPosition);
                     }
