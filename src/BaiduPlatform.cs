@@ -127,12 +127,12 @@ public class BaiduPlatform : MonoBehaviour ,IPlatformAdapter {
 
         // The init result is a bare number, and 112501 means success. A result that is not a
         // number throws here.
-        int reseult22222 = int.Parse(result);
+        int initResult = int.Parse(result);
        
-        Debug.Log("initCallback result22222:" + reseult22222);
-        Debug.Log("initCallback 33333:" + (112501==reseult22222));
+        Debug.Log("initCallback result22222:" + initResult);
+        Debug.Log("initCallback 33333:" + (112501==initResult));
 
-		if(112501==reseult22222) {
+		if(112501==initResult) {
 			Debug.Log("init success");
 			MessageManger.sendMessage("platformSdkInitState", true);
 		}else{

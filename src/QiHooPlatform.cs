@@ -121,12 +121,12 @@ public class QiHooPlatform : MonoBehaviour ,IPlatformAdapter {
 		Debug.Log("initCallback result:"+result);
 
         // A bare numeric result, where 112501 means success. A result that is not a number throws.
-        int reseult22222 = int.Parse(result);
+        int initResult = int.Parse(result);
 
-        Debug.Log("initCallback result22222:" + reseult22222);
-        Debug.Log("initCallback 33333:" + (112501 == reseult22222));
+        Debug.Log("initCallback result22222:" + initResult);
+        Debug.Log("initCallback 33333:" + (112501 == initResult));
 
-        if (112501== reseult22222)
+        if (112501== initResult)
         {
             Debug.Log("init success");
             MessageManger.sendMessage("platformSdkInitState", true);
