@@ -202,7 +202,7 @@ public class ActivityToggleGroup : BaseMonoBehaviour
         // root so it is not clipped by this group.
         if (GameData.Instance.OnlineGiftGivingModuleList.Count > 0)
         {
-            GameObject go = Singleton<SceneManger>.Instance.enter("prefabs/awardItem/GoodsPanelPrefab", GameLayer.MAPLAYER.GetHashCode()) as GameObject;
+            GameObject go = Singleton<SceneManger>.Instance.enter("prefabs/awardItem/GoodsPanelPrefab", GameLayer.MAPLAYER.GetHashCode());
             go.transform.SetParent(transform.root, false);
             go.transform.localPosition = Vector3.zero;
             

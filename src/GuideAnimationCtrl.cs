@@ -78,7 +78,7 @@ public class GuideAnimationCtrl : BaseMonoBehaviour
         // The ignore flag pauses the animator without clearing isGuideAnimPlaying, so the skill
         // effect counts as part of the battle still playing.
         setSpeed(0, true);
-        commanderSkillEffectGo = Singleton<SceneManger>.Instance.enter("prefabs/pk/animation/PKCommanderSkillAnimationPrefab", (int)GameLayer.MAPLAYER) as GameObject;
+        commanderSkillEffectGo = Singleton<SceneManger>.Instance.enter("prefabs/pk/animation/PKCommanderSkillAnimationPrefab", (int)GameLayer.MAPLAYER);
         commanderSkillEffectGo.GetComponent<PKCommanderSkillAnimation>().loadDataForBaoLuo();
         // Two seconds is how long the skill effect stays up before the battle resumes and the
         // effect is destroyed.

@@ -165,7 +165,7 @@ public abstract class GuideListBase : BaseMonoBehaviour, IGuide
             }
             else
             {
-                maskViewPrefab = Singleton<SceneManger>.Instance.enter("prefabs/guide/MaskViewPrefab", (int)GameLayer.MAPLAYER) as GameObject;
+                maskViewPrefab = Singleton<SceneManger>.Instance.enter("prefabs/guide/MaskViewPrefab", (int)GameLayer.MAPLAYER);
             }
             
             maskViewPrefab.GetComponent<MaskView>().loadData(guideCondition.delay, guideModule as MaskModule, 
@@ -188,7 +188,7 @@ public abstract class GuideListBase : BaseMonoBehaviour, IGuide
             }
             else
             {
-                speakViewPrefab = Singleton<SceneManger>.Instance.enter("prefabs/guide/SpeakViewPrefab", (int)GameLayer.MAPLAYER) as GameObject;
+                speakViewPrefab = Singleton<SceneManger>.Instance.enter("prefabs/guide/SpeakViewPrefab", (int)GameLayer.MAPLAYER);
             }
             speakViewPrefab.GetComponent<SpeakView>().loadData(guideModule as SpeakModule, guideCondition.onClose, guideCondition.gbAlpha);
         }
@@ -201,7 +201,7 @@ public abstract class GuideListBase : BaseMonoBehaviour, IGuide
             }
             else
             {
-                mainPanel = Singleton<SceneManger>.Instance.enter("prefabs/guide/GuideViewPrefab01", (int)GameLayer.MAPLAYER) as GameObject;
+                mainPanel = Singleton<SceneManger>.Instance.enter("prefabs/guide/GuideViewPrefab01", (int)GameLayer.MAPLAYER);
             }
 
             mainPanel.GetComponent<GuideAnimationCtrl>().play(guideModule as NewPlayerButtleAnimModule, guideCondition.onClose);

@@ -215,7 +215,7 @@ public class ArmyScrollItem : MonoBehaviour
 		// does not invoke its own select callback.
 		selectCallFun.Invoke(new object[] {this ,false});
 
-        GameObject itemInfoViewGo = (GameObject)Singleton<SceneManger>.Instance.enter("prefabs/itemInfo/ItemInfoViewPrefab", GameLayer.MAPLAYER.GetHashCode(), false);
+        GameObject itemInfoViewGo = Singleton<SceneManger>.Instance.enter("prefabs/itemInfo/ItemInfoViewPrefab", GameLayer.MAPLAYER.GetHashCode(), false);
         com.welnora.view.itemInfo.ItemInfoView itemInfoView = itemInfoViewGo.GetComponent<com.welnora.view.itemInfo.ItemInfoView>();
 		itemInfoView.armyModule = armyModule;
 		itemInfoView.armyInfoModule = armyInfoModule;
