@@ -228,7 +228,7 @@ public class BaiduPlatform : MonoBehaviour ,IPlatformAdapter {
     {
         Debug.Log("exitCallback result:" + result);
 
-        int resultCode = (int)int.Parse(result);
+        int resultCode = int.Parse(result);
         // Code 112107 and code 112108 both release the SDK and quit the app.
         if (resultCode == 112107)
         {

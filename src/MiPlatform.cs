@@ -199,7 +199,7 @@ public class MiPlatform : MonoBehaviour ,IPlatformAdapter {
     {
         Debug.Log("exitCallback result:" + result);
 
-        int resultCode = (int)int.Parse(result);
+        int resultCode = int.Parse(result);
         if (resultCode == 112107)
         {
             Debug.Log("MISDK.CHANNEL_EXIT");

@@ -178,7 +178,7 @@ public class QiHooPlatform : MonoBehaviour ,IPlatformAdapter {
     {
         Debug.Log("exitCallback result:" + result);
 
-        int resultCode = (int)int.Parse(result);
+        int resultCode = int.Parse(result);
         if (resultCode == 112107)
         {
             Debug.Log("QHSDK.CHANNEL_EXIT");

@@ -83,7 +83,7 @@ public class PlayerService :  BaseService{
 
 	private void onPlayerGuideResponse(LitJson.JsonData data){
 		LitJson.JsonData guideJD = data["content"];
-		int guideJD_0 = (int)System.Int32.Parse(guideJD["1"].ToString());
+		int guideJD_0 = System.Int32.Parse(guideJD["1"].ToString());
 		Debug.Log("*********玩家引导响应***************************"+guideJD_0);
 		GameData.Instance.playerInfo.step = guideJD_0;
 	}

@@ -65,7 +65,7 @@ public class TaskService :  BaseService{
        	}
 
         try{
-        	string isMemberFull = (string)jd["2"].ToString();
+        	string isMemberFull = jd["2"].ToString();
         }catch(System.Exception e){
        	}
     }
