@@ -107,8 +107,8 @@ namespace com.welnora.view
             string itemName = needItemModule.name;
             for (int i = 0; i < 4; i++)
             {
-                UISprite propItemSc = (propBtns[i].transform.FindChild("skillIcon") as Transform).GetComponent<UISprite>();
-                UILabel propItemName = (propBtns[i].transform.FindChild("nameLabel") as Transform).GetComponent<UILabel>();
+                UISprite propItemSc = propBtns[i].transform.FindChild("skillIcon").GetComponent<UISprite>();
+                UILabel propItemName = propBtns[i].transform.FindChild("nameLabel").GetComponent<UILabel>();
                 propItemSc.atlas = AtlasManager.getPropItemAtlas(needItemModule.id);
                 propItemSc.spriteName = needItemSpriteName;
                 propItemName.text = itemName;
@@ -118,8 +118,8 @@ namespace com.welnora.view
             playerHavingCount = needItemInfoModule == null ? 0 : needItemInfoModule.count;//玩家问材料拥有量
             for (int i = 0; i < 4; i++)
             {
-                UISprite propItemSc = (propBtns[i].transform.FindChild("skillIcon") as Transform).GetComponent<UISprite>();
-                UILabel propItemName = (propBtns[i].transform.FindChild("nameLabel") as Transform).GetComponent<UILabel>();
+                UISprite propItemSc = propBtns[i].transform.FindChild("skillIcon").GetComponent<UISprite>();
+                UILabel propItemName = propBtns[i].transform.FindChild("nameLabel").GetComponent<UILabel>();
                 // Slot i is lit when the player owns more than i pieces; e.g. owning 2 lights
                 // slots 0 and 1 and dims slots 2 and 3.
                 if (playerHavingCount > i)

@@ -183,7 +183,7 @@ namespace com.welnora.view.activity
 
 			// Assumes the first tab carries at least two TweenRotation components; fewer throws an
 			// index error.
-			TweenRotation[] tweenRotations = (TweenRotation[])toggleSprite1.transform.GetComponents<TweenRotation>();
+			TweenRotation[] tweenRotations = toggleSprite1.transform.GetComponents<TweenRotation>();
 			tweenRotations[0].Play();
 			tweenRotations[1].Play();
 

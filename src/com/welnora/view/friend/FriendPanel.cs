@@ -171,7 +171,7 @@ namespace com.welnora.view.friend
                 GameObject itemObj = NGUITools.AddChild(grid.gameObject, itemSprite.gameObject);
                 itemObj.SetActive(true);
                 if(isSearch){
-                    FriendSearchItem item = (FriendSearchItem)itemObj.transform.GetComponent<FriendSearchItem>();
+                    FriendSearchItem item = itemObj.transform.GetComponent<FriendSearchItem>();
                     item.loadData(module);
                     friendSearchItemList.Add(item);
                 }else{

@@ -158,7 +158,7 @@ public class TaskFinishView : MonoBehaviour {
 		UILabel nameLabel = elementSprite.transform.Find("nameLabel").GetComponent<UILabel>();
 		
 		itemId = armyElementModule.id ;
-		(this.elementSprite as UISprite).spriteName = "exchange_icon_bg02_" + armyElementModule.quality ;
+		this.elementSprite.spriteName = "exchange_icon_bg02_" + armyElementModule.quality ;
 			
 		logoSprite.atlas = AtlasManager.getElementAtlas(armyElementModule.id) ;
 		
