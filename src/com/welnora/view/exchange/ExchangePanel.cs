@@ -207,7 +207,7 @@ namespace com.welnora.view.exchange
             ExchangeItem item = null;
             for (int i = 0; i < exchangeItemList.Count; i++)
             {
-                item = (ExchangeItem)exchangeItemList[i];
+                item = exchangeItemList[i];
                 NGUITools.Destroy(item.gameObject);
             }
 
@@ -261,7 +261,7 @@ namespace com.welnora.view.exchange
             BulletExchangeModule module = null;
             for (int i = 0; i < bulletExchangeModuleList.Count; i++)
             {
-                module = (BulletExchangeModule)bulletExchangeModuleList[i];
+                module = bulletExchangeModuleList[i];
                 if (module.type != (int)showType)
                 {
                     continue;
@@ -376,7 +376,7 @@ namespace com.welnora.view.exchange
             List<PropInfoModule> data =  GameData.Instance.propInfoModuleList;
             for (int i = 0; i < data.Count; i++)
             {
-                PropInfoModule module = (PropInfoModule)data[i];
+                PropInfoModule module = data[i];
                 if (module.propId == propId)
                 {
                     return module;
@@ -408,7 +408,7 @@ namespace com.welnora.view.exchange
             List<ArmyElementInfoModule> data = GameData.Instance.armyElementInfoModuleList;
             for (int i = 0; i < data.Count; i++)
             {
-                ArmyElementInfoModule module = (ArmyElementInfoModule)data[i];
+                ArmyElementInfoModule module = data[i];
                 if (module.elementId == propId)
                 {
                     return module;
@@ -442,7 +442,7 @@ namespace com.welnora.view.exchange
             int count = 0;
             for (int i = 0; i < data.Count; i++)
             {
-                ArmyInfoModule module = (ArmyInfoModule)data[i];
+                ArmyInfoModule module = data[i];
                 if (module.armyId == armyId)
                 {
                     count++;
