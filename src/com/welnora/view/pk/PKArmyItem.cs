@@ -390,7 +390,7 @@ namespace com.welnora.view.pk
 			} else if (hpChanged < 0) {
 				// Special 1 is a critical hit. The label blinks every 0.2 s until the rise tween
 				// ends.
-				if((int)hpChangeModule.special == 1){
+				if(hpChangeModule.special == FightHpChangeModule.CRIT){
 					print("========暴击了                          =======");
 					hpChangeLabel.text = "[ea43e6]【暴击】生命 "+ hpChanged + "[-]";
 					hpChangeLabel.transform.localScale = new Vector3(1.8f, 1.8f, 1);
