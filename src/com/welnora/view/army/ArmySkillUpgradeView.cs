@@ -129,7 +129,7 @@ namespace com.welnora.view.army {
 	
 		private void initActiviteUI() {
 			activatePropIcon.atlas = AtlasManager.getPropItemAtlas(armySkillModule.needItem1);
-			activatePropIcon.spriteName = AtlasManager.getPropItemName((int)(armySkillModule.needItem1));
+			activatePropIcon.spriteName = AtlasManager.getPropItemName(armySkillModule.needItem1);
 			activateGoldLabel.text = armySkillModule.needGold.ToString();
 			needItemInfoModule = GameData.Instance.controller.getPropInfoModule( armySkillModule.needItem1);
 			// A null info module means the player owns none of the item, so the count is 0 and the
@@ -151,7 +151,7 @@ namespace com.welnora.view.army {
 	
 		private void initUpgradeUI() {
 			UIAtlas atlas = AtlasManager.getPropItemAtlas(nextArmySkillModule.needItem1);
-			string propName = AtlasManager.getPropItemName((int)(nextArmySkillModule.needItem1));
+			string propName = AtlasManager.getPropItemName(nextArmySkillModule.needItem1);
 			needItemInfoModule = GameData.Instance.controller.getPropInfoModule( nextArmySkillModule.needItem1);
 			needItemModule = GameData.Instance.controller.getPropModule( nextArmySkillModule.needItem1);
 			string propNameLable = needItemModule.name;
