@@ -128,8 +128,8 @@ namespace com.welnora.view.task
 
 			// Fills the list to three slots with "open" buttons; with three or more tasks none are
 			// added.
-			int unOpenCount = (int)items.Count;
-			int countNumber = (int)(3 - items.Count);
+			int unOpenCount = items.Count;
+			int countNumber = 3 - items.Count;
 			if (countNumber > 0)
 			{
 				for (int i = 0; i < countNumber; i++)
