@@ -201,7 +201,7 @@ public class ArmyItemsBarPanel : MonoBehaviour
                 // Custom sort by sortNum applies only to this one Reposition; the grid is switched
                 // back to None afterwards so later Reposition calls keep insertion order.
                 uiGrid.sorting = UIGrid.Sorting.Custom;
-                uiGrid.onCustomSort = (Comparison<Transform>)sortByAssemble;
+                uiGrid.onCustomSort = sortByAssemble;
             }
             uiGrid.Reposition();
 			scrollView.ResetPosition();
