@@ -154,7 +154,7 @@ namespace com.welnora.view.exchange
             moneyLabel.text = bulletExchangeModule.price + string.Empty;
             titleLabel.text = "兑换军队";
             ArmyDetailPanel armyDetailPanel = itemArmySprite.transform.Find("armyDetailPanel").GetComponent<ArmyDetailPanel>();
-            armyDetailPanel.loadData(ArmyDetailType.Type_信息, armyModule, (ArmyInfoModule)null);//加载武器图标
+            armyDetailPanel.loadData(ArmyDetailType.Type_信息, armyModule, null);//加载武器图标
             armyDetailPanel.showRefineData(null);//拥有的数量才显示
             // A troop's count comes from the number of owned troop instances rather than from one
             // count field.
