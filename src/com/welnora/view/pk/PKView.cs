@@ -268,9 +268,7 @@ namespace com.welnora.view.pk {
 		
 		private void initPos() {
 			for (int i = 0; i < this.posArray.GetLength(0); i++) {
-				int num = i;
 				for (int j = 0; j < this.posArray.GetLength(1); j++) {
-					int num2 = j;
 					String key = i + "_" + j;
 					// Cells are ITEM_WIDTH and ITEM_HEIGHT apart, 100 units: key "3_2" maps to
 					// (300, 200, 0).
