@@ -272,7 +272,7 @@ namespace com.welnora.view.pk {
 					String key = i + "_" + j;
 					// Cells are ITEM_WIDTH and ITEM_HEIGHT apart, 100 units: key "3_2" maps to
 					// (300, 200, 0).
-					Vector3 value = new Vector3((float)i * 100f, (float)j * 100f, 0f);
+					Vector3 value = new Vector3(i * ITEM_WIDTH, j * ITEM_HEIGHT, 0f);
 					this.posDict.Add(key, value);
 				}
 			}
