@@ -103,8 +103,8 @@ namespace com.welnora.view.pk {
 		private void correctCamera() {
 			// Aspect below about 4:3 (for example 1024x768 gives 1.333) widens the field of view
 			// to 65 so the grid stays in frame.
-			float num = (float)Screen.width / (float)Screen.height;
-			if (num < 1.34f) {
+			float aspect = (float)Screen.width / (float)Screen.height;
+			if (aspect < 1.34f) {
 				this.mycamera.fieldOfView = 65f;
 			}
 		}
@@ -244,17 +244,17 @@ namespace com.welnora.view.pk {
 			if (this.fightInfoModule.fightType == 2) {
 				// Only the last digit of currentBattleId counts: 7 gives 7 % 5 = 2, core_map_02; 5
 				// and 10 both give 0, core_map_05. A negative id falls to the else branch.
-				int num = GameData.Instance.gameState.currentBattleId % 10;
-				num %= 5;
-				if (num == 1) {
+				int mapNumber = GameData.Instance.gameState.currentBattleId % 10;
+				mapNumber %= 5;
+				if (mapNumber == 1) {
 					path += "core_map_01";
-				} else if (num == 2) {
+				} else if (mapNumber == 2) {
 					path += "core_map_02";
-				} else if (num == 3) {
+				} else if (mapNumber == 3) {
 					path += "core_map_03";
-				} else if (num == 4) {
+				} else if (mapNumber == 4) {
 					path += "core_map_04";
-				} else if (num == 0) {
+				} else if (mapNumber == 0) {
 					path += "core_map_05";
 				} else {
 					path += "core_map_01";
@@ -509,27 +509,27 @@ namespace com.welnora.view.pk {
 			TweenScale.Begin(this.backgroundTexture.gameObject, 0.1f, new Vector3(1.5f, 1.5f, 1f));
 			TweenScale.Begin(this.armysPanel.gameObject, 0.1f, new Vector3(1.5f, 1.5f, 1f));
 			TweenScale.Begin(this.pkArmySkillPanel.gameObject, 0.1f, new Vector3(1.5f, 1.5f, 1f));
-			float num = 0f;
-			float num2 = 0f;
+			float offsetX = 0f;
+			float offsetY = 0f;
 			Vector3 localPosition = skillItem.transform.localPosition;
 			if (localPosition.x > 600f) {
-				num = -200f;
+				offsetX = -200f;
 				} else if (localPosition.x < 200f) {
-				num = 200f;
+				offsetX = 200f;
 				} else {
-				num = 400f - localPosition.x;
+				offsetX = 400f - localPosition.x;
 			}
 			if (localPosition.y > 300f) {
-				num2 = -100f;
+				offsetY = -100f;
 				} else if (localPosition.y < 100f) {
-				num2 = 100f;
+				offsetY = 100f;
 				} else {
-				num2 = 200f - localPosition.y;
+				offsetY = 200f - localPosition.y;
 			}
-			Vector3 localPosition2 = new Vector3(num, num2, 0f);
-			this.backgroundTexture.transform.localPosition = localPosition2;
-			this.armysPanel.transform.localPosition = localPosition2;
-			this.pkArmySkillPanel.transform.localPosition = localPosition2;
+			Vector3 fieldOffset = new Vector3(offsetX, offsetY, 0f);
+			this.backgroundTexture.transform.localPosition = fieldOffset;
+			this.armysPanel.transform.localPosition = fieldOffset;
+			this.pkArmySkillPanel.transform.localPosition = fieldOffset;
 			this.pkArmySkillPanel.loadData(skillItem, skillId);
 			
 			this.pkArmySkillPanel.gameObject.SetActive(true);
