@@ -82,17 +82,17 @@ namespace com.welnora.view.army.armyRefine
 		private void initData()
 		{
 			armyDetailPanel = base.transform.Find("armyDetailPanel").GetComponent<ArmyDetailPanel>();
-			UISprite component = base.transform.Find("armyConSprite").GetComponent<UISprite>();
-			armySprite = component.transform.Find("armySprite").GetComponent<UISprite>();
-			UISprite component2 = component.transform.Find("equItemConSprite").GetComponent<UISprite>();
+			UISprite armyConSprite = base.transform.Find("armyConSprite").GetComponent<UISprite>();
+			armySprite = armyConSprite.transform.Find("armySprite").GetComponent<UISprite>();
+			UISprite equItemConSprite = armyConSprite.transform.Find("equItemConSprite").GetComponent<UISprite>();
 			moneryLabel = base.transform.Find("equSpriteBtn").transform.Find("moneryLabel").GetComponent<UILabel>();
 			// Assumes equItemConSprite has at most four children; a fifth would overrun
 			// itemSprites.
-			int num = 0;
-			foreach (Transform item in component2.transform)
+			int slot = 0;
+			foreach (Transform item in equItemConSprite.transform)
 			{
-				itemSprites[num] = item.GetComponent<UISprite>();
-				num++;
+				itemSprites[slot] = item.GetComponent<UISprite>();
+				slot++;
 			}
 			equSpriteBtn = base.transform.Find("equSpriteBtn");
 			// Both guide mask keys point at the refine button; ArmyUpLevelPanel also writes key
@@ -129,7 +129,7 @@ namespace com.welnora.view.army.armyRefine
 				moneryLabel.color = GameData.Instance.gameColor.btnDisableColor;
 			}
 			Hashtable elementes = armyRefineModule.elementes;
-			int num = 0;
+			int slot = 0;
 			// Starts true and is cleared by any material short; an empty elementes table leaves it
 			// true.
 			isOk = true;
@@ -137,49 +137,49 @@ namespace com.welnora.view.army.armyRefine
 			{
 				// Entries fill slots in table order; a table with more than four entries would
 				// overrun itemSprites.
-				UISprite obj = itemSprites[num];
-				UILabel component = obj.transform.Find("iconNumLabel").GetComponent<UILabel>();
-				UISprite component2 = obj.transform.Find("iconSprite").GetComponent<UISprite>();
-				component2.atlas = AtlasManager.getAtlasById(AtlasType.Element, int.Parse(dictionaryEntry.Key.ToString()));
-				component2.spriteName = "icon_" + dictionaryEntry.Key;
+				UISprite itemSprite = itemSprites[slot];
+				UILabel iconNumLabel = itemSprite.transform.Find("iconNumLabel").GetComponent<UILabel>();
+				UISprite iconSprite = itemSprite.transform.Find("iconSprite").GetComponent<UISprite>();
+				iconSprite.atlas = AtlasManager.getAtlasById(AtlasType.Element, int.Parse(dictionaryEntry.Key.ToString()));
+				iconSprite.spriteName = "icon_" + dictionaryEntry.Key;
 				ArmyElementModule armyElementModule = GameData.Instance.controller.getArmyElementModule(int.Parse(dictionaryEntry.Key.ToString()));
-				obj.spriteName = "exchange_icon_bg02_" + armyElementModule.quality;
+				itemSprite.spriteName = "exchange_icon_bg02_" + armyElementModule.quality;
 				ArmyElementInfoModule armyElementInfoModule = GameData.Instance.controller.getArmyElementInfoModule(int.Parse(dictionaryEntry.Key.ToString()));
-				int num2 = 0;
+				int heldCount = 0;
 				if (armyElementInfoModule != null)
 				{
-					num2 = armyElementInfoModule.count;
+					heldCount = armyElementInfoModule.count;
 				}
 				string text = string.Empty;
-				int num3 = int.Parse(dictionaryEntry.Value.ToString());
+				int needCount = int.Parse(dictionaryEntry.Value.ToString());
 				// Example: 3 held and 5 needed gives a red "3/5" and routes the click to the
 				// get-item panel.
-				if (num2 >= num3)
+				if (heldCount >= needCount)
 				{
-					text = "[b][69E827]" + num2 + "/" + int.Parse(dictionaryEntry.Value.ToString()) + "[-][/b]";
-					UIEventListener.Get(obj.gameObject).onClick = onElementTrueBtnClick;
+					text = "[b][69E827]" + heldCount + "/" + int.Parse(dictionaryEntry.Value.ToString()) + "[-][/b]";
+					UIEventListener.Get(itemSprite.gameObject).onClick = onElementTrueBtnClick;
 				}
 				else
 				{
 					isOk = false;
-					text = "[b][ff4d50]" + num2 + "/" + int.Parse(dictionaryEntry.Value.ToString()) + "[-][/b]";
-					UIEventListener.Get(obj.gameObject).onClick = onElementFalseBtnClick;
+					text = "[b][ff4d50]" + heldCount + "/" + int.Parse(dictionaryEntry.Value.ToString()) + "[-][/b]";
+					UIEventListener.Get(itemSprite.gameObject).onClick = onElementFalseBtnClick;
 				}
 				// The sprite is renamed to the element id so the click handlers can parse the id
 				// back from go.name.
-				obj.name = armyElementModule.id.ToString();
-				component.text = text;
-				num++;
+				itemSprite.name = armyElementModule.id.ToString();
+				iconNumLabel.text = text;
+				slot++;
 			}
 		}
 
 		private void onElementTrueBtnClick(GameObject go)
 		{
 			// The id comes from the object name set in initUI.
-			int num = int.Parse(go.name);
-			ArmyElementModule armyElementModule = GameData.Instance.controller.getArmyElementModule(num);
+			int elementId = int.Parse(go.name);
+			ArmyElementModule armyElementModule = GameData.Instance.controller.getArmyElementModule(elementId);
 			string msg = Regex.Unescape("[ffff00]" + armyElementModule.name + "[-]\n" + "组装、改装军队必须品");
-			GameTools.alertTip(AtlasManager.getElementIconName(num), msg, go, 1, AtlasManager.getElementAtlas(num));
+			GameTools.alertTip(AtlasManager.getElementIconName(elementId), msg, go, 1, AtlasManager.getElementAtlas(elementId));
 		}
 
 		private void onElementFalseBtnClick(GameObject go)
@@ -198,8 +198,8 @@ namespace com.welnora.view.army.armyRefine
 			{
 				try
 				{
-					int num = int.Parse(element.Key.ToString());
-					if (num == elementId)
+					int key = int.Parse(element.Key.ToString());
+					if (key == elementId)
 					{
 						return int.Parse(element.Value.ToString());
 					}
