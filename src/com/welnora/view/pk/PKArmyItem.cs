@@ -89,7 +89,6 @@ namespace com.welnora.view.pk
 		private int baojiColorTime = 0;
 		private int baojiValue = 0;
 
-        private GameObject buffEffect;
 		private GameObject lszcEffect;
 		private GameObject hdEffect;
 
@@ -1791,10 +1790,9 @@ namespace com.welnora.view.pk
 			yield return new WaitForSeconds(delayTime);
 			
 			GameObject effect = NGUITools.AddChild(this.gameObject, effectObj);
-			buffEffect = effect;
-			buffEffect.gameObject.SetActive(true);
-			buffEffect.transform.localScale = buffEffect.transform.localScale;
-			UILabel skillNameLabel = buffEffect.transform.Find("Panel").Find("skillNameLabel").GetComponent<UILabel>();
+			effect.gameObject.SetActive(true);
+			effect.transform.localScale = effect.transform.localScale;
+			UILabel skillNameLabel = effect.transform.Find("Panel").Find("skillNameLabel").GetComponent<UILabel>();
 			skillNameLabel.text = words;
 			
 			// Two seconds later the effect created by this call is destroyed.
@@ -1902,10 +1900,6 @@ namespace com.welnora.view.pk
 			return resultString;
 		}
 		
-		private void stopBuffEffect () {
-			NGUITools.Destroy(buffEffect);
-		}
-
 		//雷神之锤效果
 		private void showLSZCEffect () {
 			print("雷神之锤========================");
