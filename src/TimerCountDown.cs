@@ -87,11 +87,12 @@ public class TimerCountDown : MonoBehaviour {
 
     private void delayFinish()
     {
-        
+        // Cancelled before the callback runs, so a callback that starts a new delay is not
+        // cancelled right after.
+        cancelCountDown("delayFinish");
         if (finishCallFun != null)
         {
             finishCallFun(senders);
         }
-        cancelCountDown("delayFinish");
     }
 }
