@@ -165,6 +165,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheThirdArmoryTierIsPaidInDiamonds()
+		{
+			JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
+			seed["accounts"]["player1"]["info"]["4"] = 20;
+			seed["accounts"]["player1"]["info"]["10"] = 25;
+			seed["accounts"]["player1"]["info"]["16"] = 2;
+			using (Client client = OpenArmy(1, seed.ToJsonString()))
+			{
+				client.Click(Army + "topPanel/remainSprite/addBagBtn");
+				Assert.Equal("50", client.Label(Refit + "expansionSprite/diamondBtnSprite/moneyLabel"));
+				client.Click(Refit + "expansionSprite/diamondBtnSprite");
+				client.RunUntil(() => client.Label(Army + "topPanel/remainSprite/valueLabel") == "4/30");
+				Assert.Equal(630, GameData.Instance.playerInfo.diamond);
+			}
+		}
+
+		[Fact]
 		public void TheArmoryPlacesDialogOfOtherScreensBuysTheNextPlaces()
 		{
 			using (Client client = new Client())

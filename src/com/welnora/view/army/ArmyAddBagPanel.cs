@@ -62,7 +62,7 @@ namespace com.welnora.view.army
                 goldBtnSprite.gameObject.SetActive(false);
                 diamondBtnSprite.gameObject.SetActive(true);
                 diamondMoneyLabel.text = armyBagModule.price.ToString();
-                if (GameData.Instance.playerInfo.gold < armyBagModule.price)
+                if (GameData.Instance.playerInfo.diamond < armyBagModule.price)
                 {
                     diamondMoneyLabel.color = GameData.Instance.gameColor.btnDisableColor;
                 }
@@ -100,7 +100,7 @@ namespace com.welnora.view.army
             // a round trip to the server.
             if(armyBagModule.type == 114)
             {
-                if (GameData.Instance.playerInfo.gold < armyBagModule.price)
+                if (GameData.Instance.playerInfo.diamond < armyBagModule.price)
                 {
                     GameTools.alert("钻石数量不足！");
                     return;

@@ -44,11 +44,10 @@ namespace com.welnora.view.army.armyRefine
 				GameTools.alert("装甲栏位已达上限！");
 				return;
 			}
-			// Both type branches compare against gold; type 114 is the one shown with the diamond
-			// button.
+			// Type 114 is priced in diamonds and shown with the diamond button; type 115 in gold.
 			if (armyBagModule.type == 114)
 			{
-				if (GameData.Instance.playerInfo.gold < armyBagModule.price)
+				if (GameData.Instance.playerInfo.diamond < armyBagModule.price)
 				{
 					GameTools.alert("钻石不足！");
 					return;
