@@ -37,6 +37,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABulletChangeRecoloursEveryRow()
+		{
+			using (Client client = OpenExchange())
+			{
+				client.Click(View + "btnBar/toggle2");
+				client.Click(View + "exchangePanel/typeBtnPanel/Sprite/btn2");
+				client.RunUntil(() => client.Find(Row) != null);
+				Transform price = null;
+				foreach (Transform row in client.Find(Row).transform.parent)
+					if (row.Find("buyBtn/moneyLabel").GetComponent<UILabel>().text.Contains("]25[")) price = row.Find("buyBtn/moneyLabel");
+				Assert.Equal("[FFF04D]25[-]", price.GetComponent<UILabel>().text);
+				client.Click(Row + "/buyBtn");
+				client.RunUntil(() => client.Label(View + "detailSprite/bulletCountLabel") == "20");
+				client.Click(Row + "/buyBtn");
+				client.RunUntil(() => client.Label(View + "detailSprite/bulletCountLabel") == "10");
+				Assert.Equal("[ff0000]25[-]", price.GetComponent<UILabel>().text);
+			}
+		}
+
+		[Fact]
 		public void TooFewBulletsAlertAndNothingIsExchanged()
 		{
 			using (Client client = OpenExchange())

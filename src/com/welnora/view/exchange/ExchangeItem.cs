@@ -102,12 +102,8 @@ namespace com.welnora.view.exchange{
 		private void initEvent() {
 			
 			
-			// Only the first item registers the bullet-change handler, since the message already
-			// exists for the others.
-			if (!MessageManger.hasMessage ("player_bullet_change_notify_response")) {
-				
-				MessageManger.addMessage ("player_bullet_change_notify_response", new CallFun (onPlayerBullteChangeNotify), gameObject, 100000);
-			}
+			// Each item registers the bullet-change handler under its own object.
+			MessageManger.addMessage ("player_bullet_change_notify_response", new CallFun (onPlayerBullteChangeNotify), gameObject, 100000);
 			
 		}
 		
