@@ -67,11 +67,12 @@ public class StoryLineView : MonoBehaviour
 			}
 		}
 
-		// The first line is shown at once; the interval then adds one line every 2 seconds.
-		showItemStor (null);
+		// The first line is shown at once; the interval then adds one line every 2 seconds. tid
+		// is set first, so a story of one line clears its own interval.
+		tid  = Singleton<TimerManger>.Instance.setInterval (showItemStor, 2F);
 
 		
-		tid  = Singleton<TimerManger>.Instance.setInterval (showItemStor, 2F);
+		showItemStor (null);
 
 
 
