@@ -58,6 +58,14 @@ namespace Game.Tests
 				PKArmyItem robot = view.pkArmysPanel.getPKArmyItemById("10001-a3");
 				PKCommanderItem instructor = view.pkArmysPanel.rightCommanderItem;
 				Tap(robot, "armySprite/bodySprite");
+				// A type 3 army of move 4 reaches tiles up to 5 steps away, on every side alike.
+				string[] at = robot.coordinate.Split('_');
+				foreach (PKAreaItem area in view.pkAreaPanel.transform.Find("containerSprite").GetComponentsInChildren<PKAreaItem>())
+				{
+					string[] to = area.coordinate.Split('_');
+					if (area.areaItemType == PKAreaItem.AREA_ITEM_TYPE_MOVE)
+						Assert.True(System.Math.Abs(int.Parse(to[0]) - int.Parse(at[0])) + System.Math.Abs(int.Parse(to[1]) - int.Parse(at[1])) <= 5, area.coordinate);
+				}
 				Assert.True(instructor.transform.Find("attackLogoSprite").gameObject.activeSelf);
 				Tap(instructor, "attackLogoSprite");
 				client.RunUntil(() => Text(view.pkBottomBarPanel, "bgSprite/textLabel").Contains("造成了[ff9494]-840伤害"), 15f);

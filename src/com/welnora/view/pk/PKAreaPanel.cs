@@ -176,17 +176,15 @@ namespace com.welnora.view.pk
         public List<PKAreaItemModule> checkIsFixAStar(List<PKAreaItemModule> areaItemlist, PKArmyItem selectArmy)
         {
             List<PKAreaItemModule> newList = new List<PKAreaItemModule>();
+            // Group type 3 may take one step more than its move value, once per selection.
+            if (selectArmy.armyModule.armyGroupType == 3)
+            {
+                currentMove++;
+            }
             for (int i = 0; i < areaItemlist.Count; i++)
             {
                 PKAreaItemModule areaItemModule = areaItemlist[i];
                 List<AstarNode> astarList = getFixAStarNodes(areaItemlist, areaItemModule.coordinate, selectArmy);
-                // For group type 3 currentMove grows by one for every tile checked, so the limit
-                // used here depends on the tile's position in the list and is not the unit's move
-                // value.
-                if (selectArmy.armyModule.armyGroupType == 3)
-                {
-                    currentMove++;
-                }
                 // The start tile is always kept; any other tile is dropped when A* finds no path
                 // or the path's step count (nodes minus the start) exceeds currentMove.
                 if (selectArmy.coordinate != areaItemModule.coordinate && (astarList == null || astarList.Count == 0 || astarList.Count - 1 > currentMove))
