@@ -294,16 +294,15 @@ namespace BelneTor
 
         #region 销毁孩子
         /// <summary>
-        /// These two overloads only detach the children, leaving them alive at the scene root. The
-        /// Transform overload destroys them.
+        /// These two overloads destroy the children through the Transform overload.
         /// </summary>
         public static void DestoryChildren<T>(this T trans) where T : Component
         {
-            trans.transform.DetachChildren();
+            trans.transform.DestoryChildren();
         }
         public static void DestoryChildren(this GameObject trans)
         {
-            trans.transform.DetachChildren();
+            trans.transform.DestoryChildren();
         }
         public static void DestoryChildren(this Transform trans)
         {
