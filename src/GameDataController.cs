@@ -1386,9 +1386,8 @@ public class GameDataController {
     /// <returns></returns>
     private bool isContainsPropId(string output,int propId) {
         if (!string.IsNullOrEmpty(output)) {
-            // This is a substring test, so propId 12 also matches "112" or "1203". The Equals
-            // check is already covered by Contains.
-            if (output.Equals(propId.ToString()) || output.Contains(propId.ToString())) {
+            // Each output field holds one prop id, so only the whole id matches.
+            if (output.Equals(propId.ToString())) {
                 return true;
             }
         }
